@@ -1,0 +1,34 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace BradaRel.panels.ktcontrols
+{
+    public class KTCRichTextBox: RichTextBox
+    {
+        public void BoldSubString(int start, int length)
+        {
+            this.SelectionStart = start;
+            this.SelectionLength = length;
+            this.SelectionFont = new Font(this.Font, FontStyle.Bold);
+        }
+
+        public void ItalicSubString(int start, int length)
+        {
+            this.SelectionStart = start;
+            this.SelectionLength = length;
+            this.SelectionFont = new Font(this.Font, FontStyle.Italic);
+        }
+
+        /// <summary>
+        /// Only the first occurrence is bolded. When the text is absent, IndexOf yields -1 and
+        /// setting SelectionStart throws ArgumentOutOfRangeException.
+        /// </summary>
+        public void BoldSubstring(string text)
+        {
+            int start = this.Text.IndexOf(text);
+            int length = text.Length;
+            BoldSubString(start, length);
+        }
+    }
+}
