@@ -105,6 +105,15 @@ namespace BradaRel.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to TorbeRel.
+        /// </summary>
+        public static string AppNameLve {
+            get {
+                return ResourceManager.GetString("AppNameLve", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Torberel.
         /// </summary>
         public static string AppNameTorbeRel {
@@ -308,6 +317,16 @@ namespace BradaRel.Properties {
         public static System.Drawing.Bitmap greencheck_16 {
             get {
                 object obj = ResourceManager.GetObject("greencheck_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap GridLine_logo {
+            get {
+                object obj = ResourceManager.GetObject("GridLine_logo", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -626,6 +645,16 @@ namespace BradaRel.Properties {
         public static System.Drawing.Bitmap branelor_logo_small {
             get {
                 object obj = ResourceManager.GetObject("branelor_logo_small", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap lve_logo_small {
+            get {
+                object obj = ResourceManager.GetObject("lve_logo_small", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -40,6 +40,20 @@ namespace BradaRel.controllers
             HostApplicationName = Application.Name;
         }
 
+        public static void Initialize(Microsoft.Office.Interop.Outlook.Application application, IPanelFactory factory)
+        {
+            log.Info("Initialize KTOutlookAddInController");
+            _Instance = new KTOutlookAddInController(application, factory);
+        }
+
+        /// <summary>
+        /// The panel is attached when the new inspector is activated.
+        /// </summary>
+        public void AddDocument(Inspector inspector)
+        {
+            new InspectorActivateHandler(inspector);
+        }
+
         /// <summary>
         /// Returns the single instance of this class.
         /// </summary>

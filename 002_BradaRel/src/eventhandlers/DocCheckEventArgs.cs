@@ -4,7 +4,7 @@ namespace BradaRel.eventhandlers
 {
     public class DocCheckEventArgs : EventArgs
     {
-        public enum CheckTypes { readability, correctness }
+        public enum CheckTypes { readability, correctness, All }
 
         public DocCheckEventArgs(CheckTypes checkType)
         {

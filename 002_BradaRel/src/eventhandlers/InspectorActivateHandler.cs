@@ -14,6 +14,20 @@ namespace BradaRel.eventhandlers
 
         Outlook.InspectorEvents_ActivateEventHandler activateHandler;
 
+        public InspectorActivateHandler(Outlook.Inspector inspector)
+        {
+            Inspector = inspector;
+            activateHandler = new Outlook.InspectorEvents_ActivateEventHandler(OnInspectorActivate);
+            ((Outlook.InspectorEvents_10_Event)inspector).Activate += new Outlook.InspectorEvents_10_ActivateEventHandler(activateHandler);
+            ((Outlook.InspectorEvents_10_Event)inspector).Close += OnInspectorClose;
+        }
+
+        void OnInspectorClose()
+        {
+            ((Outlook.InspectorEvents_10_Event)Inspector).Activate -= new Outlook.InspectorEvents_10_ActivateEventHandler(activateHandler);
+            ((Outlook.InspectorEvents_10_Event)Inspector).Close -= OnInspectorClose;
+        }
+
         /// <summary>
         /// The document is activated only after the panel attaches successfully. It also needs the
         /// controller to return a document for this inspector.

@@ -25,7 +25,7 @@ namespace BradaRel.forms
         public void FillForm()
         {
             KTConfiguration ktConfig = KTConfigController.GetConfiguration();
-            KTProxyConfiguration proxyConfig = KTConfigController.GetProxyConfiguration();
+            ProxyConfiguration proxyConfig = KTConfigController.GetProxyConfiguration();
 
             lblDefaultLevel.Visible = false;
             comboBoxLangLevel.Visible = false;

@@ -385,7 +385,7 @@ namespace BradaRel.model
             // Every configured type gets an entry, 0 when absent; types not in the configuration
             // get no count.
             AnnotationTypeCounts = new Dictionary<string, int>();
-            foreach (var type in KTConfigController.GetConfiguration().AnnotationTypeElements) {
+            foreach (AnnotationTypeElement type in KTConfigController.GetConfiguration().AnnotationTypeElements) {
                 AnnotationTypeCounts[type.Name] = Annotations.ContainsKey(type.Name) ? Annotations[type.Name].Count : 0;
             }
         }

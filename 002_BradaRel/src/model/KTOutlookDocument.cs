@@ -1,6 +1,9 @@
+using BradaRel.config;
 using BradaRel.controllers;
 using BradaRel.diagnostics;
 using BradaRel.eventhandlers;
+using BradaRel.model.color;
+using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace BradaRel.model
 {
@@ -16,6 +19,21 @@ namespace BradaRel.model
         public Microsoft.Office.Interop.Outlook.Inspector Inspector { get; private set;}
         public Microsoft.Office.Interop.Outlook.MailItem MailItem { get; private set; }
 
+        public KTOutlookDocument(Outlook.Inspector inspector, KTConfiguration config, IWordColor colorTranslator)
+            : base((Microsoft.Office.Interop.Word.Document)inspector.WordEditor, colorTranslator)
+        {
+            Inspector = inspector;
+            MailItem = inspector.CurrentItem as Outlook.MailItem;
+            // Lookups go by the inspector, not by the Word document's name.
+            DocId = GetDocumentId(inspector);
+            Outlook.ItemEvents_10_Event item = MailItem;
+            item.BeforeAutoSave += item_BeforeAutoSave;
+            item.Write += item_Write;
+            item.AfterWrite += item_AfterWrite;
+            ((Outlook.InspectorEvents_10_Event)inspector).Deactivate += KTOutlookDocument_Deactivate;
+            ((Outlook.InspectorEvents_10_Event)inspector).Close += KTOutlookDocument_Close;
+        }
+
         /// <summary>
         /// The finalizer runs on the finalizer thread, so COM objects released here are released on
         /// that thread.
@@ -30,6 +48,26 @@ namespace BradaRel.model
         private void KTOutlookDocument_Deactivate()
         {
             OutlookApplicationEventHandlers.OnDocumentDeactivate(this);
+        }
+
+        private void KTOutlookDocument_Close()
+        {
+            OutlookApplicationEventHandlers.OnCloseEmail(this);
+        }
+
+        /// <summary>
+        /// All mail editors share one Word application, so its selection event is hooked once.
+        /// </summary>
+        private void AttachSelectionChangeEvent()
+        {
+            lock (sync)
+            {
+                if (wordApp == null)
+                {
+                    wordApp = ((Microsoft.Office.Interop.Word.Document)Inspector.WordEditor).Application;
+                    wordApp.WindowSelectionChange += OutlookApplicationEventHandlers.Application_WindowSelectionChange;
+                }
+            }
         }
 
         public static string GetDocumentId(Microsoft.Office.Interop.Outlook.Inspector inspector) {

@@ -922,7 +922,7 @@ namespace BradaRel.model
                         foreach (Word.Range split in splits)
                         {
                             tokenIndex++;
-                            Token thisToken = new WordToken(createTokenId(tokenIndex, totalTokenCount), split.Text, split);
+                            WordToken thisToken = new WordToken(createTokenId(tokenIndex, totalTokenCount), split.Text, split);
                             TokenMap.AddToken(thisToken);
                             tokens.Add(thisToken);
                             ComObjectController.Cleanup(split);

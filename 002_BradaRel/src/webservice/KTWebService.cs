@@ -524,9 +524,11 @@ namespace BradaRel.webservice
         private int GetStatusCode(WebClient client, out string statusDescription)
         {
             // WebClient does not expose the status of the last response, so it is read through
-            // reflection from a non-public field. If the field is absent or is not an
-            // HttpWebResponse, this returns 0 with a null description.
-            FieldInfo responseField = client.GetType().GetField("m_WebResponse", BindingFlags.Instance | BindingFlags.NonPublic);
+            // reflection from a non-public field (m_WebResponse on .NET Framework, _webResponse on
+            // Mono). If the field is absent or is not an HttpWebResponse, this returns 0 with a null
+            // description.
+            FieldInfo responseField = client.GetType().GetField("m_WebResponse", BindingFlags.Instance | BindingFlags.NonPublic)
+                ?? client.GetType().GetField("_webResponse", BindingFlags.Instance | BindingFlags.NonPublic);
             if (responseField != null)
             {
                 if (responseField.GetValue(client) is HttpWebResponse response)

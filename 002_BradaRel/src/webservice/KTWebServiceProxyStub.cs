@@ -6,6 +6,11 @@ using System.Threading.Tasks;
 using BradaRel.controllers;
 using BradaRel.model.xml;
 using BradaRel.webservice.messages;
+using KTWlbWord = BradaRel.model.xml.KTWlbWord;
+using OfficeCheckDocumentRequest = BradaRel.model.xml.OfficeCheckDocumentRequest;
+using OfficeCheckDocumentResponse = BradaRel.model.xml.OfficeCheckDocumentResponse;
+using OfficeWlbUrlResponse = BradaRel.model.xml.OfficeWlbUrlResponse;
+using OfficeWordsResponse = BradaRel.model.xml.OfficeWordsResponse;
 
 namespace BradaRel.webservice
 {

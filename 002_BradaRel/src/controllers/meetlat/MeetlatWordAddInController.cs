@@ -145,7 +145,7 @@ namespace BradaRel.controllers.meetlat
                     // The result session passes ContinueStartMeetlatResultSession as a callback,
                     // so the results are built from the evaluation response.
                     await KTEventHandlers.CheckDocumentAsync(current, ContinueStartMeetlatResultSession,
-                        false, DocCheckEventArgs.CheckTypes.readability, checkForFinderDesiredLevels: false);
+                        false, DocCheckEventArgs.CheckTypes.readability);
 
                     // Markings are stored only in the result session.
                     ShowKTAnalysisForMeetlat(current.Panel, current.Document.DocId, true);
@@ -153,7 +153,7 @@ namespace BradaRel.controllers.meetlat
                 else
                 {
                     await KTEventHandlers.CheckDocumentAsync(current, false,
-                        DocCheckEventArgs.CheckTypes.readability, checkForFinderDesiredLevels: false);
+                        DocCheckEventArgs.CheckTypes.readability);
                     ShowKTAnalysisForMeetlat(current.Panel, current.Document.DocId, false);
                 }
             }

@@ -1,0 +1,457 @@
+// Stand-in of Outlook's object model (Microsoft.Office.Interop.Outlook): compose windows (inspectors) with a Word editor, mail items, their events.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+using Microsoft.Office.Tools;
+
+using Word = Microsoft.Office.Interop.Word;
+
+namespace Microsoft.Office.Interop.Outlook {
+
+	public delegate void InspectorsEvents_NewInspectorEventHandler( Inspector Inspector );
+
+	public delegate void ApplicationEvents_11_ItemSendEventHandler( object Item, ref bool Cancel );
+
+	public delegate void InspectorEvents_ActivateEventHandler( );
+
+	public delegate void InspectorEvents_10_ActivateEventHandler( );
+
+	public delegate void InspectorEvents_10_DeactivateEventHandler( );
+
+	public delegate void InspectorEvents_10_CloseEventHandler( );
+
+	public delegate void ItemEvents_10_BeforeAutoSaveEventHandler( ref bool Cancel );
+
+	public delegate void ItemEvents_10_WriteEventHandler( ref bool Cancel );
+
+	public delegate void ItemEvents_10_AfterWriteEventHandler( );
+
+	public delegate void ItemEvents_10_SendEventHandler( ref bool Cancel );
+
+	public delegate void ItemEvents_10_CloseEventHandler( ref bool Cancel );
+
+	public enum OlDefaultFolders {
+		olFolderDrafts = 16
+	}
+
+	public enum OlEditorType {
+		olEditorWord = 4
+	}
+
+	public enum OlWindowState {
+		olMaximized = 0,
+		olMinimized = 1,
+		olNormalWindow = 2
+	}
+
+	public class Application {
+
+		private int mailCount;
+
+		public Application( ) {
+			Inspectors = new Inspectors( );
+			Explorers = new Explorers( );
+			WordApplication = new Word.Application( );
+			Drafts = new Folder( "Drafts" );
+		}
+
+		public event ApplicationEvents_11_ItemSendEventHandler ItemSend;
+
+		public string Name {
+			get { return "Outlook"; }
+		}
+
+		public string Version {
+			get { return "16.0"; }
+		}
+
+		public Inspectors Inspectors { get; private set; }
+
+		public Explorers Explorers { get; private set; }
+
+		// Stand-in: the Word application behind every mail editor.
+		public Word.Application WordApplication { get; private set; }
+
+		internal Folder Drafts { get; private set; }
+
+		internal Inspector Active { get; set; }
+
+		public Inspector ActiveInspector( ) {
+			return Active;
+		}
+
+		public NameSpace GetNamespace( string Type ) {
+			return new NameSpace( this );
+		}
+
+		// Stand-in: opens a compose window for a new mail with the body text: raises NewInspector,
+		// then activates the inspector. The host may set its Form at any time (panes dock then).
+		public Inspector NewMailInspector( string body ) {
+			mailCount++;
+			var document = new Word.Document( WordApplication, "Message" + mailCount, body );
+			var mail = new MailItem( this );
+			var inspector = new Inspector( this, mail, document );
+			mail.Inspector = inspector;
+			Inspectors.Add( inspector );
+			inspector.Activate( );
+			return inspector;
+		}
+
+		internal bool RaiseItemSend( MailItem item ) {
+			bool cancel = false;
+			var handler = ItemSend;
+			if ( handler != null ) {
+				handler( item, ref cancel );
+			}
+			return cancel;
+		}
+	}
+
+	public class Inspectors : IEnumerable {
+
+		private readonly List<Inspector> inspectors = new List<Inspector>( );
+
+		public event InspectorsEvents_NewInspectorEventHandler NewInspector;
+
+		public int Count {
+			get { return inspectors.Count; }
+		}
+
+		public IEnumerator GetEnumerator( ) {
+			return inspectors.ToList( ).GetEnumerator( );
+		}
+
+		internal void Add( Inspector inspector ) {
+			inspectors.Add( inspector );
+			var handler = NewInspector;
+			if ( handler != null ) {
+				handler( inspector );
+			}
+		}
+
+		internal void Remove( Inspector inspector ) {
+			inspectors.Remove( inspector );
+		}
+	}
+
+	public class Explorers : IEnumerable {
+
+		public IEnumerator GetEnumerator( ) {
+			return Enumerable.Empty<Explorer>( ).GetEnumerator( );
+		}
+	}
+
+	public class Explorer {
+
+		public OlWindowState WindowState { get; set; }
+	}
+
+	public interface InspectorEvents_Event {
+
+		event InspectorEvents_ActivateEventHandler Activate;
+	}
+
+	public interface InspectorEvents_10_Event {
+
+		event InspectorEvents_10_ActivateEventHandler Activate;
+
+		event InspectorEvents_10_DeactivateEventHandler Deactivate;
+
+		event InspectorEvents_10_CloseEventHandler Close;
+	}
+
+	// A compose window. Its events are reached by casting to InspectorEvents_10_Event (or
+	// InspectorEvents_Event for Activate).
+	public class Inspector : InspectorEvents_Event, InspectorEvents_10_Event, IPaneHost {
+
+		private readonly Application application;
+
+		private Form form;
+
+		private bool closed;
+
+		private readonly List<CustomTaskPane> panes = new List<CustomTaskPane>( );
+
+		private InspectorEvents_ActivateEventHandler activate;
+
+		private InspectorEvents_10_ActivateEventHandler activate10;
+
+		private InspectorEvents_10_DeactivateEventHandler deactivate;
+
+		private InspectorEvents_10_CloseEventHandler close;
+
+		internal Inspector( Application application, MailItem item, Word.Document document ) {
+			this.application = application;
+			CurrentItem = item;
+			WordEditor = document;
+			WindowState = OlWindowState.olNormalWindow;
+		}
+
+		event InspectorEvents_ActivateEventHandler InspectorEvents_Event.Activate {
+			add { activate += value; }
+			remove { activate -= value; }
+		}
+
+		event InspectorEvents_10_ActivateEventHandler InspectorEvents_10_Event.Activate {
+			add { activate10 += value; }
+			remove { activate10 -= value; }
+		}
+
+		event InspectorEvents_10_DeactivateEventHandler InspectorEvents_10_Event.Deactivate {
+			add { deactivate += value; }
+			remove { deactivate -= value; }
+		}
+
+		event InspectorEvents_10_CloseEventHandler InspectorEvents_10_Event.Close {
+			add { close += value; }
+			remove { close -= value; }
+		}
+
+		// The MailItem.
+		public object CurrentItem { get; private set; }
+
+		// The Word document of the editor.
+		public object WordEditor { get; private set; }
+
+		public OlEditorType EditorType {
+			get { return OlEditorType.olEditorWord; }
+		}
+
+		public OlWindowState WindowState { get; set; }
+
+		// Read by reflection: the handle of the Form, 0 without one.
+		public int Hwnd {
+			get { return form != null && form.IsHandleCreated ? form.Handle.ToInt32( ) : 0; }
+		}
+
+		// Stand-in: the window a host shows this inspector in (null without UI). Task panes added
+		// before it is set are docked into it when it is set.
+		public Form Form {
+			get {
+				return form;
+			}
+			set {
+				form = value;
+				foreach ( var pane in panes ) {
+					pane.Dock( form );
+				}
+			}
+		}
+
+		List<CustomTaskPane> IPaneHost.Panes {
+			get { return panes; }
+		}
+
+		public bool IsWordMail( ) {
+			return true;
+		}
+
+		// Makes this the active inspector and its document Word's active one; raises Deactivate on
+		// the inspector that was active, then Activate.
+		public void Activate( ) {
+			Inspector previous = application.Active;
+			if ( previous == this ) {
+				return;
+			}
+			if ( previous != null ) {
+				previous.RaiseDeactivate( );
+			}
+			application.Active = this;
+			( (Word.Document)WordEditor ).ActiveWindow.Activate( );
+			if ( activate != null ) {
+				activate( );
+			}
+			if ( activate10 != null ) {
+				activate10( );
+			}
+		}
+
+		// Stand-in: closes the inspector: the item's Close (which may cancel), then the inspector's
+		// Close; it leaves Inspectors and Word's documents. The host closes its Form. False when
+		// cancelled.
+		public bool Close( ) {
+			if ( closed ) {
+				return true;
+			}
+			if ( ( (MailItem)CurrentItem ).RaiseClose( ) ) {
+				return false;
+			}
+			closed = true;
+			if ( application.Active == this ) {
+				RaiseDeactivate( );
+				application.Active = null;
+			}
+			if ( close != null ) {
+				close( );
+			}
+			application.Inspectors.Remove( this );
+			var document = (Word.Document)WordEditor;
+			document.Application.Closed( document );
+			return true;
+		}
+
+		private void RaiseDeactivate( ) {
+			if ( deactivate != null ) {
+				deactivate( );
+			}
+		}
+	}
+
+	public interface ItemEvents_10_Event {
+
+		event ItemEvents_10_BeforeAutoSaveEventHandler BeforeAutoSave;
+
+		event ItemEvents_10_WriteEventHandler Write;
+
+		event ItemEvents_10_AfterWriteEventHandler AfterWrite;
+
+		event ItemEvents_10_SendEventHandler Send;
+
+		event ItemEvents_10_CloseEventHandler Close;
+	}
+
+	// A new mail. Its events are reached by casting to ItemEvents_10_Event.
+	public class MailItem : ItemEvents_10_Event {
+
+		private readonly Application application;
+
+		private ItemEvents_10_BeforeAutoSaveEventHandler beforeAutoSave;
+
+		private ItemEvents_10_WriteEventHandler write;
+
+		private ItemEvents_10_AfterWriteEventHandler afterWrite;
+
+		private ItemEvents_10_SendEventHandler send;
+
+		private ItemEvents_10_CloseEventHandler close;
+
+		internal MailItem( Application application ) {
+			this.application = application;
+		}
+
+		event ItemEvents_10_BeforeAutoSaveEventHandler ItemEvents_10_Event.BeforeAutoSave {
+			add { beforeAutoSave += value; }
+			remove { beforeAutoSave -= value; }
+		}
+
+		event ItemEvents_10_WriteEventHandler ItemEvents_10_Event.Write {
+			add { write += value; }
+			remove { write -= value; }
+		}
+
+		event ItemEvents_10_AfterWriteEventHandler ItemEvents_10_Event.AfterWrite {
+			add { afterWrite += value; }
+			remove { afterWrite -= value; }
+		}
+
+		event ItemEvents_10_SendEventHandler ItemEvents_10_Event.Send {
+			add { send += value; }
+			remove { send -= value; }
+		}
+
+		event ItemEvents_10_CloseEventHandler ItemEvents_10_Event.Close {
+			add { close += value; }
+			remove { close -= value; }
+		}
+
+		internal Inspector Inspector { get; set; }
+
+		public Inspector GetInspector {
+			get { return Inspector; }
+		}
+
+		// The folder the item is in: Drafts.
+		public object Parent {
+			get { return application.Drafts; }
+		}
+
+		// Null: a new mail was not received.
+		public string ReceivedByEntryID {
+			get { return null; }
+		}
+
+		// The text of the editor, with Windows line ends.
+		public string Body {
+			get {
+				string text = ( (Word.Document)Inspector.WordEditor ).Content.Text ?? string.Empty;
+				return text.TrimEnd( '\r' ).Replace( "\r", "\r\n" );
+			}
+		}
+
+		// Stand-in: the user saves: Write, then AfterWrite unless a handler cancelled. False when cancelled.
+		public bool Save( ) {
+			bool cancel = false;
+			if ( write != null ) {
+				write( ref cancel );
+			}
+			if ( cancel ) {
+				return false;
+			}
+			if ( afterWrite != null ) {
+				afterWrite( );
+			}
+			return true;
+		}
+
+		// Stand-in: Outlook's timed save: BeforeAutoSave, then Save unless cancelled.
+		public bool AutoSave( ) {
+			bool cancel = false;
+			if ( beforeAutoSave != null ) {
+				beforeAutoSave( ref cancel );
+			}
+			return !cancel && Save( );
+		}
+
+		// Stand-in: the user sends: the item's Send, the application's ItemSend, then the inspector
+		// closes unless a handler cancelled. False when cancelled (the host then keeps its Form).
+		public bool Send( ) {
+			bool cancel = false;
+			if ( send != null ) {
+				send( ref cancel );
+			}
+			if ( cancel || application.RaiseItemSend( this ) ) {
+				return false;
+			}
+			Inspector.Close( );
+			return true;
+		}
+
+		internal bool RaiseClose( ) {
+			bool cancel = false;
+			if ( close != null ) {
+				close( ref cancel );
+			}
+			return cancel;
+		}
+	}
+
+	public class NameSpace {
+
+		private readonly Application application;
+
+		internal NameSpace( Application application ) {
+			this.application = application;
+		}
+
+		public MAPIFolder GetDefaultFolder( OlDefaultFolders FolderType ) {
+			return application.Drafts;
+		}
+	}
+
+	public class MAPIFolder {
+
+		internal MAPIFolder( string name ) {
+			Name = name;
+		}
+
+		public string Name { get; private set; }
+	}
+
+	public class Folder : MAPIFolder {
+
+		internal Folder( string name ) : base( name ) {
+		}
+	}
+}
