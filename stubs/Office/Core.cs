@@ -79,10 +79,6 @@ namespace Microsoft.Office.Core {
 			}
 		}
 
-		public int Count {
-			get { return properties.Count; }
-		}
-
 		public DocumentProperty Add( string Name, bool LinkToContent, MsoDocProperties Type, object Value ) {
 			var property = new DocumentProperty( Name, Type, Value );
 			properties[Name] = property;

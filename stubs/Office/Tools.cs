@@ -119,10 +119,6 @@ namespace Microsoft.Office.Tools {
 
 		private readonly List<CustomTaskPane> panes = new List<CustomTaskPane>( );
 
-		public int Count {
-			get { return panes.Count; }
-		}
-
 		public CustomTaskPane Add( UserControl control, string title, object window ) {
 			var pane = new CustomTaskPane( control, title, window );
 			panes.Add( pane );

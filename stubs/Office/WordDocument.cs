@@ -85,11 +85,6 @@ namespace Microsoft.Office.Interop.Word {
 		// False after any change.
 		public bool Saved { get; set; }
 
-		// Stand-in: true while the document is protected (Protect/Unprotect).
-		public bool ProtectionOn {
-			get { return isProtected; }
-		}
-
 		public Microsoft.Office.Core.DocumentProperties BuiltInDocumentProperties { get; private set; }
 
 		public Microsoft.Office.Core.DocumentProperties CustomDocumentProperties { get; private set; }

@@ -75,7 +75,6 @@ namespace Microsoft.Office.Interop.Word {
 	}
 
 	public enum WdProtectionType {
-		wdNoProtection = -1,
 		wdAllowOnlyReading = 3
 	}
 
