@@ -1,0 +1,298 @@
+// The example that plays Outlook for the add-in: a compose window with the add-in's tab, the Word editor, its right-click menu, the task panes.
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Xml;
+
+using Microsoft.Office.Core;
+
+using Outlook = Microsoft.Office.Interop.Outlook;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace OutlookHost {
+
+	public class ComposeWindow {
+
+		private readonly Dictionary<string, RibbonButton> buttons = new Dictionary<string, RibbonButton>( );
+
+		// Tabs and groups with the control that shows their label.
+		private readonly List<KeyValuePair<XmlElement, Control>> labelled = new List<KeyValuePair<XmlElement, Control>>( );
+
+		private readonly XmlNamespaceManager names;
+
+		private readonly List<ToolStripItem> contextMenuItems = new List<ToolStripItem>( );
+
+		internal ComposeWindow( Host host, Outlook.Inspector inspector ) {
+
+			Host = host;
+			Inspector = inspector;
+			MailItem = (Outlook.MailItem)inspector.CurrentItem;
+			Document = (Word.Document)inspector.WordEditor;
+			names = new XmlNamespaceManager( host.CustomUI.NameTable );
+			names.AddNamespace( "c", Host.CustomUINamespace );
+
+			Form = new Form( );
+			Form.Text = "Untitled - Message";
+			Form.Size = new Size( 1200, 800 );
+			Editor = new WordEditor( Document );
+			Editor.Dock = DockStyle.Fill;
+			Editor.MouseDown += Editor_MouseDown;
+			// Docked from the last: the mail bar on top, the tab below it, the panes at the right
+			// of the editor.
+			Form.Controls.Add( Editor );
+			Form.Controls.Add( BuildTab( ) );
+			Form.Controls.Add( BuildMailBar( ) );
+			Form.Activated += ( sender, e ) => Inspector.Activate( );
+			Form.FormClosing += ( sender, e ) => e.Cancel = !Inspector.Close( );
+			RefreshRibbon( );
+			Inspector.Form = Form;
+		}
+
+		public Host Host { get; private set; }
+
+		public Outlook.Inspector Inspector { get; private set; }
+
+		public Outlook.MailItem MailItem { get; private set; }
+
+		public Word.Document Document { get; private set; }
+
+		public Form Form { get; private set; }
+
+		public WordEditor Editor { get; private set; }
+
+		// The tab's buttons by id.
+		public IDictionary<string, RibbonButton> Buttons {
+			get { return buttons; }
+		}
+
+		// The right-click menu of the last RightClick (null before).
+		public ContextMenuStrip ContextMenu { get; private set; }
+
+		// Send: ItemSend, then the window closes; false when cancelled.
+		public bool Send( ) {
+
+			if ( MailItem.Send( ) ) {
+
+				Form.Close( );
+				return true;
+			}
+			return false;
+		}
+
+		public bool Save( ) {
+
+			return MailItem.Save( );
+		}
+
+		public bool AutoSave( ) {
+
+			return MailItem.AutoSave( );
+		}
+
+		// Close: the inspector's Close, then the window closes; false when cancelled.
+		public bool Close( ) {
+
+			if ( Inspector.Close( ) ) {
+
+				Form.Close( );
+				return true;
+			}
+			return false;
+		}
+
+		// A right-click on the character at this position: the caret moves there unless it is inside
+		// the selection, as in Word; then the menu is built (not shown).
+		public ContextMenuStrip RightClick( int position ) {
+
+			if ( position < Editor.SelectionStart || position >= Editor.SelectionStart + Editor.SelectionLength ) {
+
+				Editor.Select( position, 0 );
+				Editor.PushSelection( );
+			}
+			ContextMenu = BuildContextMenu( );
+			return ContextMenu;
+		}
+
+		// The entries of the add-in's menus in the last right-click menu (empty when hidden).
+		public List<ToolStripItem> ContextMenuItems( ) {
+
+			return new List<ToolStripItem>( contextMenuItems );
+		}
+
+		internal IRibbonControl Control( XmlElement element ) {
+
+			return new RibbonControl( element.GetAttribute( "id" ), element.GetAttribute( "tag" ), Inspector );
+		}
+
+		// The static label or the getLabel callback's.
+		internal string AskLabel( XmlElement element ) {
+
+			if ( element.HasAttribute( "getLabel" ) ) {
+
+				return Host.Call( element.GetAttribute( "getLabel" ), Control( element ) ) as string ?? string.Empty;
+			}
+			return element.GetAttribute( "label" );
+		}
+
+		// The callback's answer, else the static attribute; true without both.
+		internal bool AskBool( XmlElement element, string callback, string attribute ) {
+
+			if ( element.HasAttribute( callback ) ) {
+
+				object answer = Host.Call( element.GetAttribute( callback ), Control( element ) );
+				return answer is bool && (bool)answer;
+			}
+			return element.GetAttribute( attribute ) != "false";
+		}
+
+		// Asks all callbacks of the tab again.
+		internal void RefreshRibbon( ) {
+
+			foreach ( var pair in labelled ) {
+
+				pair.Value.Text = AskLabel( pair.Key );
+			}
+			foreach ( RibbonButton button in buttons.Values ) {
+
+				button.Refresh( );
+			}
+		}
+
+		internal void RefreshIfDirty( ) {
+
+			Editor.RefreshIfDirty( );
+		}
+
+		// The tab from the customUI: a group box with a tool strip per group.
+		private Control BuildTab( ) {
+
+			var tabs = new TabControl( );
+			tabs.Dock = DockStyle.Top;
+			tabs.Height = 120;
+			foreach ( XmlElement tab in Host.CustomUI.SelectNodes( "/c:customUI/c:ribbon/c:tabs/c:tab", names ) ) {
+
+				var page = new TabPage( );
+				labelled.Add( new KeyValuePair<XmlElement, Control>( tab, page ) );
+				var groups = new FlowLayoutPanel( );
+				groups.Dock = DockStyle.Fill;
+				groups.WrapContents = false;
+				page.Controls.Add( groups );
+				foreach ( XmlElement group in tab.SelectNodes( "c:group", names ) ) {
+
+					var box = new GroupBox( );
+					box.AutoSize = true;
+					box.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+					labelled.Add( new KeyValuePair<XmlElement, Control>( group, box ) );
+					var strip = new ToolStrip( );
+					strip.GripStyle = ToolStripGripStyle.Hidden;
+					strip.CanOverflow = false;
+					strip.Dock = DockStyle.Fill;
+					strip.ImageScalingSize = new Size( 32, 32 );
+					box.Controls.Add( strip );
+					foreach ( XmlElement control in group.SelectNodes( "c:button|c:toggleButton", names ) ) {
+
+						var button = new RibbonButton( this, control );
+						buttons[button.Id] = button;
+						strip.Items.Add( button.Item );
+					}
+					groups.Controls.Add( box );
+				}
+				tabs.TabPages.Add( page );
+			}
+			return tabs;
+		}
+
+		private Control BuildMailBar( ) {
+
+			var bar = new ToolStrip( );
+			bar.GripStyle = ToolStripGripStyle.Hidden;
+			bar.Dock = DockStyle.Top;
+			bar.Items.Add( "Send", null, ( sender, e ) => Send( ) );
+			bar.Items.Add( "Save", null, ( sender, e ) => Save( ) );
+			bar.Items.Add( "AutoSave", null, ( sender, e ) => AutoSave( ) );
+			bar.Items.Add( "Close", null, ( sender, e ) => Close( ) );
+			return bar;
+		}
+
+		private void Editor_MouseDown( object sender, MouseEventArgs e ) {
+
+			if ( e.Button == MouseButtons.Right ) {
+
+				RightClick( Editor.GetCharIndexFromPosition( e.Location ) ).Show( Editor, e.Location );
+			}
+		}
+
+		// Word's text menu: the add-in's dynamic menus (getVisible, getLabel, getContent) before Cut,
+		// Copy and Paste.
+		private ContextMenuStrip BuildContextMenu( ) {
+
+			var menu = new ContextMenuStrip( );
+			contextMenuItems.Clear( );
+			foreach ( XmlElement dynamicMenu in Host.CustomUI.SelectNodes( "//c:contextMenu[@idMso='ContextMenuText']/c:dynamicMenu", names ) ) {
+
+				if ( !AskBool( dynamicMenu, "getVisible", "visible" ) ) {
+
+					continue;
+				}
+				var item = new ToolStripMenuItem( AskLabel( dynamicMenu ) );
+				var content = Host.Call( dynamicMenu.GetAttribute( "getContent" ), Control( dynamicMenu ) ) as string;
+				if ( content != null ) {
+
+					var xml = new XmlDocument( );
+					xml.LoadXml( content );
+					AddMenuItems( item.DropDownItems, xml.DocumentElement );
+				}
+				foreach ( ToolStripItem entry in item.DropDownItems ) {
+
+					contextMenuItems.Add( entry );
+				}
+				menu.Items.Add( item );
+			}
+			menu.Items.Add( "Cut", null, ( sender, e ) => Editor.Cut( ) );
+			menu.Items.Add( "Copy", null, ( sender, e ) => Editor.Copy( ) );
+			menu.Items.Add( "Paste", null, ( sender, e ) => Editor.Paste( ) );
+			return menu;
+		}
+
+		// A customUI menu: buttons call their onAction with their id and tag, menus become submenus.
+		private void AddMenuItems( ToolStripItemCollection items, XmlElement menu ) {
+
+			foreach ( XmlNode node in menu.ChildNodes ) {
+
+				var element = node as XmlElement;
+				if ( element == null ) {
+
+					continue;
+				}
+				switch ( element.LocalName ) {
+
+					case "menuSeparator":
+						items.Add( new ToolStripSeparator( ) );
+						break;
+
+					case "menu":
+						var submenu = new ToolStripMenuItem( element.GetAttribute( "label" ) );
+						AddMenuItems( submenu.DropDownItems, element );
+						items.Add( submenu );
+						break;
+
+					case "button":
+						var button = new ToolStripMenuItem( element.GetAttribute( "label" ) );
+						button.Name = element.GetAttribute( "id" );
+						button.Tag = element.GetAttribute( "tag" );
+						button.Enabled = element.GetAttribute( "enabled" ) != "false";
+						string onAction = element.GetAttribute( "onAction" );
+						if ( onAction != string.Empty ) {
+
+							button.Click += ( sender, e ) => {
+								Host.Call( onAction, Control( element ) );
+								Host.RefreshIfInvalidated( );
+							};
+						}
+						items.Add( button );
+						break;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,227 @@
+// The example that plays Outlook for the add-in: the mail's Word editor, a RichTextBox kept equal to the Word document with its markings.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+using Word = Microsoft.Office.Interop.Word;
+
+namespace OutlookHost {
+
+	// Shows the document's text ("\r" as "\n", without the final paragraph mark, so positions are
+	// the same) and formatting; typing goes to the document through Range.Text, caret moves through
+	// Selection.SetRange.
+	public class WordEditor : RichTextBox {
+
+		private readonly Word.Document document;
+
+		private readonly Font underlined;
+
+		// The text shown, as last synchronised with the document.
+		private string shown = string.Empty;
+
+		// The formatting shown per character; null where not known.
+		private List<Word.CharacterFormat?> applied = new List<Word.CharacterFormat?>( );
+
+		// Set while the editor is changed from the document, so that it is not written back.
+		private bool syncing;
+
+		private volatile bool dirty = true;
+
+		internal WordEditor( Word.Document document ) {
+
+			this.document = document;
+			HideSelection = false;
+			DetectUrls = false;
+			Font = new Font( FontFamily.GenericSansSerif, 11f );
+			underlined = new Font( Font, FontStyle.Underline );
+			// May come from any thread: the next turn of the loop redraws.
+			document.Changed += ( sender, e ) => dirty = true;
+		}
+
+		// Sets Word's selection to the editor's.
+		public void PushSelection( ) {
+
+			try {
+
+				document.ActiveWindow.Selection.SetRange( SelectionStart, SelectionStart + SelectionLength );
+			}
+			catch ( Exception e ) {
+
+				// Office ignores what an add-in's event handler throws.
+				Console.Error.WriteLine( "OutlookHost: WindowSelectionChange failed: " + e );
+			}
+		}
+
+		// Redraws from the document when it changed (not while Word's screen updating is off), and
+		// shows Word's selection.
+		internal void RefreshIfDirty( ) {
+
+			if ( IsDisposed || !document.Application.ScreenUpdating ) {
+
+				return;
+			}
+			syncing = true;
+			try {
+
+				if ( dirty ) {
+
+					dirty = false;
+					string text = DocumentText( );
+					if ( text != shown || text != Text ) {
+
+						Text = text;
+						shown = text;
+						applied = new List<Word.CharacterFormat?>( new Word.CharacterFormat?[text.Length] );
+					}
+					ApplyFormats( );
+				}
+				Word.Selection selection = document.ActiveWindow.Selection;
+				int start = Math.Min( selection.Start, shown.Length );
+				int end = Math.Min( selection.End, shown.Length );
+				if ( SelectionStart != start || SelectionLength != end - start ) {
+
+					Select( start, end - start );
+				}
+			}
+			finally {
+
+				syncing = false;
+			}
+		}
+
+		// The user's edit goes to the document: the changed span is found by comparing with the text
+		// shown before (the text after the caret counts as unchanged).
+		protected override void OnTextChanged( EventArgs e ) {
+
+			base.OnTextChanged( e );
+			string now = Text;
+			if ( syncing || now == shown ) {
+
+				return;
+			}
+			string before = shown;
+			int common = Math.Min( before.Length, now.Length );
+			int suffix = 0;
+			int limit = Math.Min( common, now.Length - SelectionStart );
+			while ( suffix < limit && before[before.Length - 1 - suffix] == now[now.Length - 1 - suffix] ) {
+
+				suffix++;
+			}
+			int prefix = 0;
+			while ( prefix < common - suffix && before[prefix] == now[prefix] ) {
+
+				prefix++;
+			}
+			while ( suffix < common - prefix && before[before.Length - 1 - suffix] == now[now.Length - 1 - suffix] ) {
+
+				suffix++;
+			}
+			int end = before.Length - suffix;
+			string inserted = now.Substring( prefix, now.Length - suffix - prefix );
+			shown = now;
+			applied.RemoveRange( prefix, end - prefix );
+			applied.InsertRange( prefix, new Word.CharacterFormat?[inserted.Length] );
+			try {
+
+				document.Range( prefix, end ).Text = inserted;
+			}
+			catch ( COMException ) {
+
+				// Protected: the next redraw puts the document's text back.
+				shown = null;
+				dirty = true;
+			}
+			PushSelection( );
+		}
+
+		protected override void OnSelectionChanged( EventArgs e ) {
+
+			base.OnSelectionChanged( e );
+			if ( !syncing && Text == shown ) {
+
+				PushSelection( );
+			}
+		}
+
+		protected override void OnMouseUp( MouseEventArgs mevent ) {
+
+			base.OnMouseUp( mevent );
+			if ( !syncing && Text == shown ) {
+
+				PushSelection( );
+			}
+		}
+
+		protected override void OnKeyUp( KeyEventArgs e ) {
+
+			base.OnKeyUp( e );
+			if ( !syncing && Text == shown ) {
+
+				PushSelection( );
+			}
+		}
+
+		private string DocumentText( ) {
+
+			string text = document.Content.Text ?? string.Empty;
+			if ( text.EndsWith( "\r" ) ) {
+
+				text = text.Substring( 0, text.Length - 1 );
+			}
+			return text.Replace( '\r', '\n' ).Replace( '\v', '\n' );
+		}
+
+		// Draws each run of characters whose formatting changed: underline in the underline colour,
+		// the font colour, the highlight as background.
+		private void ApplyFormats( ) {
+
+			int length = shown.Length;
+			int i = 0;
+			while ( i < length ) {
+
+				Word.CharacterFormat format = document.GetCharacterFormat( i );
+				if ( format.Equals( applied[i] ) ) {
+
+					i++;
+					continue;
+				}
+				int j = i + 1;
+				while ( j < length && document.GetCharacterFormat( j ).Equals( format ) && !format.Equals( applied[j] ) ) {
+
+					j++;
+				}
+				Select( i, j - i );
+				bool underline = format.Underline != Word.WdUnderline.wdUnderlineNone;
+				SelectionFont = underline ? underlined : Font;
+				Word.WdColor color = underline && format.UnderlineColor != Word.WdColor.wdColorAutomatic ? format.UnderlineColor : format.Color;
+				SelectionColor = color == Word.WdColor.wdColorAutomatic ? ForeColor : ToColor( color );
+				SelectionBackColor = format.Highlight == Word.WdColorIndex.wdAuto ? BackColor : HighlightColor( format.Highlight );
+				for ( int k = i; k < j; k++ ) {
+
+					applied[k] = format;
+				}
+				i = j;
+			}
+		}
+
+		// WdColor is R + G*256 + B*65536.
+		private static Color ToColor( Word.WdColor color ) {
+
+			int value = (int)color;
+			return Color.FromArgb( value & 0xFF, ( value >> 8 ) & 0xFF, ( value >> 16 ) & 0xFF );
+		}
+
+		// "wdColor" + the index's name is its colour.
+		private static Color HighlightColor( Word.WdColorIndex index ) {
+
+			Word.WdColor color;
+			if ( Enum.TryParse( "wdColor" + index, out color ) ) {
+
+				return ToColor( color );
+			}
+			return Color.Yellow;
+		}
+	}
+}
