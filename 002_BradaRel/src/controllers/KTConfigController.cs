@@ -19,6 +19,11 @@ namespace BradaRel.controllers
         internal const string PROXY_CONFIG_DEFAULT = "proxy-default";
         internal const string AZURE_CONFIG_DEFAULT = "azure-default";
 
+        // Mono's ConfigurationManager reads only the application's config file, never the user's
+        // user.config, so there the user section is read from the roaming config and kept until
+        // the section is refreshed.
+        private static KTConfiguration roamingUserConfig;
+
         /// <summary>
         /// Shared by the whole process and set only by loadConfigResponse.
         /// </summary>
@@ -126,7 +131,8 @@ namespace BradaRel.controllers
             {
                 // This returns null when there is no kt-user section, which callers have to
                 // handle.
-                KTConfiguration result = ConfigurationManager.GetSection(KT_CONFIG_USER) as KTConfiguration;
+                KTConfiguration result = ConfigurationManager.GetSection(KT_CONFIG_USER) as KTConfiguration
+                    ?? (roamingUserConfig ?? (roamingUserConfig = openRoamingConfig().GetSection(KT_CONFIG_USER) as KTConfiguration));
                 if (result != null)
                 {
                     return result;
@@ -237,6 +243,7 @@ namespace BradaRel.controllers
                 existingKTConfig.SettingsUpdateDateTime = DateTime.Now;
                 config.Save(ConfigurationSaveMode.Modified);
                 ConfigurationManager.RefreshSection(KT_CONFIG_USER);
+                roamingUserConfig = null;
             }
             catch (ConfigurationErrorsException e)
             {
@@ -272,6 +279,7 @@ namespace BradaRel.controllers
                     // save updated configuration           
                     config.Save(ConfigurationSaveMode.Full);
                     ConfigurationManager.RefreshSection(KT_CONFIG_USER);
+                    roamingUserConfig = null;
 
                     // The section is read again through ConfigurationManager after the refresh, so
                     // the controller gets the saved values.
@@ -522,6 +530,7 @@ namespace BradaRel.controllers
             // ConfigurationManager caches sections. Without this refresh, GetConfiguration would
             // go on returning the values from before the save.
             ConfigurationManager.RefreshSection(KT_CONFIG_USER);
+            roamingUserConfig = null;
 
             KTConfiguration ktConfig = GetConfiguration();
             log.InfoFormat("InitKtConfig: sessionId = {0}", ktConfig.SessionId);
