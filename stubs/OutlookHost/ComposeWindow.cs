@@ -156,6 +156,15 @@ namespace OutlookHost {
 
 				button.Refresh( );
 			}
+			// A group is as wide as its buttons or its label.
+			foreach ( var pair in labelled ) {
+
+				if ( pair.Value is GroupBox ) {
+
+					int buttonsWidth = pair.Value.Controls[0].GetPreferredSize( Size.Empty ).Width;
+					pair.Value.Width = System.Math.Max( buttonsWidth, TextRenderer.MeasureText( pair.Value.Text, pair.Value.Font ).Width ) + 16;
+				}
+			}
 		}
 
 		internal void RefreshIfDirty( ) {
@@ -180,8 +189,7 @@ namespace OutlookHost {
 				foreach ( XmlElement group in tab.SelectNodes( "c:group", names ) ) {
 
 					var box = new GroupBox( );
-					box.AutoSize = true;
-					box.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+					box.Height = 88;
 					labelled.Add( new KeyValuePair<XmlElement, Control>( group, box ) );
 					var strip = new ToolStrip( );
 					strip.GripStyle = ToolStripGripStyle.Hidden;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -34,7 +35,8 @@ namespace OutlookHost {
 			this.document = document;
 			HideSelection = false;
 			DetectUrls = false;
-			Font = new Font( FontFamily.GenericSansSerif, 11f );
+			// Mono (libgdiplus) drew no underline at 11 points.
+			Font = new Font( FontFamily.GenericSansSerif, 12f );
 			underlined = new Font( Font, FontStyle.Underline );
 			// May come from any thread: the next turn of the loop redraws.
 			document.Changed += ( sender, e ) => dirty = true;
@@ -197,13 +199,37 @@ namespace OutlookHost {
 				SelectionFont = underline ? underlined : Font;
 				Word.WdColor color = underline && format.UnderlineColor != Word.WdColor.wdColorAutomatic ? format.UnderlineColor : format.Color;
 				SelectionColor = color == Word.WdColor.wdColorAutomatic ? ForeColor : ToColor( color );
-				SelectionBackColor = format.Highlight == Word.WdColorIndex.wdAuto ? BackColor : HighlightColor( format.Highlight );
+				SetSelectionBackColor( format.Highlight == Word.WdColorIndex.wdAuto ? Color.Empty : HighlightColor( format.Highlight ) );
 				for ( int k = i; k < j; k++ ) {
 
 					applied[k] = format;
 				}
 				i = j;
 			}
+		}
+
+		// Mono's SelectionBackColor only keeps the value; there its document's FormatText draws it.
+		private void SetSelectionBackColor( Color color ) {
+
+			SelectionBackColor = color.IsEmpty ? BackColor : color;
+			if ( Type.GetType( "Mono.Runtime" ) == null ) {
+
+				return;
+			}
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+			object text = typeof( TextBoxBase ).GetField( "document", flags ).GetValue( this );
+			Type type = text.GetType( );
+			object start = type.GetField( "selection_start", flags ).GetValue( text );
+			object end = type.GetField( "selection_end", flags ).GetValue( text );
+			Type marker = start.GetType( );
+			FieldInfo line = marker.GetField( "line", flags );
+			FieldInfo pos = marker.GetField( "pos", flags );
+			Type specified = type.Assembly.GetType( "System.Windows.Forms.FormatSpecified" );
+			MethodInfo format = type.GetMethod( "FormatText", flags, null,
+				new[] { line.FieldType, typeof( int ), line.FieldType, typeof( int ), typeof( Font ), typeof( Color ), typeof( Color ), specified }, null );
+			format.Invoke( text, new object[] {
+				line.GetValue( start ), (int)pos.GetValue( start ) + 1, line.GetValue( end ), (int)pos.GetValue( end ) + 1,
+				null, Color.Empty, color, Enum.Parse( specified, "BackColor" ) } );
 		}
 
 		// WdColor is R + G*256 + B*65536.

@@ -601,7 +601,7 @@ namespace BradaRel.controllers
                     // The remark is posted to the dispatcher captured at construction, so it runs
                     // after the save event returns. Document and panel are captured first, so
                     // later changes to Items do not affect it.
-                    UserDispatcher.BeginInvoke((Action)delegate
+                    UserDispatcher.BeginInvoke(DispatcherPriority.Normal, (Action)delegate
                     {
                         RemarkFunction?.Invoke(document, panel);
                     });

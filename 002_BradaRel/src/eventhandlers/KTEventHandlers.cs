@@ -906,7 +906,7 @@ namespace BradaRel.eventhandlers
                         log.Info("EVENT: Visibility of panel changed - force reopen");
 
                         // Needed because the full closing of the panel needs to be processed before reopening can take place
-                        System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() => 
+                        System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => 
                         {
                             pane.Visible = true; 
                         }));

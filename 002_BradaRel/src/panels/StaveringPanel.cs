@@ -16,6 +16,7 @@ namespace BradaRel.panels
     {
         private bool _EvaluationInProgress;
         private List<int> CheckedRowIndexes = new List<int>();
+        private bool settingProblemOverviewChecks;
 
         public StaveringPanel() : base()
         {
@@ -172,9 +173,23 @@ namespace BradaRel.panels
         public override void SetProblemOverviewChecked(bool itemsChecked, bool force = false)
         {
             log.DebugFormat("SetProblemOverviewChecked - {0}", itemsChecked);
-            foreach (ListViewItem lvi in problemOverview.Items)
+            // Setting a row raises ItemCheck before the row changes, and unticking the last row
+            // makes that handler call this method again for the same row.
+            if (settingProblemOverviewChecks)
             {
-                lvi.Checked = itemsChecked;
+                return;
+            }
+            settingProblemOverviewChecks = true;
+            try
+            {
+                foreach (ListViewItem lvi in problemOverview.Items)
+                {
+                    lvi.Checked = itemsChecked;
+                }
+            }
+            finally
+            {
+                settingProblemOverviewChecks = false;
             }
             if(!itemsChecked)
             {

@@ -631,7 +631,7 @@ namespace BradaRel.controllers.meetlat
         protected override void SaveHandler_AfterSaveEvent(Microsoft.Office.Interop.Word.Document doc, bool isClosed, string originalDocId)
         {
             log.InfoFormat("EVENT: SaveHandler_AfterSaveEvent - document: {0}", doc.FullName);
-            UserDispatcher.BeginInvoke(new Action(delegate { KTMeetlatWordAddInController.Instance.ChangeToTorbeRelCurrentDocument(); }));
+            UserDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(delegate { KTMeetlatWordAddInController.Instance.ChangeToTorbeRelCurrentDocument(); }));
         }
     }
 }

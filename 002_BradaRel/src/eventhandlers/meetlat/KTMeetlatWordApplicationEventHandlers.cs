@@ -30,7 +30,7 @@ namespace BradaRel.eventhandlers.meetlat
                     {
                         log.Info("EVENT: Meetlat panel closed - back to the normal check");
                         // The closing must be processed before changeMode shows the other pane.
-                        System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
+                        System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
                         {
                             controller.ChangeToTorbeRelCurrentDocument();
                         }));
