@@ -105,6 +105,11 @@ namespace Microsoft.Office.Tools {
 			if ( fill >= 0 ) {
 				form.Controls.SetChildIndex( panel, fill + 1 );
 			}
+			// Office gives the pane's control its window at once, shown or not.
+			if ( form.IsHandleCreated ) {
+				IntPtr handle = panel.Handle;
+				handle = Control.Handle;
+			}
 		}
 
 		internal void Undock( ) {

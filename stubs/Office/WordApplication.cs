@@ -12,23 +12,47 @@ namespace Microsoft.Office.Interop.Word {
 
 	public delegate void ApplicationEvents4_DocumentBeforeSaveEventHandler( Document Doc, ref bool SaveAsUI, ref bool Cancel );
 
+	public delegate void ApplicationEvents4_DocumentBeforeCloseEventHandler( Document Doc, ref bool Cancel );
+
+	public delegate void ApplicationEvents4_DocumentChangeEventHandler( );
+
+	public delegate void ApplicationEvents4_DocumentOpenEventHandler( Document Doc );
+
+	public delegate void ApplicationEvents4_NewDocumentEventHandler( Document Doc );
+
+	public delegate void ApplicationEvents4_WindowActivateEventHandler( Document Doc, Window Wn );
+
 	public class Application {
 
 		private Window activeWindow;
 
 		public Application( ) {
-			Documents = new Documents( );
+			Documents = new Documents( this );
 			Windows = new Windows( );
 			System = new System( );
 			UndoRecord = new UndoRecord( );
 			Options = new Options( );
-			Dialogs = new Dialogs( );
+			Dialogs = new Dialogs( this );
 			ScreenUpdating = true;
 		}
 
 		public event ApplicationEvents4_WindowSelectionChangeEventHandler WindowSelectionChange;
 
 		public event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
+
+		public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
+
+		public event ApplicationEvents4_DocumentChangeEventHandler DocumentChange;
+
+		public event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
+
+		public event ApplicationEvents4_NewDocumentEventHandler NewDocument;
+
+		public event ApplicationEvents4_WindowActivateEventHandler WindowActivate;
+
+		// Stand-in: raised when Documents.Add or Open made a window, before Word's events, so that
+		// a host can show it (set Window.Form) first, as Word's windows exist before any event.
+		public event global::System.Action<Window> WindowCreated;
 
 		public string Name {
 			get { return "Microsoft Word"; }
@@ -43,6 +67,9 @@ namespace Microsoft.Office.Interop.Word {
 		}
 
 		public Documents Documents { get; private set; }
+
+		// Stand-in: Documents.Add names new documents Document1, Document2, ...
+		internal int NewDocumentCount { get; set; }
 
 		public Windows Windows { get; private set; }
 
@@ -72,6 +99,10 @@ namespace Microsoft.Office.Interop.Word {
 			}
 		}
 
+		internal Window ActiveWindowOrNull {
+			get { return activeWindow; }
+		}
+
 		// The selection in the active window, or null when no document is open.
 		public Selection Selection {
 			get { return activeWindow != null ? activeWindow.Selection : null; }
@@ -90,6 +121,78 @@ namespace Microsoft.Office.Interop.Word {
 			}
 		}
 
+		// Stand-in: Word's AutoRecover timer went off: unless AutoRecover is off (SaveInterval 0),
+		// every changed document that has been saved before gets a recovery copy beside it
+		// ("AutoRecovery save of <name>.asd"), announced by DocumentBeforeSave; the document stays
+		// unsaved.
+		public void AutoRecover( ) {
+			if ( Options.SaveInterval <= 0 ) {
+				return;
+			}
+			foreach ( Document document in Documents ) {
+				if ( !document.Saved && document.Path != string.Empty ) {
+					string name = global::System.IO.Path.GetFileNameWithoutExtension( document.Name );
+					document.SaveCopy( global::System.IO.Path.Combine( document.Path, "AutoRecovery save of " + name + ".asd" ) );
+				}
+			}
+		}
+
+		// False when a handler cancelled.
+		internal bool RaiseDocumentBeforeSave( Document document, bool saveAsUI ) {
+			bool cancel = false;
+			var handler = DocumentBeforeSave;
+			if ( handler != null ) {
+				handler( document, ref saveAsUI, ref cancel );
+			}
+			return !cancel;
+		}
+
+		// False when a handler cancelled.
+		internal bool RaiseDocumentBeforeClose( Document document ) {
+			bool cancel = false;
+			var handler = DocumentBeforeClose;
+			if ( handler != null ) {
+				handler( document, ref cancel );
+			}
+			return !cancel;
+		}
+
+		// A document of Documents.Add or Open: its window is shown, then DocumentOpen or
+		// NewDocument, then it is activated.
+		internal void Opened( Document document, bool isNew ) {
+			var created = WindowCreated;
+			if ( created != null ) {
+				created( document.ActiveWindow );
+			}
+			if ( isNew ) {
+				var handler = NewDocument;
+				if ( handler != null ) {
+					handler( document );
+				}
+			}
+			else {
+				var handler = DocumentOpen;
+				if ( handler != null ) {
+					handler( document );
+				}
+			}
+			document.ActiveWindow.Activate( );
+		}
+
+		// The active window changed (or its document closed): WindowActivate, then DocumentChange.
+		internal void Activated( Window window ) {
+			if ( window != null ) {
+				var activate = WindowActivate;
+				if ( activate != null ) {
+					activate( window.Document, window );
+				}
+			}
+			var change = DocumentChange;
+			if ( change != null ) {
+				change( );
+			}
+		}
+
 		internal void Closed( Document document ) {
 			Documents.Remove( document );
 			Windows.Remove( document.ActiveWindow );
@@ -103,12 +206,34 @@ namespace Microsoft.Office.Interop.Word {
 
 		private readonly List<Document> documents = new List<Document>( );
 
+		private readonly Application application;
+
+		internal Documents( Application application ) {
+			this.application = application;
+		}
+
 		public int Count {
 			get { return documents.Count; }
 		}
 
 		public IEnumerator GetEnumerator( ) {
 			return documents.ToList( ).GetEnumerator( );
+		}
+
+		// A new empty document "DocumentN", not saved anywhere yet.
+		public Document Add( object Template = null, object NewTemplate = null, object DocumentType = null, object Visible = null ) {
+			application.NewDocumentCount++;
+			var document = new Document( application, "Document" + application.NewDocumentCount, string.Empty );
+			application.Opened( document, true );
+			return document;
+		}
+
+		// Opens a text file (the stand-in reads only plain text) as a document.
+		public Document Open( object FileName ) {
+			string path = global::System.IO.Path.GetFullPath( (string)FileName );
+			var document = new Document( application, path, global::System.IO.File.ReadAllText( path ) );
+			application.Opened( document, false );
+			return document;
 		}
 
 		internal void Add( Document document ) {
@@ -180,8 +305,14 @@ namespace Microsoft.Office.Interop.Word {
 			get { return panes; }
 		}
 
+		// Makes this the active window; a change raises WindowActivate and DocumentChange.
 		public void Activate( ) {
-			Document.Application.ActiveWindow = this;
+			Application application = Document.Application;
+			if ( application.ActiveWindowOrNull == this ) {
+				return;
+			}
+			application.ActiveWindow = this;
+			application.Activated( this );
 		}
 
 		public void ScrollIntoView( object obj, object Start = null ) {
@@ -258,6 +389,12 @@ namespace Microsoft.Office.Interop.Word {
 
 	public class Options {
 
+		// Word's default: AutoRecover every 10 minutes.
+		public Options( ) {
+			SaveInterval = 10;
+		}
+
+		// Minutes between AutoRecover saves; 0 is off.
 		public int SaveInterval { get; set; }
 	}
 
@@ -294,36 +431,6 @@ namespace Microsoft.Office.Interop.Word {
 			if ( depth == 0 ) {
 				CustomRecordName = null;
 			}
-		}
-	}
-
-	public class Dialogs {
-
-		private readonly Dictionary<WdWordDialog, Dialog> dialogs = new Dictionary<WdWordDialog, Dialog>( );
-
-		public Dialog this[WdWordDialog Index] {
-			get {
-				Dialog dialog;
-				if ( !dialogs.TryGetValue( Index, out dialog ) ) {
-					dialog = new Dialog( );
-					dialogs[Index] = dialog;
-				}
-				return dialog;
-			}
-		}
-	}
-
-	// A dialog that is never shown: Show() answers Cancel (0).
-	public class Dialog {
-
-		public Dialog( ) {
-			Name = "Document1.docx";
-		}
-
-		public string Name { get; set; }
-
-		public int Show( object TimeOut = null ) {
-			return 0;
 		}
 	}
 }

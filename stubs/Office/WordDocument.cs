@@ -80,6 +80,14 @@ namespace Microsoft.Office.Interop.Word {
 			}
 		}
 
+		// The folder of the file, empty while the document was never saved.
+		public string Path {
+			get {
+				int slash = FullName.LastIndexOfAny( new[] { '/', '\\' } );
+				return slash < 0 ? string.Empty : FullName.Substring( 0, slash );
+			}
+		}
+
 		public bool AutoSaveOn { get; set; }
 
 		// False after any change.
@@ -136,6 +144,62 @@ namespace Microsoft.Office.Interop.Word {
 				throw new COMException( "The document is not protected." );
 			}
 			isProtected = false;
+		}
+
+		// A document never saved shows the Save As dialog; otherwise DocumentBeforeSave, then the
+		// file is written (see WordFile) and the document counts as saved.
+		public void Save( ) {
+			if ( Path == string.Empty ) {
+				Application.Dialogs[WdWordDialog.wdDialogFileSaveAs].Show( );
+				return;
+			}
+			if ( Application.RaiseDocumentBeforeSave( this, false ) ) {
+				WordFile.Write( this, FullName );
+				Saved = true;
+			}
+		}
+
+		// DocumentBeforeClose (which may cancel), then the document and its window are gone and
+		// the next window, if any, is active; DocumentChange follows, as in Word. Unsaved changes
+		// are dropped.
+		public void Close( object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null ) {
+			if ( !Application.RaiseDocumentBeforeClose( this ) ) {
+				return;
+			}
+			bool wasActive = Application.ActiveWindowOrNull == ActiveWindow;
+			Application.Closed( this );
+			if ( wasActive ) {
+				Window next = null;
+				foreach ( Window window in Application.Windows ) {
+					next = window;
+				}
+				if ( next != null ) {
+					next.Activate( );
+				}
+				else {
+					Application.Activated( null );
+				}
+			}
+		}
+
+		// Save As: DocumentBeforeSave with SaveAsUI, then the file is written and the document
+		// takes its name.
+		internal bool SaveAs( string fileName ) {
+			if ( !Application.RaiseDocumentBeforeSave( this, true ) ) {
+				return false;
+			}
+			WordFile.Write( this, fileName );
+			FullName = fileName;
+			Saved = true;
+			return true;
+		}
+
+		// An AutoRecover copy: DocumentBeforeSave, then the copy is written; the document stays as
+		// it is (unsaved).
+		internal void SaveCopy( string fileName ) {
+			if ( Application.RaiseDocumentBeforeSave( this, false ) ) {
+				WordFile.Write( this, fileName );
+			}
 		}
 
 		// Stand-in: the formatting of the character at a position.

@@ -34,7 +34,7 @@ namespace OutlookHost {
 			Form = new Form( );
 			Form.Text = "Untitled - Message";
 			Form.Size = new Size( 1200, 800 );
-			Editor = new WordEditor( Document );
+			Editor = new Word.WordEditor( Document );
 			Editor.Dock = DockStyle.Fill;
 			Editor.MouseDown += Editor_MouseDown;
 			// Docked from the last: the mail bar on top, the tab below it, the panes at the right
@@ -58,7 +58,7 @@ namespace OutlookHost {
 
 		public Form Form { get; private set; }
 
-		public WordEditor Editor { get; private set; }
+		public Word.WordEditor Editor { get; private set; }
 
 		// The tab's buttons by id.
 		public IDictionary<string, RibbonButton> Buttons {

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using System.Windows.Threading;
 using System.Xml;
 
 using Microsoft.Office.Core;
+using Microsoft.Office.Tools;
 using Microsoft.Office.Tools.Outlook;
 
 using StaveringshifkerOutlook;
@@ -99,21 +99,7 @@ namespace OutlookHost {
 		// time is up; true when it holds.
 		public bool Pump( Func<bool> until, int timeoutMs ) {
 
-			DateTime end = DateTime.Now.AddMilliseconds( timeoutMs );
-			while ( true ) {
-
-				Application.DoEvents( );
-				Tick( );
-				if ( until( ) ) {
-
-					return true;
-				}
-				if ( DateTime.Now > end ) {
-
-					return false;
-				}
-				Thread.Sleep( 10 );
-			}
+			return MessageLoop.Pump( until, timeoutMs, Tick );
 		}
 
 		// Closes the compose windows, then the add-in's Shutdown.
@@ -181,9 +167,7 @@ namespace OutlookHost {
 			ticking = true;
 			try {
 
-				var frame = new DispatcherFrame( );
-				Dispatcher.CurrentDispatcher.BeginInvoke( DispatcherPriority.Background, new Action( ( ) => frame.Continue = false ) );
-				Dispatcher.PushFrame( frame );
+				MessageLoop.RunDispatcherQueue( );
 				RefreshIfInvalidated( );
 				foreach ( ComposeWindow window in windows.ToArray( ) ) {
 

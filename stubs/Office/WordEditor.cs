@@ -1,4 +1,4 @@
-// The example that plays Outlook for the add-in: the mail's Word editor, a RichTextBox kept equal to the Word document with its markings.
+// Stand-in of Word's document view (part of the Word stand-in, drawn by a host): a RichTextBox kept equal to the Word document with its markings.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -6,38 +6,36 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using Word = Microsoft.Office.Interop.Word;
-
-namespace OutlookHost {
+namespace Microsoft.Office.Interop.Word {
 
 	// Shows the document's text ("\r" as "\n", without the final paragraph mark, so positions are
 	// the same) and formatting; typing goes to the document through Range.Text, caret moves through
 	// Selection.SetRange.
 	public class WordEditor : RichTextBox {
 
-		private readonly Word.Document document;
+		private readonly Document document;
 
-		private readonly Font underlined;
+		private readonly global::System.Drawing.Font underlined;
 
 		// The text shown, as last synchronised with the document.
 		private string shown = string.Empty;
 
 		// The formatting shown per character; null where not known.
-		private List<Word.CharacterFormat?> applied = new List<Word.CharacterFormat?>( );
+		private List<CharacterFormat?> applied = new List<CharacterFormat?>( );
 
 		// Set while the editor is changed from the document, so that it is not written back.
 		private bool syncing;
 
 		private volatile bool dirty = true;
 
-		internal WordEditor( Word.Document document ) {
+		public WordEditor( Document document ) {
 
 			this.document = document;
 			HideSelection = false;
 			DetectUrls = false;
 			// Mono (libgdiplus) drew no underline at 11 points.
-			Font = new Font( FontFamily.GenericSansSerif, 12f );
-			underlined = new Font( Font, FontStyle.Underline );
+			Font = new global::System.Drawing.Font( FontFamily.GenericSansSerif, 12f );
+			underlined = new global::System.Drawing.Font( Font, FontStyle.Underline );
 			// May come from any thread: the next turn of the loop redraws.
 			document.Changed += ( sender, e ) => dirty = true;
 		}
@@ -52,13 +50,13 @@ namespace OutlookHost {
 			catch ( Exception e ) {
 
 				// Office ignores what an add-in's event handler throws.
-				Console.Error.WriteLine( "OutlookHost: WindowSelectionChange failed: " + e );
+				Console.Error.WriteLine( "Word: WindowSelectionChange failed: " + e );
 			}
 		}
 
 		// Redraws from the document when it changed (not while Word's screen updating is off), and
 		// shows Word's selection.
-		internal void RefreshIfDirty( ) {
+		public void RefreshIfDirty( ) {
 
 			if ( IsDisposed || !document.Application.ScreenUpdating ) {
 
@@ -75,11 +73,11 @@ namespace OutlookHost {
 
 						Text = text;
 						shown = text;
-						applied = new List<Word.CharacterFormat?>( new Word.CharacterFormat?[text.Length] );
+						applied = new List<CharacterFormat?>( new CharacterFormat?[text.Length] );
 					}
 					ApplyFormats( );
 				}
-				Word.Selection selection = document.ActiveWindow.Selection;
+				Selection selection = document.ActiveWindow.Selection;
 				int start = Math.Min( selection.Start, shown.Length );
 				int end = Math.Min( selection.End, shown.Length );
 				if ( SelectionStart != start || SelectionLength != end - start ) {
@@ -124,7 +122,7 @@ namespace OutlookHost {
 			string inserted = now.Substring( prefix, now.Length - suffix - prefix );
 			shown = now;
 			applied.RemoveRange( prefix, end - prefix );
-			applied.InsertRange( prefix, new Word.CharacterFormat?[inserted.Length] );
+			applied.InsertRange( prefix, new CharacterFormat?[inserted.Length] );
 			try {
 
 				document.Range( prefix, end ).Text = inserted;
@@ -183,7 +181,7 @@ namespace OutlookHost {
 			int i = 0;
 			while ( i < length ) {
 
-				Word.CharacterFormat format = document.GetCharacterFormat( i );
+				CharacterFormat format = document.GetCharacterFormat( i );
 				if ( format.Equals( applied[i] ) ) {
 
 					i++;
@@ -195,11 +193,11 @@ namespace OutlookHost {
 					j++;
 				}
 				Select( i, j - i );
-				bool underline = format.Underline != Word.WdUnderline.wdUnderlineNone;
+				bool underline = format.Underline != WdUnderline.wdUnderlineNone;
 				SelectionFont = underline ? underlined : Font;
-				Word.WdColor color = underline && format.UnderlineColor != Word.WdColor.wdColorAutomatic ? format.UnderlineColor : format.Color;
-				SelectionColor = color == Word.WdColor.wdColorAutomatic ? ForeColor : ToColor( color );
-				SetSelectionBackColor( format.Highlight == Word.WdColorIndex.wdAuto ? Color.Empty : HighlightColor( format.Highlight ) );
+				WdColor color = underline && format.UnderlineColor != WdColor.wdColorAutomatic ? format.UnderlineColor : format.Color;
+				SelectionColor = color == WdColor.wdColorAutomatic ? ForeColor : ToColor( color );
+				SetSelectionBackColor( format.Highlight == WdColorIndex.wdAuto ? Color.Empty : HighlightColor( format.Highlight ) );
 				for ( int k = i; k < j; k++ ) {
 
 					applied[k] = format;
@@ -226,23 +224,23 @@ namespace OutlookHost {
 			FieldInfo pos = marker.GetField( "pos", flags );
 			Type specified = type.Assembly.GetType( "System.Windows.Forms.FormatSpecified" );
 			MethodInfo format = type.GetMethod( "FormatText", flags, null,
-				new[] { line.FieldType, typeof( int ), line.FieldType, typeof( int ), typeof( Font ), typeof( Color ), typeof( Color ), specified }, null );
+				new[] { line.FieldType, typeof( int ), line.FieldType, typeof( int ), typeof( global::System.Drawing.Font ), typeof( Color ), typeof( Color ), specified }, null );
 			format.Invoke( text, new object[] {
 				line.GetValue( start ), (int)pos.GetValue( start ) + 1, line.GetValue( end ), (int)pos.GetValue( end ) + 1,
 				null, Color.Empty, color, Enum.Parse( specified, "BackColor" ) } );
 		}
 
 		// WdColor is R + G*256 + B*65536.
-		private static Color ToColor( Word.WdColor color ) {
+		private static Color ToColor( WdColor color ) {
 
 			int value = (int)color;
 			return Color.FromArgb( value & 0xFF, ( value >> 8 ) & 0xFF, ( value >> 16 ) & 0xFF );
 		}
 
 		// "wdColor" + the index's name is its colour.
-		private static Color HighlightColor( Word.WdColorIndex index ) {
+		private static Color HighlightColor( WdColorIndex index ) {
 
-			Word.WdColor color;
+			WdColor color;
 			if ( Enum.TryParse( "wdColor" + index, out color ) ) {
 
 				return ToColor( color );

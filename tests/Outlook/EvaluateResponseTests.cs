@@ -12,6 +12,7 @@ using Xunit;
 namespace Tests {
 
 	// The check response as the server sends it, read into annotations with their alternatives.
+	[Collection( "Outlook" )]
 	public class EvaluateResponseTests {
 
 		private const string Response = @"<?xml version=""1.0"" encoding=""utf-8""?>
@@ -37,11 +38,6 @@ namespace Tests {
 		<assignment><assignmentType>problem-sizes</assignmentType><labels><label><name>STAVERING</name><score>0.25</score><comment>false</comment></label></labels></assignment>
 	</assignments>
 </ms-document-response>";
-
-		public EvaluateResponseTests( ) {
-
-			KTConfigController.Init( @"HKEY_LOCAL_MACHINE\Software\Tests", "InstallDateTime" );
-		}
 
 		[Fact]
 		public void ResponseBecomesAnnotationsOfConfiguredTypesWithOrderedAlternatives( ) {

@@ -1,0 +1,287 @@
+// The example that plays Word for the library: a document window with the add-in's buttons, Word's own (save, AutoRecover, close), the document view, its right-click menu and the task panes.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Xml;
+
+using BradaRel.forms;
+
+using Microsoft.Office.Core;
+
+using Word = Microsoft.Office.Interop.Word;
+
+namespace WordHost {
+
+	public class DocumentWindow {
+
+		private const string CustomUINamespace = "http://schemas.microsoft.com/office/2009/07/customui";
+
+		private readonly Host host;
+
+		private readonly Dictionary<string, ToolStripButton> buttons = new Dictionary<string, ToolStripButton>( );
+
+		// The add-in's buttons that ask whether they are enabled.
+		private readonly Dictionary<ToolStripButton, Func<bool>> enabledWhen = new Dictionary<ToolStripButton, Func<bool>>( );
+
+		private readonly List<ToolStripItem> contextMenuItems = new List<ToolStripItem>( );
+
+		private bool closed;
+
+		internal DocumentWindow( Host host, Word.Window window ) {
+
+			this.host = host;
+			Window = window;
+			Document = window.Document;
+
+			Form = new Form( );
+			Form.Size = new Size( 1200, 800 );
+			Editor = new Word.WordEditor( Document );
+			Editor.Dock = DockStyle.Fill;
+			Editor.MouseDown += Editor_MouseDown;
+			// Docked from the last: Word's bar on top, the add-in's below it, the panes at the right
+			// of the document.
+			Form.Controls.Add( Editor );
+			Form.Controls.Add( BuildAddInBar( ) );
+			Form.Controls.Add( BuildWordBar( ) );
+			Form.HandleCreated += ( sender, e ) => Window.Hwnd = Form.Handle.ToInt32( );
+			Form.Activated += ( sender, e ) => Window.Activate( );
+			Form.FormClosing += ( sender, e ) => CloseDocument( );
+			Window.Form = Form;
+			RefreshRibbon( );
+			RefreshIfDirty( );
+		}
+
+		public Word.Window Window { get; private set; }
+
+		public Word.Document Document { get; private set; }
+
+		public Form Form { get; private set; }
+
+		public Word.WordEditor Editor { get; private set; }
+
+		// The buttons by id: the add-in's (btnCheck, btnClear, btnSaveWithMarkings, btnPanel,
+		// btnStartMeetlat, btnStopMeetlat, btnWordList, btnAbout, btnDiagnostics, btnConnection)
+		// and Word's (Save, SaveAs, AutoRecover, Close).
+		public IDictionary<string, ToolStripButton> Buttons {
+			get { return buttons; }
+		}
+
+		// Word's AutoRecover interval in minutes (Options.SaveInterval).
+		public NumericTextBox AutoRecoverMinutes { get; private set; }
+
+		// The right-click menu of the last RightClick (null before).
+		public ContextMenuStrip ContextMenu { get; private set; }
+
+		// A right-click on the character at this position: the caret moves there unless it is inside
+		// the selection, as in Word; then the menu is built (not shown).
+		public ContextMenuStrip RightClick( int position ) {
+
+			if ( position < Editor.SelectionStart || position >= Editor.SelectionStart + Editor.SelectionLength ) {
+
+				Editor.Select( position, 0 );
+				Editor.PushSelection( );
+			}
+			ContextMenu = BuildContextMenu( );
+			return ContextMenu;
+		}
+
+		// The add-in's entries in the last right-click menu (empty without a check).
+		public List<ToolStripItem> ContextMenuItems( ) {
+
+			return new List<ToolStripItem>( contextMenuItems );
+		}
+
+		// Asks the add-in's buttons their state again.
+		internal void RefreshRibbon( ) {
+
+			foreach ( var pair in enabledWhen ) {
+
+				pair.Key.Enabled = Ask( pair.Value );
+			}
+			buttons["btnPanel"].Checked = Ask( host.AddIn.PanelPressed );
+		}
+
+		// Redraws the document and the title (the name changes with Save As).
+		internal void RefreshIfDirty( ) {
+
+			Editor.RefreshIfDirty( );
+			if ( !closed && Form.Text != Document.Name + " - Word" ) {
+
+				Form.Text = Document.Name + " - Word";
+			}
+		}
+
+		private ToolStrip BuildAddInBar( ) {
+
+			var bar = new ToolStrip( );
+			bar.GripStyle = ToolStripGripStyle.Hidden;
+			bar.Dock = DockStyle.Top;
+			WordAddIn addIn = host.AddIn;
+			AddButton( bar, "btnCheck", "Check", control => addIn.Check( control ), addIn.CheckEnabled );
+			AddButton( bar, "btnClear", "Clear markings", addIn.ClearMarkings, null );
+			AddButton( bar, "btnSaveWithMarkings", "Save with markings", addIn.SaveWithMarkings, null );
+			AddButton( bar, "btnPanel", "Panel", control => addIn.TogglePanel( control, !buttons["btnPanel"].Checked ), null );
+			AddButton( bar, "btnStartMeetlat", "Start questionnaire", addIn.StartQuestionnaire, addIn.QuestionnaireEnabled );
+			AddButton( bar, "btnStopMeetlat", "Stop questionnaire", addIn.StopQuestionnaire, addIn.QuestionnaireEnabled );
+			AddButton( bar, "btnWordList", "My word list", control => addIn.ShowMyWordList( control ), null );
+			AddButton( bar, "btnAbout", "About", control => addIn.ShowAbout( control, false ), null );
+			AddButton( bar, "btnDiagnostics", "Diagnostics", control => addIn.ShowAbout( control, true ), null );
+			AddButton( bar, "btnConnection", "Connection check", addIn.ShowConnectionCheck, null );
+			return bar;
+		}
+
+		// Word's own: save, Save As, AutoRecover now and its interval, close.
+		private ToolStrip BuildWordBar( ) {
+
+			var bar = new ToolStrip( );
+			bar.GripStyle = ToolStripGripStyle.Hidden;
+			bar.Dock = DockStyle.Top;
+			AddButton( bar, "Save", "Save", control => Document.Save( ), null );
+			AddButton( bar, "SaveAs", "Save as", control => host.Word.Dialogs[Word.WdWordDialog.wdDialogFileSaveAs].Show( ), null );
+			AddButton( bar, "AutoRecover", "AutoRecover now", control => host.Word.AutoRecover( ), null );
+			bar.Items.Add( new ToolStripLabel( "AutoRecover every" ) );
+			AutoRecoverMinutes = new NumericTextBox( );
+			AutoRecoverMinutes.Width = 40;
+			AutoRecoverMinutes.Text = host.Word.Options.SaveInterval.ToString( );
+			AutoRecoverMinutes.TextChanged += ( sender, e ) => {
+				int minutes;
+				if ( int.TryParse( AutoRecoverMinutes.Text, out minutes ) ) {
+					host.Word.Options.SaveInterval = minutes;
+				}
+			};
+			bar.Items.Add( new ToolStripControlHost( AutoRecoverMinutes ) );
+			bar.Items.Add( new ToolStripLabel( "min" ) );
+			AddButton( bar, "Close", "Close", control => Form.Close( ), null );
+			return bar;
+		}
+
+		// A click acts on this window's document, so the window is made active first; what the
+		// action throws is reported, as Office ignores it.
+		private void AddButton( ToolStrip bar, string id, string label, Action<IRibbonControl> action, Func<bool> enabled ) {
+
+			var button = new ToolStripButton( label );
+			button.Name = id;
+			button.Click += ( sender, e ) => {
+				try {
+					Window.Activate( );
+					action( new RibbonControl( id, string.Empty, Window ) );
+				}
+				catch ( Exception ex ) {
+					Console.Error.WriteLine( "WordHost: " + id + " failed: " + ex );
+				}
+				host.RefreshIfInvalidated( );
+			};
+			buttons[id] = button;
+			if ( enabled != null ) {
+
+				enabledWhen[button] = enabled;
+			}
+			bar.Items.Add( button );
+		}
+
+		// A state callback that throws counts as false, as Office takes it.
+		private static bool Ask( Func<bool> callback ) {
+
+			try {
+
+				return callback( );
+			}
+			catch ( Exception e ) {
+
+				Console.Error.WriteLine( "WordHost: " + e.Message );
+				return false;
+			}
+		}
+
+		private void CloseDocument( ) {
+
+			if ( !closed ) {
+
+				closed = true;
+				Document.Close( );
+			}
+		}
+
+		private void Editor_MouseDown( object sender, MouseEventArgs e ) {
+
+			if ( e.Button == MouseButtons.Right ) {
+
+				RightClick( Editor.GetCharIndexFromPosition( e.Location ) ).Show( Editor, e.Location );
+			}
+		}
+
+		// Word's text menu: the add-in's entries (customUI menu XML) before Cut, Copy and Paste.
+		private ContextMenuStrip BuildContextMenu( ) {
+
+			var menu = new ContextMenuStrip( );
+			contextMenuItems.Clear( );
+			string content = null;
+			try {
+
+				content = host.AddIn.ContextMenuContent( );
+			}
+			catch ( Exception e ) {
+
+				Console.Error.WriteLine( "WordHost: the right-click menu failed: " + e );
+			}
+			if ( content != null ) {
+
+				var xml = new XmlDocument( );
+				xml.LoadXml( content );
+				AddMenuItems( menu.Items, xml.DocumentElement );
+				foreach ( ToolStripItem item in menu.Items ) {
+
+					contextMenuItems.Add( item );
+				}
+				menu.Items.Add( new ToolStripSeparator( ) );
+			}
+			menu.Items.Add( "Cut", null, ( sender, e ) => Editor.Cut( ) );
+			menu.Items.Add( "Copy", null, ( sender, e ) => Editor.Copy( ) );
+			menu.Items.Add( "Paste", null, ( sender, e ) => Editor.Paste( ) );
+			return menu;
+		}
+
+		// A customUI menu: buttons call their onAction with their tag, menus become submenus.
+		private void AddMenuItems( ToolStripItemCollection items, XmlElement menu ) {
+
+			foreach ( XmlNode node in menu.ChildNodes ) {
+
+				var element = node as XmlElement;
+				if ( element == null || element.NamespaceURI != CustomUINamespace ) {
+
+					continue;
+				}
+				switch ( element.LocalName ) {
+
+					case "menuSeparator":
+						items.Add( new ToolStripSeparator( ) );
+						break;
+
+					case "menu":
+						var submenu = new ToolStripMenuItem( element.GetAttribute( "label" ) );
+						AddMenuItems( submenu.DropDownItems, element );
+						items.Add( submenu );
+						break;
+
+					case "button":
+						var button = new ToolStripMenuItem( element.GetAttribute( "label" ) );
+						button.Name = element.GetAttribute( "id" );
+						button.Tag = element.GetAttribute( "tag" );
+						button.Enabled = element.GetAttribute( "enabled" ) != "false";
+						string onAction = element.GetAttribute( "onAction" );
+						string tag = element.GetAttribute( "tag" );
+						if ( onAction != string.Empty ) {
+
+							button.Click += ( sender, e ) => {
+								host.AddIn.ContextMenuAction( onAction, tag );
+								host.RefreshIfInvalidated( );
+							};
+						}
+						items.Add( button );
+						break;
+				}
+			}
+		}
+	}
+}

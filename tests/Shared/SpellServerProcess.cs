@@ -1,0 +1,46 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Threading;
+
+namespace Tests {
+
+	// The spell-check server replacement, started as its own program on 127.0.0.1.
+	public sealed class SpellServerProcess : IDisposable {
+
+		public const int Port = 8750;
+
+		private readonly Process process;
+
+		public SpellServerProcess( string user, string password ) {
+
+			string exe = Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "SpellServer.exe" );
+			process = Process.Start( new ProcessStartInfo( "mono", string.Format( "\"{0}\" --port {1} --user \"{2}\" --password \"{3}\"", exe, Port, user, password ) ) {
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+			} );
+			process.OutputDataReceived += ( sender, e ) => { };
+			process.BeginOutputReadLine( );
+			for ( int i = 0; i < 100; i++ ) {
+				try {
+					new WebClient( ).DownloadString( string.Format( "http://127.0.0.1:{0}/api/connection-check", Port ) );
+					return;
+				}
+				catch ( WebException ) {
+					Thread.Sleep( 100 );
+				}
+			}
+			throw new InvalidOperationException( "The spell-check server did not start." );
+		}
+
+		public void Dispose( ) {
+
+			if ( !process.HasExited ) {
+
+				process.Kill( );
+				process.WaitForExit( );
+			}
+		}
+	}
+}
