@@ -53,9 +53,13 @@ namespace Tests {
 
 		public void Dispose( ) {
 
-			Ui.Run( ( ) => Host.Shutdown( ) );
-			Ui.Dispose( );
-			Server.Dispose( );
+			try {
+				Ui.Run( ( ) => Host.Shutdown( ) );
+			}
+			finally {
+				Ui.Dispose( );
+				Server.Dispose( );
+			}
 		}
 	}
 

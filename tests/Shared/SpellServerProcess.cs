@@ -23,6 +23,10 @@ namespace Tests {
 			process.OutputDataReceived += ( sender, e ) => { };
 			process.BeginOutputReadLine( );
 			for ( int i = 0; i < 100; i++ ) {
+				// A server that is already listening on the port would answer instead of this one.
+				if ( process.HasExited ) {
+					break;
+				}
 				try {
 					new WebClient( ).DownloadString( string.Format( "http://127.0.0.1:{0}/api/connection-check", Port ) );
 					return;
@@ -31,7 +35,7 @@ namespace Tests {
 					Thread.Sleep( 100 );
 				}
 			}
-			throw new InvalidOperationException( "The spell-check server did not start." );
+			throw new InvalidOperationException( "The spell-check server did not start on port " + Port + "." );
 		}
 
 		public void Dispose( ) {

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+
+using BradaRel.controllers;
+using BradaRel.forms;
+
+using Microsoft.Office.Interop.Word;
+
+using OutlookHost;
+
+using Xunit;
+
+using Resources = BradaRel.Properties.Resources;
+
+namespace Tests {
+
+	// The right-click menu in the mail body, after a check.
+	[Collection( "Outlook" )]
+	public class ContextMenuTests {
+
+		private readonly OutlookFixture fixture;
+
+		public ContextMenuTests( OutlookFixture fixture ) {
+
+			this.fixture = fixture;
+		}
+
+		private int At( ComposeWindow window, string text, int occurrence = 0 ) {
+
+			int index = -1;
+			for ( int i = 0; i <= occurrence; i++ ) {
+				index = window.Document.Content.Text.IndexOf( text, index + 1, StringComparison.Ordinal );
+			}
+			return index;
+		}
+
+		private bool Marked( ComposeWindow window, string text, int occurrence = 0 ) {
+
+			return window.Document.GetCharacterFormat( At( window, text, occurrence ) ).Underline != WdUnderline.wdUnderlineNone;
+		}
+
+		private void Check( ComposeWindow window ) {
+
+			window.Buttons["btnCheckDocument"].Click( );
+			Assert.True( fixture.Pump( ( ) => KTOutlookAddInController.Instance.GetDocument( window.Inspector ).HasEvaluation && !fixture.Panel( window ).EvaluationInProgress ) );
+		}
+
+		// Right-clicks at the position and gives the add-in's menu entries, submenus flattened.
+		private List<ToolStripItem> Menu( ComposeWindow window, int position ) {
+
+			window.Document.ActiveWindow.Selection.SetRange( position, position );
+			window.RightClick( position );
+			var items = new List<ToolStripItem>( );
+			var open = new Stack<ToolStripItem>( window.ContextMenuItems( ) );
+			while ( open.Count > 0 ) {
+				ToolStripItem item = open.Pop( );
+				items.Add( item );
+				foreach ( ToolStripItem child in ( item as ToolStripMenuItem )?.DropDownItems.Cast<ToolStripItem>( ) ?? Enumerable.Empty<ToolStripItem>( ) ) {
+					open.Push( child );
+				}
+			}
+			return items;
+		}
+
+		// An entry of the menu itself (not of a submenu); the entries without a tag act on the marking.
+		private void Choose( ComposeWindow window, int position, string label, bool tagged = false ) {
+
+			Menu( window, position );
+			window.ContextMenuItems( ).Single( i => i.Text == label && tagged == !string.IsNullOrEmpty( i.Tag as string ) ).PerformClick( );
+			fixture.Host.Pump( ( ) => false, 300 );
+		}
+
+		private string ServerWords( ) {
+
+			var client = new WebClient( );
+			client.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String( Encoding.UTF8.GetBytes( ":" ) );
+			return client.DownloadString( "http://127.0.0.1:8750/api/words" );
+		}
+
+		[Fact]
+		public void AMarkedWordsMenuOffersItsSuggestionsAndDoesWhatEachEntrySays( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = fixture.Host.OpenMail( "Ik wenje yn in hus. Dat hus is myn hus en kaat, ek dat kaat is tún." );
+				try {
+					Check( window );
+					List<string> labels = Menu( window, At( window, "hus" ) + 1 ).Select( i => i.Text ).ToList( );
+					Assert.Contains( "hûs", labels );
+					Assert.Contains( Resources.ReplaceAllLabel, labels );
+					Assert.Contains( Resources.IgnoreOnceLabel, labels );
+
+					Choose( window, At( window, "hus" ) + 1, "hûs", true );
+					Assert.Equal( "Ik wenje yn in hûs.", window.Document.Content.Text.Substring( 0, 19 ) );
+
+					Choose( window, At( window, "hus" ) + 1, Resources.IgnoreOnceLabel );
+					Assert.False( Marked( window, "hus" ) );
+					Assert.True( Marked( window, "hus", 1 ) );
+
+					Choose( window, At( window, "kaat" ) + 1, Resources.IgnoreAllLabel );
+					Assert.False( Marked( window, "kaat" ) );
+					Assert.False( Marked( window, "kaat", 1 ) );
+
+					Choose( window, At( window, "hus", 1 ) + 1, Resources.RemoveWordLabel );
+					Assert.DoesNotContain( "myn hus", window.Document.Content.Text );
+				}
+				finally {
+					window.Close( );
+				}
+			} );
+		}
+
+		[Fact]
+		public void ReportingAMarkedWordAsCorrectReachesTheServersWordList( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = fixture.Host.OpenMail( "It is in grutte tún." );
+				var sessionId = KTConfigController.GetConfiguration( ).ElementInformation.Properties["sessionId"];
+				sessionId.Value = "sesje-2";
+				try {
+					Check( window );
+					ToolStripItem report = Menu( window, At( window, "tún" ) + 1 ).Single( i => i.Text.StartsWith( Resources.WordRemoveLabel.Split( '{' )[0] ) );
+					report.PerformClick( );
+
+					Assert.True( fixture.Pump( ( ) => !Marked( window, "tún" ) ) );
+					Assert.Contains( "<name>tún</name>", ServerWords( ) );
+					Check( window );
+					Assert.False( Marked( window, "tún" ) );
+				}
+				finally {
+					sessionId.Value = "";
+					window.Close( );
+				}
+			} );
+		}
+
+		[Fact]
+		public void AnUnmarkedWordIsAddedThroughTheFormAndTheNextCheckAcceptsIt( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = fixture.Host.OpenMail( "Ik wenje yn in hûs. Wy ite stamppot." );
+				try {
+					// Only the first sentence is checked, so "stamppot" stays unmarked.
+					window.Document.ActiveWindow.Selection.SetRange( 0, At( window, "." ) );
+					UiThread.WhenOpen<PartialCheckDialog>( dialog => ( (Button)dialog.Controls.Find( "evalSelectionBtn", true ).Single( ) ).PerformClick( ) );
+					Check( window );
+
+					window.Document.ActiveWindow.Selection.SetRange( At( window, "stamppot" ), At( window, "stamppot" ) + 8 );
+					window.RightClick( At( window, "stamppot" ) + 1 );
+					ToolStripItem add = window.ContextMenuItems( ).SelectMany( i => new[] { i }.Concat( ( i as ToolStripMenuItem )?.DropDownItems.Cast<ToolStripItem>( ) ?? Enumerable.Empty<ToolStripItem>( ) ) )
+						.Single( i => i.Text.StartsWith( Resources.WordAddLabel.Split( '{' )[0] ) );
+					UiThread.WhenOpen<AddWordForm>( form => ( (Button)form.Controls.Find( "btnSendWord", true ).Single( ) ).PerformClick( ) );
+					add.PerformClick( );
+
+					Assert.True( fixture.Pump( ( ) => ServerWords( ).Contains( "<name>stamppot</name>" ) ) );
+					window.Document.ActiveWindow.Selection.SetRange( 0, 0 );
+					Check( window );
+					Assert.False( Marked( window, "stamppot" ) );
+				}
+				finally {
+					window.Close( );
+				}
+			} );
+		}
+	}
+}
