@@ -6,10 +6,11 @@ using System.Threading;
 
 namespace Tests {
 
-	// The spell-check server replacement, started as its own program on 127.0.0.1.
+	// The spell-check server replacement, started as its own program on 127.0.0.1 at the port of the
+	// configured webserviceURL.
 	public sealed class SpellServerProcess : IDisposable {
 
-		public const int Port = 8750;
+		public static readonly int Port = new Uri( BradaRel.controllers.KTConfigController.GetDefaultConfiguration( ).WebserviceURL ).Port;
 
 		private readonly Process process;
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -7,23 +6,29 @@ using System.Windows.Forms;
 
 namespace Tests {
 
-	// One STA thread that does all the tests' UI work, as Office runs its add-ins on one thread.
+	// One STA thread that does all the tests' UI work in a Windows Forms message loop, as Office runs
+	// its add-ins on one thread; between calls the loop goes on.
 	public sealed class UiThread : IDisposable {
-
-		private readonly BlockingCollection<Action> work = new BlockingCollection<Action>( );
 
 		private readonly Thread thread;
 
+		private Control marshal;
+
 		public UiThread( ) {
 
-			thread = new Thread( ( ) => {
-				foreach ( Action action in work.GetConsumingEnumerable( ) ) {
-					action( );
-				}
-			} );
-			thread.SetApartmentState( ApartmentState.STA );
-			thread.IsBackground = true;
-			thread.Start( );
+			using ( var ready = new ManualResetEventSlim( ) ) {
+
+				thread = new Thread( ( ) => {
+					marshal = new Control( );
+					marshal.CreateControl( );
+					ready.Set( );
+					Application.Run( );
+				} );
+				thread.SetApartmentState( ApartmentState.STA );
+				thread.IsBackground = true;
+				thread.Start( );
+				ready.Wait( );
+			}
 		}
 
 		public void Run( Action action ) {
@@ -35,19 +40,14 @@ namespace Tests {
 
 			T result = default( T );
 			Exception error = null;
-			using ( var done = new ManualResetEventSlim( ) ) {
-
-				work.Add( ( ) => {
-					try {
-						result = function( );
-					}
-					catch ( Exception e ) {
-						error = e;
-					}
-					done.Set( );
-				} );
-				done.Wait( );
-			}
+			marshal.Invoke( new Action( ( ) => {
+				try {
+					result = function( );
+				}
+				catch ( Exception e ) {
+					error = e;
+				}
+			} ) );
 			if ( error != null ) {
 
 				ExceptionDispatchInfo.Capture( error ).Throw( );
@@ -55,12 +55,25 @@ namespace Tests {
 			return result;
 		}
 
-		// Once a form of this type is open (a modal dialog runs its own loop), acts on it from that loop.
-		public static void WhenOpen<T>( Action<T> action ) where T : Form {
+		// Asks the condition on the UI thread until it holds, leaving the loop to run in between.
+		public bool Eventually( Func<bool> condition, int timeoutMs = 15000 ) {
+
+			DateTime end = DateTime.Now.AddMilliseconds( timeoutMs );
+			while ( !Run( condition ) ) {
+				if ( DateTime.Now > end ) {
+					return false;
+				}
+				Thread.Sleep( 50 );
+			}
+			return true;
+		}
+
+		// Once a form of this type (and kind) is open (a modal dialog runs its own loop), acts on it from that loop.
+		public static void WhenOpen<T>( Action<T> action, Func<T, bool> which = null ) where T : Form {
 
 			var timer = new System.Windows.Forms.Timer { Interval = 50 };
 			timer.Tick += ( sender, e ) => {
-				T form = Application.OpenForms.OfType<T>( ).FirstOrDefault( f => f.Visible );
+				T form = Application.OpenForms.OfType<T>( ).FirstOrDefault( f => f.Visible && ( which == null || which( f ) ) );
 				if ( form != null ) {
 					timer.Dispose( );
 					action( form );
@@ -71,7 +84,7 @@ namespace Tests {
 
 		public void Dispose( ) {
 
-			work.CompleteAdding( );
+			marshal.BeginInvoke( new Action( Application.ExitThread ) );
 		}
 	}
 }

@@ -1,9 +1,15 @@
 using System;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 using BradaRel;
+using BradaRel.config;
+using BradaRel.controllers;
 using BradaRel.panels.problemoverviews;
+
+using Microsoft.Office.Core;
 
 using WordHost;
 
@@ -42,7 +48,7 @@ namespace Tests {
 				Assert.Equal( "A2", level.Text );
 				Assert.Equal( ColorTranslator.FromHtml( "#FF9900" ).ToArgb( ), level.ForeColor.ToArgb( ) );
 				Assert.Equal( "Stavering  (2)", WordFixture.Find<Label>( panel, "categoryLabel" ).Text );
-				var grid = WordFixture.Find<ProblemsGrid>( panel, "problemsGrid" );
+				var grid = WordFixture.Find<ProblemsGrid>( panel );
 				Assert.Equal( 2, grid.TotalProblemCount );
 
 				int hus = Body.IndexOf( "hus" );
@@ -60,11 +66,12 @@ namespace Tests {
 				Assert.Equal( Word.WdUnderline.wdUnderlineThick, window.Document.GetCharacterFormat( hus ).Underline );
 
 				// The whole category off.
-				WordFixture.Find<CheckBox>( panel, "problemsGridToggle" ).Checked = false;
+				var toggle = WordFixture.Find<ProblemsGridToggle>( panel );
+				WordFixture.Raise( toggle, "OnClick", EventArgs.Empty );
 				fixture.Settle( );
 				Assert.Equal( Word.WdUnderline.wdUnderlineNone, window.Document.GetCharacterFormat( hus ).Underline );
 				Assert.Equal( Word.WdColorIndex.wdAuto, window.Document.GetCharacterFormat( de ).Highlight );
-				WordFixture.Find<CheckBox>( panel, "problemsGridToggle" ).Checked = true;
+				WordFixture.Raise( toggle, "OnClick", EventArgs.Empty );
 				fixture.Settle( );
 
 				// Next in the category goes to the first marking, then to the second.
@@ -84,6 +91,108 @@ namespace Tests {
 				Assert.True( grid.Visible );
 
 				window.Form.Close( );
+			} );
+		}
+
+		[Fact]
+		public void SonalingPanelChecksAndClears( ) {
+
+			fixture.Ui.Run( ( ) => {
+				// As WordHost --sonaling: the panel of a new document is a SonalingPanel.
+				fixture.Host.AddIn.Sonaling = true;
+				DocumentWindow window = fixture.Open( "sonaling.txt", Body );
+				fixture.Host.AddIn.Sonaling = false;
+				var panel = (SonalingPanel)fixture.Panel( window );
+
+				WordFixture.Find<Button>( panel, "btnCheckDocument" ).PerformClick( );
+				fixture.WaitForCheck( window );
+				Assert.Equal( "A2", WordFixture.Find<Label>( panel, "lblDisplayLanguageLevel" ).Text );
+				Assert.Equal( new[] { "Staveringsflaters 1", "Dûbele wurden 1" },
+					panel.ProblemOverview.Items.Cast<ListViewItem>( ).Select( i => i.SubItems[0].Text + " " + i.SubItems[1].Text ) );
+				int hus = Body.IndexOf( "hus" );
+				Assert.Equal( Word.WdUnderline.wdUnderlineThick, window.Document.GetCharacterFormat( hus ).Underline );
+
+				WordFixture.Find<Button>( panel, "btnClearMarkings" ).PerformClick( );
+				fixture.Settle( );
+				Assert.Equal( Word.WdUnderline.wdUnderlineNone, window.Document.GetCharacterFormat( hus ).Underline );
+				Assert.Equal( Word.WdColorIndex.wdAuto, window.Document.GetCharacterFormat( Body.IndexOf( "de de" ) ).Highlight );
+				Assert.False( panel.ProblemOverviewVisible );
+
+				window.Form.Close( );
+			} );
+		}
+
+		[Fact]
+		public void DocumentPropertyBlocksThePanel( ) {
+
+			fixture.Ui.Run( ( ) => {
+				// The configuration blocks documents whose property Klassifikaasje is Geheim.
+				DocumentWindow secret = fixture.Open( "geheim.txt", Body );
+				secret.Document.CustomDocumentProperties.Add( "Klassifikaasje", false, MsoDocProperties.msoPropertyTypeString, "Geheim" );
+				DocumentWindow open = fixture.Open( "iepen.txt", Body );
+				var openPanel = (KTPanel)fixture.Panel( open );
+
+				// Back to the blocked document.
+				secret.Window.Activate( );
+				fixture.Settle( );
+				var secretPanel = (KTPanel)fixture.Panel( secret );
+				Assert.False( WordFixture.Find<Button>( secretPanel, "btnCheckDocument" ).Enabled );
+				Assert.False( secret.Buttons["btnCheck"].Enabled );
+				Assert.True( WordFixture.Find<Button>( openPanel, "btnCheckDocument" ).Enabled );
+
+				open.Form.Close( );
+				secret.Form.Close( );
+			} );
+		}
+
+		[Fact]
+		public void ELearningButtonOpensTheServersRedirect( ) {
+
+			fixture.Ui.Run( ( ) => {
+				DocumentWindow window = fixture.Open( "elearning.txt", Body );
+				fixture.Check( window );
+
+				// The type found most (a tie: the first configured) gets the e-learning button.
+				Button button = WordFixture.Find<Button>( (Control)fixture.Panel( window ), "btnELearning" );
+				Assert.Equal( "E-learning Staveringsflaters", button.Text );
+				button.PerformClick( );
+				Assert.True( fixture.Pump( ( ) => File.Exists( fixture.BrowserLog ) && File.ReadAllText( fixture.BrowserLog ).Contains( "http://127.0.0.1:8750/elearning-page/STAVERING" ) ) );
+
+				window.Form.Close( );
+			} );
+		}
+
+		[Fact]
+		public void CredentialsWarningAndAwarenessNoticeFollowTheSettings( ) {
+
+			fixture.Ui.Run( ( ) => {
+				// The shipped settings have no credentials and no awareness notice.
+				DocumentWindow plain = fixture.Open( "ynstellings.txt", Body );
+				var panel = (KTPanel)fixture.Panel( plain );
+				Panel warning = WordFixture.Find<Panel>( panel, "pnlWarning" );
+				Assert.True( warning.Visible );
+				Assert.Equal( BradaRel.Properties.Resources.CredentialsEmpty, WordFixture.Find<Label>( panel, "lblWarning" ).Text );
+				Assert.Empty( panel.Controls.Find( "pnlAwarenessNotice", true ) );
+
+				// Settings with the notice (the server's and the user's): a new panel shows it.
+				KTConfiguration config = KTConfigController.GetConfiguration( );
+				config.ShowAwarenessNotification = true;
+				config.ShowAwarenessNotificationUser = true;
+				try {
+					DocumentWindow noticed = fixture.Open( "bewust.txt", Body );
+					Control notice = ( (Control)fixture.Panel( noticed ) ).Controls.Find( "pnlAwarenessNotice", true ).Single( );
+					Assert.Equal( BradaRel.Properties.Resources.AwarenessWarning, WordFixture.Find<TextBox>( notice, "tbAwarenessNotice" ).Text );
+					noticed.Form.Close( );
+				}
+				finally {
+					config.ShowAwarenessNotification = false;
+				}
+
+				// A click hides the warning.
+				WordFixture.Raise( warning, "OnClick", EventArgs.Empty );
+				Assert.False( warning.Visible );
+
+				plain.Form.Close( );
 			} );
 		}
 	}

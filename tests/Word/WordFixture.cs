@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 
 using BradaRel.controllers.meetlat;
@@ -38,7 +40,13 @@ namespace Tests {
 			Environment.SetEnvironmentVariable( "XDG_CONFIG_HOME", Folder );
 			BrowserLog = Path.Combine( Folder, "xdg-open.log" );
 			Environment.SetEnvironmentVariable( "XDG_OPEN_LOG", BrowserLog );
-			Environment.SetEnvironmentVariable( "PATH", Path.Combine( RepositoryRoot( ), "stubs", "bin" ) + Path.PathSeparator + Environment.GetEnvironmentVariable( "PATH" ) );
+			// The desktop's opener of URLs and files (Mono's Process.Start runs xdg-open): here one that
+			// records what it is asked to open.
+			string bin = Path.Combine( Folder, "bin" );
+			Directory.CreateDirectory( bin );
+			File.WriteAllText( Path.Combine( bin, "xdg-open" ), "#!/bin/sh\necho \"$1\" >> \"$XDG_OPEN_LOG\"\n" );
+			Process.Start( "chmod", "+x \"" + Path.Combine( bin, "xdg-open" ) + "\"" ).WaitForExit( );
+			Environment.SetEnvironmentVariable( "PATH", bin + Path.PathSeparator + Environment.GetEnvironmentVariable( "PATH" ) );
 
 			// The shipped configuration has no credentials; the server takes the empty ones.
 			Server = new SpellServerProcess( "", "" );
@@ -46,15 +54,6 @@ namespace Tests {
 				Host = new Host( );
 				Host.Start( );
 			} );
-		}
-
-		public static string RepositoryRoot( ) {
-
-			string folder = AppDomain.CurrentDomain.BaseDirectory;
-			while ( !File.Exists( Path.Combine( folder, "Staveringshifker.sln" ) ) ) {
-				folder = Path.GetDirectoryName( folder.TrimEnd( Path.DirectorySeparatorChar ) );
-			}
-			return folder;
 		}
 
 		// A text file with this body, opened in Word (on the UI thread).
@@ -71,14 +70,22 @@ namespace Tests {
 			return KTMeetlatWordAddInController.KTInstance.GetDocumentPanelController( WordDocument.GetDocumentId( window.Document ) )?.Panel;
 		}
 
-		// Clicks the button and pumps until the document has its check and the panel is free again.
+		// Clicks the add-in's check button and waits for the check.
 		public void Check( DocumentWindow window ) {
 
 			window.Buttons["btnCheck"].PerformClick( );
+			WaitForCheck( window );
+		}
+
+		// Pumps until the document has its check and the panel is free again.
+		public void WaitForCheck( DocumentWindow window ) {
+
 			Assert.True( Pump( ( ) => {
 				var controller = KTMeetlatWordAddInController.KTInstance.GetDocumentPanelController( WordDocument.GetDocumentId( window.Document ) );
-				return controller.Document.HasEvaluation && !controller.Panel.EvaluationInProgress;
+				return controller != null && controller.Document.HasEvaluation && !controller.Panel.EvaluationInProgress;
 			} ) );
+			// The panel is enabled again after a delay.
+			Settle( );
 		}
 
 		public bool Pump( Func<bool> until ) {
@@ -98,11 +105,64 @@ namespace Tests {
 			return parent.Controls.Find( name, true ).OfType<T>( ).First( );
 		}
 
+		// The first control of this type in the parent, at any depth.
+		public static T Find<T>( Control parent ) where T : Control {
+
+			foreach ( Control child in parent.Controls ) {
+				T found = child as T ?? Find<T>( child );
+				if ( found != null ) {
+					return found;
+				}
+			}
+			return null;
+		}
+
 		// Calls a control's protected event method, as the user's click or key would.
 		public static void Raise( Control control, string method, EventArgs args ) {
 
 			MethodInfo raise = control.GetType( ).GetMethod( method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { args.GetType( ) }, null );
 			raise.Invoke( control, new object[] { args } );
+		}
+
+		// Types into the box as the keyboard does: a character message per character.
+		public static void Type( TextBox box, string text ) {
+
+			const int WM_CHAR = 0x0102;
+			MethodInfo wndProc = typeof( TextBoxBase ).GetMethod( "WndProc", BindingFlags.Instance | BindingFlags.NonPublic );
+			foreach ( char c in text ) {
+				object message = Message.Create( box.Handle, WM_CHAR, (IntPtr)c, IntPtr.Zero );
+				wndProc.Invoke( box, new[] { message } );
+			}
+		}
+
+		// Answers the next file dialog (on whatever thread it shows) with this file name, from a
+		// thread of its own, as the user would.
+		public static void AnswerFileDialog( string fileName ) {
+
+			var thread = new Thread( ( ) => {
+				DateTime end = DateTime.Now.AddSeconds( 20 );
+				while ( DateTime.Now < end ) {
+					Form form = null;
+					try {
+						form = Application.OpenForms.Cast<Form>( ).FirstOrDefault( f => f.GetType( ).Name == "DialogForm" && f.Visible );
+					}
+					catch ( InvalidOperationException ) {
+						// The list changed while it was read.
+					}
+					if ( form != null ) {
+						form.BeginInvoke( new Action( ( ) => {
+							const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+							var dialog = (FileDialog)form.GetType( ).GetFields( flags ).First( f => typeof( FileDialog ).IsAssignableFrom( f.FieldType ) ).GetValue( form );
+							( (ComboBox)typeof( FileDialog ).GetField( "fileNameComboBox", flags ).GetValue( dialog ) ).Text = fileName;
+							( (Button)typeof( FileDialog ).GetField( "openSaveButton", flags ).GetValue( dialog ) ).PerformClick( );
+						} ) );
+						return;
+					}
+					Thread.Sleep( 100 );
+				}
+			} );
+			thread.IsBackground = true;
+			thread.Start( );
 		}
 
 		public void Dispose( ) {
