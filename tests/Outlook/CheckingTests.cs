@@ -201,5 +201,29 @@ namespace Tests {
 				}
 			} );
 		}
+
+		[Fact]
+		public void MarkingsFollowTextTypedBeforeThem( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = Open( );
+				try {
+					Check( window );
+					window.Document.Range( 0, 0 ).Text = "Hoi! ";
+
+					Caret( window, At( window, "hus" ) + 1 );
+					ListBox suggestions = Find<ListBox>( window, "alternativesOverview" );
+					Assert.True( fixture.Pump( ( ) => suggestions.Items.Contains( "hûs" ) ), "suggestions" );
+					suggestions.SelectedIndex = suggestions.Items.IndexOf( "hûs" );
+					Click( window, "btnReplace" );
+
+					Assert.True( fixture.Pump( ( ) => window.Document.Content.Text.StartsWith( "Hoi! Ik wenje yn in hûs. Dat is de de hus." ) ), "replaced" );
+					Assert.Equal( WdUnderline.wdUnderlineThick, Format( window, "hus" ).Underline );
+				}
+				finally {
+					window.Close( );
+				}
+			} );
+		}
 	}
 }
