@@ -87,55 +87,34 @@ namespace BradaRel.eventhandlers
 
         public static void ignoreOnce_Click()
         {
-            log.Info("EVENT: Clicked ignore once in context menu");
-            try
-            {
-                Annotation annotation = GetAnnotationAtCaret(out WordDocument document, out IPanel panel);
-                if (annotation != null)
-                {
-                    document.IgnoreOnce(annotation);
-                    AfterAnnotationRemoved(document, panel);
-                }
-            }
-            catch (Exception ex)
-            {
-                log.Error("Exception in ignoreOnce_Click", ex);
-            }
+            RemoveAnnotationAtCaret("ignore once", (document, annotation) => document.IgnoreOnce(annotation));
         }
 
         public static void ignoreAll_Click()
         {
-            log.Info("EVENT: Clicked ignore all in context menu");
-            try
-            {
-                Annotation annotation = GetAnnotationAtCaret(out WordDocument document, out IPanel panel);
-                if (annotation != null)
-                {
-                    document.IgnoreAll(annotation);
-                    AfterAnnotationRemoved(document, panel);
-                }
-            }
-            catch (Exception ex)
-            {
-                log.Error("Exception in ignoreAll_Click", ex);
-            }
+            RemoveAnnotationAtCaret("ignore all", (document, annotation) => document.IgnoreAll(annotation));
         }
 
         public static void removeWord_Click()
         {
-            log.Info("EVENT: Clicked remove word in context menu");
+            RemoveAnnotationAtCaret("remove word", (document, annotation) => document.DeleteWord(annotation));
+        }
+
+        private static void RemoveAnnotationAtCaret(string action, Action<WordDocument, Annotation> remove)
+        {
+            log.InfoFormat("EVENT: Clicked {0} in context menu", action);
             try
             {
                 Annotation annotation = GetAnnotationAtCaret(out WordDocument document, out IPanel panel);
                 if (annotation != null)
                 {
-                    document.DeleteWord(annotation);
+                    remove(document, annotation);
                     AfterAnnotationRemoved(document, panel);
                 }
             }
             catch (Exception ex)
             {
-                log.Error("Exception in removeWord_Click", ex);
+                log.Error("Exception in " + action + " in context menu", ex);
             }
         }
 
