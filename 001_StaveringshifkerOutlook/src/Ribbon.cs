@@ -235,11 +235,11 @@ namespace StaveringshifkerOutlook {
 			// The %USERNAME% placeholder is filled with the session id, not the Windows user name.
 			if ( configuration.WordlistURL.Contains( "%USERNAME%" ) ) {
 
-				Process.Start( configuration.WordlistURL.Replace( "%USERNAME%", configuration.SessionId ) );
+				KTAddInController.Instance.OpenURLInBrowser( new Uri( configuration.WordlistURL.Replace( "%USERNAME%", configuration.SessionId ) ) );
 				return;
 			}
 
-			Process.Start( configuration.WordlistURL );
+			KTAddInController.Instance.OpenURLInBrowser( new Uri( configuration.WordlistURL ) );
 		}
 
 		public bool btnWordlist_Enabled( Office.IRibbonControl control ) {

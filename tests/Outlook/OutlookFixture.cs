@@ -23,6 +23,8 @@ namespace Tests {
 
 		public readonly UiThread Ui = new UiThread( );
 
+		public readonly string BrowserLog;
+
 		public SpellServerProcess Server;
 
 		public Host Host;
@@ -32,6 +34,7 @@ namespace Tests {
 			string folder = Path.Combine( Path.GetTempPath( ), "staveringshifker-tests-" + Guid.NewGuid( ).ToString( "N" ) );
 			Directory.CreateDirectory( folder );
 			Environment.SetEnvironmentVariable( "XDG_CONFIG_HOME", folder );
+			BrowserLog = Browser.Install( folder );
 
 			// The shipped configuration has no credentials; the server takes the empty ones.
 			Server = new SpellServerProcess( "", "" );

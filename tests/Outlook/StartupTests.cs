@@ -124,7 +124,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void WordListButtonNeedsASessionId( ) {
+		public void WordListOpensTheUsersListOnlyWithASessionId( ) {
 
 			fixture.Ui.Run( ( ) => {
 				ComposeWindow window = fixture.Host.OpenMail( "" );
@@ -136,6 +136,9 @@ namespace Tests {
 					sessionId.Value = "sesje-1";
 					fixture.Host.Invalidate( );
 					Assert.True( fixture.Pump( ( ) => window.Buttons["btnWordlist"].Enabled ) );
+					window.Buttons["btnWordlist"].Click( );
+
+					Assert.True( fixture.Pump( ( ) => File.Exists( fixture.BrowserLog ) && File.ReadAllText( fixture.BrowserLog ).Contains( "/wurdlist/sesje-1" ) ) );
 				}
 				finally {
 					sessionId.Value = "";

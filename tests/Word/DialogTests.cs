@@ -94,7 +94,9 @@ namespace Tests {
 				WordFixture.Raise( logs, "OnLinkClicked", new LinkLabelLinkClickedEventArgs( logs.Links[0] ) );
 				Assert.True( fixture.Pump( ( ) => File.Exists( zip ) && Readable( zip ) ) );
 				using ( ZipArchive archive = ZipFile.OpenRead( zip ) ) {
-					Assert.Equal( new[] { "WordTests.dll.config", "user.config", "word.log" }, archive.Entries.Select( e => Path.GetFileName( e.FullName ) ).OrderBy( n => n ) );
+					// The add-in's configuration is the app domain's (here the tests').
+					string config = Path.GetFileName( AppDomain.CurrentDomain.SetupInformation.ConfigurationFile );
+					Assert.Equal( new[] { config, "user.config", "word.log" }.OrderBy( n => n ), archive.Entries.Select( e => Path.GetFileName( e.FullName ) ).OrderBy( n => n ) );
 					string logged = new StreamReader( archive.Entries.Single( e => e.FullName.EndsWith( "word.log" ) ).Open( ) ).ReadToEnd( );
 					Assert.Contains( "Start Info dump", logged );
 					Assert.Contains( "KT Word version 1.0.0.0 in Microsoft Word 16.0.0.0", logged );
@@ -120,13 +122,18 @@ namespace Tests {
 				CheckServerConnectionForm form = Application.OpenForms.OfType<CheckServerConnectionForm>( ).Single( );
 				Assert.Equal( "De verbinding met TorbeRel kon niet worden gemaakt. Controleer de invoer van de vorige stap.", WordFixture.Find<TextBox>( form, "tbResult" ).Text );
 
-				// Without a server the internet check (step 1) runs; its hosts are not reachable here.
-				fixture.Host.InstallSession["KT_CONNECTION_RESULTS"] = string.Empty;
-				form.SetWebserviceData( "http://127.0.0.1:1/api/", "noProxy", false, "", "" );
-				WordFixture.Find<Button>( form, "btnStart" ).PerformClick( );
-				Assert.True( fixture.Pump( ( ) => fixture.Host.InstallSession["KT_CONNECTION_RESULTS"] != string.Empty ) );
-				Assert.Equal( "Stap 1 - not ok;Stap 2 - not ok;Stap 3 - not ok;Stap 4 - not ok;Stap 5 - not ok;", fixture.Host.InstallSession["KT_CONNECTION_RESULTS"] );
 				form.Close( );
+
+				// As the installer on a machine that cannot reach the server: the internet check
+				// (step 1) runs, and its hosts cannot be reached here either.
+				var session = new Microsoft.Deployment.WindowsInstaller.Session( );
+				var unreachable = new CheckServerConnectionForm( );
+				unreachable.SetWebserviceData( "http://127.0.0.1:1/api/", "noProxy", false, "", "" );
+				unreachable.SetInstallSession( session );
+				unreachable.Show( );
+				Assert.True( fixture.Pump( ( ) => session["KT_CONNECTION_RESULTS"] != string.Empty ) );
+				Assert.Equal( "Stap 1 - not ok;Stap 2 - not ok;Stap 3 - not ok;Stap 4 - not ok;Stap 5 - not ok;", session["KT_CONNECTION_RESULTS"] );
+				unreachable.Close( );
 
 				window.Form.Close( );
 			} );

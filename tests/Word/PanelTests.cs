@@ -156,7 +156,7 @@ namespace Tests {
 				Button button = WordFixture.Find<Button>( (Control)fixture.Panel( window ), "btnELearning" );
 				Assert.Equal( "E-learning Staveringsflaters", button.Text );
 				button.PerformClick( );
-				Assert.True( fixture.Pump( ( ) => File.Exists( fixture.BrowserLog ) && File.ReadAllText( fixture.BrowserLog ).Contains( "http://127.0.0.1:8750/elearning-page/STAVERING" ) ) );
+				Assert.True( fixture.Pump( ( ) => File.Exists( fixture.BrowserLog ) && File.ReadAllText( fixture.BrowserLog ).Contains( "http://127.0.0.1:" + SpellServerProcess.Port + "/elearning-page/STAVERING" ) ) );
 
 				window.Form.Close( );
 			} );

@@ -38,15 +38,7 @@ namespace Tests {
 			Folder = Path.Combine( Path.GetTempPath( ), "staveringshifker-word-tests-" + Guid.NewGuid( ).ToString( "N" ) );
 			Directory.CreateDirectory( Folder );
 			Environment.SetEnvironmentVariable( "XDG_CONFIG_HOME", Folder );
-			BrowserLog = Path.Combine( Folder, "xdg-open.log" );
-			Environment.SetEnvironmentVariable( "XDG_OPEN_LOG", BrowserLog );
-			// The desktop's opener of URLs and files (Mono's Process.Start runs xdg-open): here one that
-			// records what it is asked to open.
-			string bin = Path.Combine( Folder, "bin" );
-			Directory.CreateDirectory( bin );
-			File.WriteAllText( Path.Combine( bin, "xdg-open" ), "#!/bin/sh\necho \"$1\" >> \"$XDG_OPEN_LOG\"\n" );
-			Process.Start( "chmod", "+x \"" + Path.Combine( bin, "xdg-open" ) + "\"" ).WaitForExit( );
-			Environment.SetEnvironmentVariable( "PATH", bin + Path.PathSeparator + Environment.GetEnvironmentVariable( "PATH" ) );
+			BrowserLog = Browser.Install( Folder );
 
 			// The shipped configuration has no credentials; the server takes the empty ones.
 			Server = new SpellServerProcess( "", "" );
@@ -152,7 +144,7 @@ namespace Tests {
 					if ( form != null ) {
 						form.BeginInvoke( new Action( ( ) => {
 							const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-							var dialog = (FileDialog)form.GetType( ).GetFields( flags ).First( f => typeof( FileDialog ).IsAssignableFrom( f.FieldType ) ).GetValue( form );
+							var dialog = (FileDialog)form.GetType( ).GetField( "owner", flags ).GetValue( form );
 							( (ComboBox)typeof( FileDialog ).GetField( "fileNameComboBox", flags ).GetValue( dialog ) ).Text = fileName;
 							( (Button)typeof( FileDialog ).GetField( "openSaveButton", flags ).GetValue( dialog ) ).PerformClick( );
 						} ) );
@@ -167,9 +159,18 @@ namespace Tests {
 
 		public void Dispose( ) {
 
-			Ui.Run( ( ) => Host.Shutdown( ) );
-			Ui.Dispose( );
-			Server.Dispose( );
+			try {
+				Ui.Run( ( ) => Host.Shutdown( ) );
+			}
+			finally {
+				Ui.Dispose( );
+				Server.Dispose( );
+				try {
+					Directory.Delete( Folder, true );
+				}
+				catch ( IOException ) {
+				}
+			}
 		}
 	}
 

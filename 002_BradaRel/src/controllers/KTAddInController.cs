@@ -639,7 +639,11 @@ namespace BradaRel.controllers
         public void OpenURLInBrowser(Uri url)
         {
             log.InfoFormat("OpenURLInBrowser - {0}", url.ToString());
-            System.Diagnostics.Process.Start(url.ToString());
+            // Mono does not open a URL by itself: the desktop's opener does.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + url.AbsoluteUri + "\"");
+            else
+                System.Diagnostics.Process.Start(url.ToString());
         }
 
         /// <summary>

@@ -958,7 +958,9 @@ namespace BradaRel.eventhandlers
         {
             // Starts the log file with whatever program Windows associates with its extension. No
             // file is sent.
-            Process.Start(CustomLogger.LogFilePath);
+            // With log4net (the default) CustomLogger has no path: its file appender's file is opened,
+            // as a file URL, which Mono too can open.
+            KTAddInController.Instance.OpenURLInBrowser(new Uri(CustomLogger.LogFilePath ?? log4net.LogManager.GetRepository().GetAppenders().OfType<log4net.Appender.FileAppender>().First().File));
         }
 
         /// <summary>

@@ -30,7 +30,8 @@ namespace BradaRel.forms
             // template is left as is.
             labelVersion.Text = labelVersion.Text.Replace("{0}", assemblyVersion.Major.ToString() + "." + assemblyVersion.Minor.ToString());
             labelVersion.Text = labelVersion.Text.Replace("{1}", assemblyVersion.Build.ToString());
-            String buildDate = BradaRel.Properties.Resources.BuildDate;
+            // BuildDate is "Builddatum: {0}": the library's file date fills it in.
+            String buildDate = String.Format(BradaRel.Properties.Resources.BuildDate, System.IO.File.GetLastWriteTime(typeof(AboutTorbeRel).Assembly.Location).ToString("d"));
             labelVersion.Text = labelVersion.Text.Replace("{2}", buildDate);
             SetApplicationName(KTConfigController.GetConfiguration().ApplicationName);
 

@@ -476,7 +476,9 @@ namespace BradaRel.panels.problemoverviews
                 var displayItem = this.DisplayInfo[e.RowIndex];
                 var itemAnnotationCountText = string.Format(rowTextFormat, displayItem.DisplayName, displayItem.NumberOfAnnotations);
                 // Keeps the cell value, which screen readers read, in step with the latest count.
-                this.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = itemAnnotationCountText;
+                // Set only when it changed: Mono repaints on every set, so painting never ended.
+                if (!itemAnnotationCountText.Equals(this.Rows[e.RowIndex].Cells[e.ColumnIndex].Value))
+                    this.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = itemAnnotationCountText;
                 
                 e.PaintBackground(e.ClipBounds, true);
 
