@@ -248,7 +248,10 @@ namespace OutlookHost {
 
 					var xml = new XmlDocument( );
 					xml.LoadXml( content );
-					AddMenuItems( item.DropDownItems, xml.DocumentElement );
+					CustomUIMenu.AddItems( item.DropDownItems, xml.DocumentElement, element => {
+						Host.Call( element.GetAttribute( "onAction" ), Control( element ) );
+						Host.RefreshIfInvalidated( );
+					} );
 				}
 				foreach ( ToolStripItem entry in item.DropDownItems ) {
 
@@ -260,47 +263,6 @@ namespace OutlookHost {
 			menu.Items.Add( "Copy", null, ( sender, e ) => Editor.Copy( ) );
 			menu.Items.Add( "Paste", null, ( sender, e ) => Editor.Paste( ) );
 			return menu;
-		}
-
-		// A customUI menu: buttons call their onAction with their id and tag, menus become submenus.
-		private void AddMenuItems( ToolStripItemCollection items, XmlElement menu ) {
-
-			foreach ( XmlNode node in menu.ChildNodes ) {
-
-				var element = node as XmlElement;
-				if ( element == null ) {
-
-					continue;
-				}
-				switch ( element.LocalName ) {
-
-					case "menuSeparator":
-						items.Add( new ToolStripSeparator( ) );
-						break;
-
-					case "menu":
-						var submenu = new ToolStripMenuItem( element.GetAttribute( "label" ) );
-						AddMenuItems( submenu.DropDownItems, element );
-						items.Add( submenu );
-						break;
-
-					case "button":
-						var button = new ToolStripMenuItem( element.GetAttribute( "label" ) );
-						button.Name = element.GetAttribute( "id" );
-						button.Tag = element.GetAttribute( "tag" );
-						button.Enabled = element.GetAttribute( "enabled" ) != "false";
-						string onAction = element.GetAttribute( "onAction" );
-						if ( onAction != string.Empty ) {
-
-							button.Click += ( sender, e ) => {
-								Host.Call( onAction, Control( element ) );
-								Host.RefreshIfInvalidated( );
-							};
-						}
-						items.Add( button );
-						break;
-				}
-			}
 		}
 	}
 }

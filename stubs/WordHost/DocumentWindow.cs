@@ -15,7 +15,6 @@ namespace WordHost {
 
 	public class DocumentWindow {
 
-		private const string CustomUINamespace = "http://schemas.microsoft.com/office/2009/07/customui";
 
 		private readonly Host host;
 
@@ -229,7 +228,10 @@ namespace WordHost {
 
 				var xml = new XmlDocument( );
 				xml.LoadXml( content );
-				AddMenuItems( menu.Items, xml.DocumentElement );
+				CustomUIMenu.AddItems( menu.Items, xml.DocumentElement, element => {
+					host.AddIn.ContextMenuAction( element.GetAttribute( "onAction" ), element.GetAttribute( "tag" ) );
+					host.RefreshIfInvalidated( );
+				} );
 				foreach ( ToolStripItem item in menu.Items ) {
 
 					contextMenuItems.Add( item );
@@ -240,48 +242,6 @@ namespace WordHost {
 			menu.Items.Add( "Copy", null, ( sender, e ) => Editor.Copy( ) );
 			menu.Items.Add( "Paste", null, ( sender, e ) => Editor.Paste( ) );
 			return menu;
-		}
-
-		// A customUI menu: buttons call their onAction with their tag, menus become submenus.
-		private void AddMenuItems( ToolStripItemCollection items, XmlElement menu ) {
-
-			foreach ( XmlNode node in menu.ChildNodes ) {
-
-				var element = node as XmlElement;
-				if ( element == null || element.NamespaceURI != CustomUINamespace ) {
-
-					continue;
-				}
-				switch ( element.LocalName ) {
-
-					case "menuSeparator":
-						items.Add( new ToolStripSeparator( ) );
-						break;
-
-					case "menu":
-						var submenu = new ToolStripMenuItem( element.GetAttribute( "label" ) );
-						AddMenuItems( submenu.DropDownItems, element );
-						items.Add( submenu );
-						break;
-
-					case "button":
-						var button = new ToolStripMenuItem( element.GetAttribute( "label" ) );
-						button.Name = element.GetAttribute( "id" );
-						button.Tag = element.GetAttribute( "tag" );
-						button.Enabled = element.GetAttribute( "enabled" ) != "false";
-						string onAction = element.GetAttribute( "onAction" );
-						string tag = element.GetAttribute( "tag" );
-						if ( onAction != string.Empty ) {
-
-							button.Click += ( sender, e ) => {
-								host.AddIn.ContextMenuAction( onAction, tag );
-								host.RefreshIfInvalidated( );
-							};
-						}
-						items.Add( button );
-						break;
-				}
-			}
 		}
 	}
 }
