@@ -27,6 +27,8 @@ namespace SpellServer {
 
 		private readonly PersonalWordLists wordLists = new PersonalWordLists();
 
+		private readonly MeetlatRoutes meetlat = new MeetlatRoutes();
+
 		public Server( int port, string user, string password, Checker checker, Configuration configuration ) {
 			this.port = port;
 			this.user = user;
@@ -93,6 +95,8 @@ namespace SpellServer {
 				} else {
 					response.StatusCode = 404;
 				}
+			} else if ( path.StartsWith( "meetlat/" ) ) {
+				meetlat.Answer( method, path.Substring( "meetlat/".Length ), request, response );
 			} else if ( method == "GET" && path.StartsWith( "elearning/" ) ) {
 				// The e-learning page itself is not served: the add-in only hands this address to the browser.
 				response.StatusCode = 302;
@@ -122,7 +126,7 @@ namespace SpellServer {
 		}
 
 		// The body as T; null with status 400 when it is not that XML.
-		private static T ReadXml<T>( HttpListenerRequest request, HttpListenerResponse response ) where T : class {
+		internal static T ReadXml<T>( HttpListenerRequest request, HttpListenerResponse response ) where T : class {
 			try {
 				using ( var reader = XmlReader.Create( request.InputStream ) ) {
 					return (T)new XmlSerializer( typeof( T ) ).Deserialize( reader );
@@ -135,7 +139,7 @@ namespace SpellServer {
 		}
 
 		// As the add-in writes its own bodies: UTF-8 without a byte order mark, with an XML declaration.
-		private static void WriteXml<T>( HttpListenerResponse response, T value ) {
+		internal static void WriteXml<T>( HttpListenerResponse response, T value ) {
 			var names = new XmlSerializerNamespaces();
 			names.Add( "", "" );
 			using ( var stream = new MemoryStream() ) {

@@ -60,7 +60,7 @@ namespace WordHost {
 		public Word.WordEditor Editor { get; private set; }
 
 		// The buttons by id: the add-in's (btnCheck, btnClear, btnSaveWithMarkings, btnPanel,
-		// btnStartMeetlat, btnStopMeetlat, btnWordList, btnAbout, btnDiagnostics, btnConnection)
+		// btnStartMeetlat, btnStopMeetlat, btnMeetlatResults, btnWordList, btnAbout, btnDiagnostics, btnConnection)
 		// and Word's (Save, SaveAs, AutoRecover, Close).
 		public IDictionary<string, ToolStripButton> Buttons {
 			get { return buttons; }
@@ -123,6 +123,7 @@ namespace WordHost {
 			AddButton( bar, "btnPanel", "Panel", control => addIn.TogglePanel( control, !buttons["btnPanel"].Checked ), null );
 			AddButton( bar, "btnStartMeetlat", "Start questionnaire", addIn.StartQuestionnaire, addIn.QuestionnaireEnabled );
 			AddButton( bar, "btnStopMeetlat", "Stop questionnaire", addIn.StopQuestionnaire, addIn.QuestionnaireEnabled );
+			AddButton( bar, "btnMeetlatResults", "Questionnaire results", addIn.ShowQuestionnaireResults, addIn.QuestionnaireEnabled );
 			AddButton( bar, "btnWordList", "My word list", control => addIn.ShowMyWordList( control ), null );
 			AddButton( bar, "btnAbout", "About", control => addIn.ShowAbout( control, false ), null );
 			AddButton( bar, "btnDiagnostics", "Diagnostics", control => addIn.ShowAbout( control, true ), null );

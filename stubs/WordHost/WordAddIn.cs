@@ -131,6 +131,13 @@ namespace WordHost {
 			KTEventHandlers.goKTFromMeetlat( );
 		}
 
+		// The questionnaire's saved results of the document.
+		public async void ShowQuestionnaireResults( IRibbonControl control ) {
+
+			KTMeetlatWordAddInController.Instance.ChangeToMeetlatCurrentDocument( );
+			await KTMeetlatWordAddInController.MeetlatInstance.StartMeetlatResultSessionCurrentDocument( control );
+		}
+
 		// The personal word list, kept between clicks as Word keeps its dialogs.
 		public async void ShowMyWordList( IRibbonControl control ) {
 

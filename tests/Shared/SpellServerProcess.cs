@@ -14,10 +14,11 @@ namespace Tests {
 
 		private readonly Process process;
 
-		public SpellServerProcess( string user, string password ) {
+		// With meetlat the server hands out the questionnaire as well.
+		public SpellServerProcess( string user, string password, bool meetlat = false ) {
 
 			string exe = Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "SpellServer.exe" );
-			process = Process.Start( new ProcessStartInfo( "mono", string.Format( "\"{0}\" --port {1} --user \"{2}\" --password \"{3}\"", exe, Port, user, password ) ) {
+			process = Process.Start( new ProcessStartInfo( "mono", string.Format( "\"{0}\" --port {1} --user \"{2}\" --password \"{3}\"{4}", exe, Port, user, password, meetlat ? " --meetlat" : "" ) ) {
 				UseShellExecute = false,
 				RedirectStandardOutput = true,
 			} );

@@ -100,7 +100,11 @@ namespace BradaRel.controllers.meetlat
                 {
                     meetlatPanel.SetCheckedTCategoriesForCurrentQuestion();
                 }
+                // Marking needs the lock of the questions lifted, as in ShowMarkingsForDocument.
+                bool readOnly = (documentPanelController.Document as MeetlatDocument)?.IsReadOnly() == true;
+                SetDocumentReadOnly(docId, false);
                 (documentPanelController.Document as MeetlatDocument)?.StoreOriginalFormattingAndMarkSelectedAnnotationTypes(storeMarkings, meetlatPanel, false);
+                SetDocumentReadOnly(docId, readOnly);
             }
         }
 
@@ -434,11 +438,13 @@ namespace BradaRel.controllers.meetlat
         public void SetCurrentDocumentReadOnly(bool readOnly)
         {
             MeetlatDocument doc = GetCurrentMeetlatDocument();
+            doc?.SetReadOnly(readOnly);
         }
 
         public void SetDocumentReadOnly(string docId, bool readOnly)
         {
             MeetlatDocument doc = ((IDocumentPanelController)Items.GetItem(docId))?.Document as MeetlatDocument;
+            doc?.SetReadOnly(readOnly);
         }
 
         // Called from ribbon, handles the call to start a Meetlat session

@@ -936,7 +936,6 @@ namespace BradaRel.panels.meetlat
                 rtbResults.AppendText(string.Format("  {0}\n\n", tuple.Item2));
                 rtbResults.SelectionFont = originalFont;
             }
-            boldFont.Dispose();
             rtbResults.ContentsResized -= rtb_ContentsResized;
             rtbResults.TextChanged += resultTextBox_TextChanged;
             // When the box already held controls, only the one at index 0 is removed after the new
@@ -995,8 +994,6 @@ namespace BradaRel.panels.meetlat
             rtbResults.SelectionHangingIndent = 0;
             rtbResults.SelectionIndent = 0;
             rtbResults.SelectionFont = originalFont;
-            boldFont.Dispose();
-            largeFont.Dispose();
             rtbResults.ContentsResized -= rtb_ContentsResized;
             rtbResults.TextChanged += resultTextBox_TextChanged;
             lbScore.Focus();
