@@ -164,15 +164,12 @@ namespace Microsoft.Office.Interop.Outlook {
 
 	// A compose window. Its events are reached by casting to InspectorEvents_10_Event (or
 	// InspectorEvents_Event for Activate).
-	public class Inspector : InspectorEvents_Event, InspectorEvents_10_Event, IPaneHost {
+	public class Inspector : PaneHost, InspectorEvents_Event, InspectorEvents_10_Event {
 
 		private readonly Application application;
 
-		private Form form;
-
 		private bool closed;
 
-		private readonly List<CustomTaskPane> panes = new List<CustomTaskPane>( );
 
 		private InspectorEvents_ActivateEventHandler activate;
 
@@ -223,25 +220,7 @@ namespace Microsoft.Office.Interop.Outlook {
 
 		// Read by reflection: the handle of the Form, 0 without one.
 		public int Hwnd {
-			get { return form != null && form.IsHandleCreated ? form.Handle.ToInt32( ) : 0; }
-		}
-
-		// Stand-in: the window a host shows this inspector in (null without UI). Task panes added
-		// before it is set are docked into it when it is set.
-		public Form Form {
-			get {
-				return form;
-			}
-			set {
-				form = value;
-				foreach ( var pane in panes ) {
-					pane.Dock( form );
-				}
-			}
-		}
-
-		List<CustomTaskPane> IPaneHost.Panes {
-			get { return panes; }
+			get { return Form != null && Form.IsHandleCreated ? Form.Handle.ToInt32( ) : 0; }
 		}
 
 		public bool IsWordMail( ) {

@@ -10,11 +10,25 @@ using Microsoft.Office.Core;
 namespace Microsoft.Office.Tools {
 
 	// A window that task panes dock into (an Outlook Inspector, a Word Window).
-	internal interface IPaneHost {
+	public abstract class PaneHost {
 
-		Form Form { get; }
+		private Form form;
 
-		List<CustomTaskPane> Panes { get; }
+		internal readonly List<CustomTaskPane> Panes = new List<CustomTaskPane>( );
+
+		// Stand-in: the window a host shows this in (null without UI). Task panes added before it
+		// is set are docked into it when it is set.
+		public Form Form {
+			get {
+				return form;
+			}
+			set {
+				form = value;
+				foreach ( var pane in Panes ) {
+					pane.Dock( form );
+				}
+			}
+		}
 	}
 
 	// A pane at the right of its window: a header with the title and a close button, the control below.
@@ -127,7 +141,7 @@ namespace Microsoft.Office.Tools {
 		public CustomTaskPane Add( UserControl control, string title, object window ) {
 			var pane = new CustomTaskPane( control, title, window );
 			panes.Add( pane );
-			var host = window as IPaneHost;
+			var host = window as PaneHost;
 			if ( host != null ) {
 				host.Panes.Add( pane );
 				pane.Dock( host.Form );
@@ -136,7 +150,7 @@ namespace Microsoft.Office.Tools {
 		}
 
 		public bool Remove( CustomTaskPane customTaskPane ) {
-			var host = customTaskPane.Window as IPaneHost;
+			var host = customTaskPane.Window as PaneHost;
 			if ( host != null ) {
 				host.Panes.Remove( customTaskPane );
 			}

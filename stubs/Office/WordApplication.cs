@@ -262,11 +262,7 @@ namespace Microsoft.Office.Interop.Word {
 		}
 	}
 
-	public class Window : IPaneHost {
-
-		private readonly List<CustomTaskPane> panes = new List<CustomTaskPane>( );
-
-		private global::System.Windows.Forms.Form form;
+	public class Window : PaneHost {
 
 		internal Window( Document document ) {
 			Document = document;
@@ -286,24 +282,6 @@ namespace Microsoft.Office.Interop.Word {
 		public int Hwnd { get; set; }
 
 		public WdWindowState WindowState { get; set; }
-
-		// Stand-in: the window a host shows the document in (null without UI). Task panes added
-		// before it is set are docked into it when it is set.
-		public global::System.Windows.Forms.Form Form {
-			get {
-				return form;
-			}
-			set {
-				form = value;
-				foreach ( var pane in panes ) {
-					pane.Dock( form );
-				}
-			}
-		}
-
-		List<CustomTaskPane> IPaneHost.Panes {
-			get { return panes; }
-		}
 
 		// Makes this the active window; a change raises WindowActivate and DocumentChange.
 		public void Activate( ) {
