@@ -256,7 +256,8 @@ namespace StaveringshifkerOutlook {
 				Version version = KTAddInController.GetAssemblyVersion( );
 
 				string versionText = string.Format( "Ferzje {0}.{1}.{2}, {3}",
-					version.Major, version.Minor, version.Build.ToString( ), CommonResources.BuildDate );
+					version.Major, version.Minor, version.Build.ToString( ),
+					string.Format( CommonResources.BuildDate, System.IO.File.GetLastWriteTime( typeof( CommonResources ).Assembly.Location ).ToString( "d" ) ) );
 
 				_AboutBox = new AboutBox( CommonResources.AboutTitle, CommonResources.PluginNameOutlook, versionText );
 			}

@@ -6,6 +6,7 @@ using System.Linq;
 using BradaRel.model.xml.OfficeCheckDocumentRequest;
 using BradaRel.model.xml.OfficeCheckDocumentResponse;
 using Configuration = BradaRel.OfficeConfigurationResponse.configuration;
+using UserWord = BradaRel.model.xml.KTWlbWord.word;
 
 namespace SpellServer {
 
@@ -40,8 +41,10 @@ namespace SpellServer {
 			return word.Substring( start, end - start ).ToLowerInvariant();
 		}
 
-		// userWords: the normalized words of the user's own list, accepted as well and offered as suggestions.
-		public msdocumentresponse Check( msdocumentrequest request, ICollection<string> userWords, Configuration configuration ) {
+		// userWords: the user's own list by normalized word. A word with isAllowed is accepted as well and offered as a
+		// suggestion; one without is marked under its annotation type, with its alternatives as the suggestions.
+		public msdocumentresponse Check( msdocumentrequest request, IDictionary<string, UserWord> userWords, Configuration configuration ) {
+			ICollection<string> accepted = userWords.Where( w => w.Value.isAllowed ).Select( w => w.Key ).ToList();
 			var annotations = new List<annotation>();
 			int wordCount = 0;
 			int sentences = 0;
@@ -54,8 +57,10 @@ namespace SpellServer {
 				if ( word.Length > 0 && !text.Any( char.IsDigit ) ) {
 					wordCount++;
 					inSentence = true;
-					if ( !words.Contains( word ) && !userWords.Contains( word ) ) {
-						annotations.Add( Unknown( token, text, word, userWords ) );
+					if ( userWords.TryGetValue( word, out UserWord own ) && !own.isAllowed ) {
+						annotations.Add( Unknown( token, text, word, own.subCategory, own.alternatives ?? new string[ 0 ] ) );
+					} else if ( !words.Contains( word ) && !accepted.Contains( word ) ) {
+						annotations.Add( Unknown( token, text, word, Stavering, Suggestions( word, accepted ) ) );
 					}
 					if ( previous != null && Normalize( previous.Value ) == word ) {
 						annotations.Add( Doubled( previous, token ) );
@@ -106,11 +111,11 @@ namespace SpellServer {
 			return "C2";
 		}
 
-		private annotation Unknown( tokensToken token, string text, string word, ICollection<string> userWords ) {
+		private static annotation Unknown( tokensToken token, string text, string word, string type, IEnumerable<string> suggestions ) {
 			return new annotation {
-				annotationType = Stavering,
+				annotationType = type,
 				reason = word,
-				labels = Suggestions( word, userWords ).Select( ( s, i ) => new label {
+				labels = suggestions.Select( ( s, i ) => new label {
 					name = MatchCase( s, text ),
 					order = ( i + 1 ).ToString()
 				} ).ToArray(),

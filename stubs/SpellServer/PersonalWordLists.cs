@@ -15,9 +15,9 @@ namespace SpellServer {
 			return List( user ).ToArray();
 		}
 
-		// Both kinds of word the add-in sends are accepted by the next check: a word added to the list
-		// (isAllowed false, with its category and alternatives) and a marked word reported as correct
-		// (isAllowed true, name = the annotation's reason). A word sent again replaces the earlier one and keeps its id.
+		// The next check accepts a marked word reported as correct (isAllowed true, name = the annotation's reason)
+		// and marks a word added to the list (isAllowed false, with its annotation type and alternatives). A word
+		// sent again replaces the earlier one and keeps its id.
 		public word Add( string user, word added ) {
 			List<word> list = List( user );
 			word earlier = list.FirstOrDefault( w => Checker.Normalize( w.name ) == Checker.Normalize( added.name ) );
@@ -41,8 +41,9 @@ namespace SpellServer {
 			return removed;
 		}
 
-		public HashSet<string> Accepted( string user ) {
-			return new HashSet<string>( List( user ).Select( w => Checker.Normalize( w.name ) ).Where( w => w.Length > 0 ) );
+		// The user's words by their normalized name; the checker accepts those with isAllowed and marks the others.
+		public Dictionary<string, word> Accepted( string user ) {
+			return List( user ).Where( w => Checker.Normalize( w.name ).Length > 0 ).ToDictionary( w => Checker.Normalize( w.name ) );
 		}
 
 		private List<word> List( string user ) {

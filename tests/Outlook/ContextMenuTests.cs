@@ -138,27 +138,28 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void AnUnmarkedWordIsAddedThroughTheFormAndTheNextCheckAcceptsIt( ) {
+		public void AWordAddedThroughTheFormIsMarkedByTheNextCheckWithItsAlternative( ) {
 
 			fixture.Ui.Run( ( ) => {
-				ComposeWindow window = fixture.Host.OpenMail( "Ik wenje yn in hûs. Wy ite stamppot." );
+				ComposeWindow window = fixture.Host.OpenMail( "Ik doch myn wurk." );
 				try {
-					// Only the first sentence is checked, so "stamppot" stays unmarked.
-					window.Document.ActiveWindow.Selection.SetRange( 0, At( window, "." ) );
-					UiThread.WhenOpen<PartialCheckDialog>( dialog => ( (Button)dialog.Controls.Find( "evalSelectionBtn", true ).Single( ) ).PerformClick( ) );
 					Check( window );
+					Assert.False( Marked( window, "wurk" ) );
 
-					window.Document.ActiveWindow.Selection.SetRange( At( window, "stamppot" ), At( window, "stamppot" ) + 8 );
-					window.RightClick( At( window, "stamppot" ) + 1 );
+					window.Document.ActiveWindow.Selection.SetRange( At( window, "wurk" ), At( window, "wurk" ) + 4 );
+					window.RightClick( At( window, "wurk" ) + 1 );
 					ToolStripItem add = window.ContextMenuItems( ).SelectMany( i => new[] { i }.Concat( ( i as ToolStripMenuItem )?.DropDownItems.Cast<ToolStripItem>( ) ?? Enumerable.Empty<ToolStripItem>( ) ) )
 						.Single( i => i.Text.StartsWith( Resources.WordAddLabel.Split( '{' )[0] ) );
-					UiThread.WhenOpen<AddWordForm>( form => ( (Button)form.Controls.Find( "btnSendWord", true ).Single( ) ).PerformClick( ) );
+					UiThread.WhenOpen<AddWordForm>( form => {
+						form.Controls.Find( "altTextBox", true ).First( ).Text = "wurkje";
+						( (Button)form.Controls.Find( "btnSendWord", true ).Single( ) ).PerformClick( );
+					} );
 					add.PerformClick( );
 
-					Assert.True( fixture.Pump( ( ) => ServerWords( ).Contains( "<name>stamppot</name>" ) ) );
-					window.Document.ActiveWindow.Selection.SetRange( 0, 0 );
+					Assert.True( fixture.Pump( ( ) => ServerWords( ).Contains( "<name>wurk</name>" ) ) );
 					Check( window );
-					Assert.False( Marked( window, "stamppot" ) );
+					Assert.True( Marked( window, "wurk" ) );
+					Assert.Contains( "wurkje", Menu( window, At( window, "wurk" ) + 1 ).Select( i => i.Text ) );
 				}
 				finally {
 					window.Close( );

@@ -57,18 +57,18 @@ namespace Tests {
 				Check( opened );
 				opened.Form.Activate( );
 				opened.Editor.Focus( );
-				// The caret right after the word, as after a click there.
-				opened.Editor.Select( At( opened, "hus" ) + 3, 0 );
+				// The caret inside the word, as after a click there.
+				opened.Editor.Select( At( opened, "hus" ) + 1, 0 );
 				opened.Editor.PushSelection( );
-				opened.Document.ActiveWindow.Selection.SetRange( At( opened, "hus" ) + 3, At( opened, "hus" ) + 3 );
+				opened.Document.ActiveWindow.Selection.SetRange( At( opened, "hus" ) + 1, At( opened, "hus" ) + 1 );
 				return opened;
 			} );
 			try {
 				// A real key press, through the X server, reaches the add-in's keyboard hook.
 				Process.Start( "xdotool", "key x" ).WaitForExit( );
 
-				Assert.True( fixture.Ui.Eventually( ( ) => window.Document.Content.Text.Contains( "husx" ) && window.Document.GetCharacterFormat( At( window, "husx" ) ).Underline == WdUnderline.wdUnderlineNone ) );
-				Assert.Equal( WdUnderline.wdUnderlineThick, fixture.Ui.Run( ( ) => Underline( window, 1 ) ) );
+				Assert.True( fixture.Ui.Eventually( ( ) => window.Document.Content.Text.Contains( "hxus" ) && window.Document.GetCharacterFormat( At( window, "hxus" ) ).Underline == WdUnderline.wdUnderlineNone ) );
+				Assert.Equal( WdUnderline.wdUnderlineThick, fixture.Ui.Run( ( ) => Underline( window ) ) );
 			}
 			finally {
 				fixture.Ui.Run( ( ) => window.Close( ) );

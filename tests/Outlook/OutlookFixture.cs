@@ -21,7 +21,7 @@ namespace Tests {
 
 		public const string Password = "wachtwurd";
 
-		public readonly UiThread Ui = new UiThread( );
+		public readonly UiThread Ui;
 
 		public readonly string BrowserLog;
 
@@ -38,7 +38,8 @@ namespace Tests {
 
 			// The shipped configuration has no credentials; the server takes the empty ones.
 			Server = new SpellServerProcess( "", "" );
-			Ui.Run( ( ) => {
+			// The add-in starts before the loop runs, as OutlookHost's Main starts it.
+			Ui = new UiThread( ( ) => {
 				Host = new Host( );
 				Host.Start( );
 			} );

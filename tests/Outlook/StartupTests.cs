@@ -95,6 +95,8 @@ namespace Tests {
 					Assert.False( KTConfigController.GetConfiguration( ).ShowPanelOnStartup );
 					string userConfig = Directory.GetFiles( Environment.GetEnvironmentVariable( "XDG_CONFIG_HOME" ), "user.config", SearchOption.AllDirectories ).Single( );
 					Assert.Contains( "showPanelOnStartup=\"false\"", File.ReadAllText( userConfig ), StringComparison.OrdinalIgnoreCase );
+					// The rest of the section, as the server's configuration filled it, stays.
+					Assert.Contains( "<annotationTypes>", File.ReadAllText( userConfig ) );
 				}
 				finally {
 					KTConfigController.GetConfiguration( ).ShowPanelOnStartup = true;
@@ -115,6 +117,7 @@ namespace Tests {
 					string[] texts = about.Controls.Find( "PluginName", true ).Concat( about.Controls.Find( "PluginVersion", true ) ).Select( c => c.Text ).ToArray( );
 					Assert.Equal( BradaRel.Properties.Resources.PluginNameOutlook, texts[0] );
 					Assert.StartsWith( "Ferzje 1.0.0", texts[1] );
+					Assert.DoesNotContain( "{0}", texts[1] );
 					about.Close( );
 				}
 				finally {

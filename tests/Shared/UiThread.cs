@@ -14,13 +14,15 @@ namespace Tests {
 
 		private Control marshal;
 
-		public UiThread( ) {
+		// Start runs on the thread before its loop, as a program starts before Application.Run.
+		public UiThread( Action start = null ) {
 
 			using ( var ready = new ManualResetEventSlim( ) ) {
 
 				thread = new Thread( ( ) => {
 					marshal = new Control( );
 					marshal.CreateControl( );
+					start?.Invoke( );
 					ready.Set( );
 					Application.Run( );
 				} );

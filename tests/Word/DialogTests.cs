@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -37,11 +36,11 @@ namespace Tests {
 			fixture.Ui.Run( ( ) => {
 				const string Body = "Ik skriuw in tekst oer snypsnaps.";
 				int word = Body.IndexOf( "snypsnaps" );
-				Task<bool> added = KTAddInController.Instance.AddWordAddedToMyWordListAsync( "snypsnaps", "STAVERING", new SortedSet<string>( ) );
+				Task<bool> added = KTAddInController.Instance.AddWordRemovedToMyWordListAsync( "snypsnaps", "snypsnaps", "STAVERING" );
 				Assert.True( fixture.Pump( ( ) => added.IsCompleted ) && added.Result );
 				DocumentWindow window = fixture.Open( "wurdlist.txt", Body );
 				fixture.Check( window );
-				// The user's own word is not marked.
+				// The word the user reported as correct is not marked.
 				Assert.Equal( Word.WdUnderline.wdUnderlineNone, window.Document.GetCharacterFormat( word ).Underline );
 
 				window.Buttons["btnWordList"].PerformClick( );

@@ -241,7 +241,7 @@ namespace BradaRel.controllers
             {
                 // save updated configuration
                 existingKTConfig.SettingsUpdateDateTime = DateTime.Now;
-                config.Save(ConfigurationSaveMode.Modified);
+                config.Save(ConfigurationSaveMode.Full);
                 ConfigurationManager.RefreshSection(KT_CONFIG_USER);
                 roamingUserConfig = null;
             }

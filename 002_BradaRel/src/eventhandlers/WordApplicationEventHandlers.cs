@@ -30,6 +30,12 @@ namespace BradaRel.eventhandlers
                 {
                     return;
                 }
+                // A caret is probed with the character after it, as Word's Selection.Text gives
+                // it, so a caret inside a marked word finds that word.
+                if (range.Start == range.End)
+                {
+                    range.MoveEnd(Word.WdUnits.wdCharacter, 1);
+                }
                 (doc as KTWordDocument)?.RememberClickedAnnotations(range);
                 Annotation annotation = doc.GetTopMarkedAnnotationAt(range.Start);
                 log.DebugFormat("application_WindowSelectionChange - position: {0}, annotation: '{1}', meetlat: {2}", range.Start, annotation?.OriginalText, isMeetlat);
