@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -75,6 +76,9 @@ namespace Tests {
 
 				Assert.Equal( "Kwaliteit (brieven en e-mails)", Text( panel, "lbCategory" ) );
 				Assert.Equal( "Het onderwerp bestaat uit 1 korte zin.", Text( panel, "tbQuestion" ) );
+				// Its window lies in the question's window (not in Mono's hidden parking window).
+				Control question = WordFixture.Find<Control>( panel, "tbQuestion" );
+				Assert.Equal( question.Parent.PointToScreen( question.Location ), question.PointToScreen( Point.Empty ) );
 				Assert.Equal( new[] { "Ja", "Nee", "Nvt" }, Answers( panel ).Select( r => r.Text ) );
 				// TeltarexRecommendedAnswers suggests answers like "heel goed", which these questions do
 				// not have: nothing is ticked in advance.
@@ -107,8 +111,12 @@ namespace Tests {
 				Click( panel, "btnCloseResults" );
 				Assert.Equal( "Scores per categorie", Text( panel, "lbScore" ) );
 				Assert.Equal( "Taalniveau\n  A2\n\nKwaliteit (brieven en e-mails)\n  120\n\n", Text( panel, "rtbResults" ) );
-				List<LinkLabel> links = WordFixture.Find<RichTextBox>( panel, "rtbResults" ).Controls.OfType<LinkLabel>( ).ToList( );
+				RichTextBox results = WordFixture.Find<RichTextBox>( panel, "rtbResults" );
+				List<LinkLabel> links = results.Controls.OfType<LinkLabel>( ).ToList( );
 				Assert.Equal( new[] { "Taalniveau", "Kwaliteit (brieven en e-mails)" }, links.Select( l => l.Text ) );
+				// Each link lies on its category's line, and the box shows them all.
+				Assert.All( links, l => Assert.Equal( results.GetPositionFromCharIndex( results.Text.IndexOf( l.Text ) ), l.Location ) );
+				Assert.True( links[1].Bottom <= results.Height );
 
 				// A category shows its measuring points with the server's points.
 				ClickLink( links[1] );

@@ -898,9 +898,9 @@ namespace BradaRel.panels.meetlat
             rtbResults.Text = string.Empty;
             rtbResults.Visible = true;
             hideProblemOverviewInResults();
-            // TextChanged is detached so the box is not resized on every append. The resize
-            // handler is attached only before the last append, so the height is set once from the
-            // final content.
+            // TextChanged is detached so the box is not resized on every append. It is sized from
+            // its lines after each category instead, so its text never scrolls and each link lands
+            // on its line.
             rtbResults.TextChanged -= resultTextBox_TextChanged;
             Font originalFont = rtbResults.Font;
             Font boldFont = new Font("Lato", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
@@ -928,15 +928,11 @@ namespace BradaRel.panels.meetlat
                 // The caret is moved to the end so that SelectionFont applies to the score line
                 // appended next.
                 rtbResults.SelectionStart = rtbResults.TextLength;
-                if (i == currentCategoryResults.Count - 1)
-                {
-                    rtbResults.ContentsResized += rtb_ContentsResized;
-                }
                 rtbResults.SelectionFont = boldFont;
                 rtbResults.AppendText(string.Format("  {0}\n\n", tuple.Item2));
                 rtbResults.SelectionFont = originalFont;
+                rtbResults.Height = config.DPI.GetRichTextBoxHeight(rtbResults.Text, rtbResults);
             }
-            rtbResults.ContentsResized -= rtb_ContentsResized;
             rtbResults.TextChanged += resultTextBox_TextChanged;
             // When the box already held controls, only the one at index 0 is removed after the new
             // links are added.
@@ -980,10 +976,6 @@ namespace BradaRel.panels.meetlat
                 // in.
                 rtbResults.SelectionHangingIndent = TextRenderer.MeasureText(countTxt, rtbResults.SelectionFont, rtbResults.Size, TextFormatFlags.TextBoxControl | TextFormatFlags.NoPadding).Width;
                 rtbResults.AppendText(string.Format(". {0}\n", tuple.Item1));
-                if (i == currentMeasuringPointResults[category].Count - 1)
-                {
-                    rtbResults.ContentsResized += rtb_ContentsResized;
-                }
                 rtbResults.SelectionFont = boldFont;
                 // The score line uses the same indent so it sits under the question text rather
                 // than under the number.
@@ -994,7 +986,7 @@ namespace BradaRel.panels.meetlat
             rtbResults.SelectionHangingIndent = 0;
             rtbResults.SelectionIndent = 0;
             rtbResults.SelectionFont = originalFont;
-            rtbResults.ContentsResized -= rtb_ContentsResized;
+            rtbResults.Height = config.DPI.GetRichTextBoxHeight(rtbResults.Text, rtbResults);
             rtbResults.TextChanged += resultTextBox_TextChanged;
             lbScore.Focus();
 
@@ -1183,16 +1175,6 @@ namespace BradaRel.panels.meetlat
                 int width = text.Size.Width;
                 text.Size = new Size(width, config.DPI.GetRichTextBoxHeight(text.Text, text));
             }
-        }
-
-        /// <summary>
-        /// Sets the box to its content height plus 5 px so the whole text shows without scroll
-        /// bars.
-        /// </summary>
-        private void rtb_ContentsResized(object sender, ContentsResizedEventArgs e)
-        {
-            RichTextBox rtb = (RichTextBox)sender;
-            rtb.Height = e.NewRectangle.Height + 5;
         }
     }
 }

@@ -35,6 +35,15 @@ namespace BradaRel.panels.meetlat.ui
             originalPnlAnswersLocationY = pnlAnswers.Location.Y;
         }
 
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            // Under Mono tbQuestion can get its window before this control has one and then stays in
+            // the hidden parking window; adding it again places it in this control's window.
+            Controls.Remove(tbQuestion);
+            Controls.Add(tbQuestion);
+        }
+
         public int GetCBHeight()
         {
             RadioButton cb = new RadioButton
