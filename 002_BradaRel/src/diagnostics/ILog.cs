@@ -15,7 +15,6 @@ namespace BradaRel.diagnostics
         void ErrorFormat(string line, params object[] args);
 
         void Debug(string line);
-        void Debug(string line, Exception e);
         void DebugFormat(string line, params object[] args);
 
         void Warn(string line);
@@ -24,6 +23,5 @@ namespace BradaRel.diagnostics
 
         void Fatal(string line);
         void Fatal(string line, Exception e);
-        void FatalFormat(string line, params object[] args);
     }
 }

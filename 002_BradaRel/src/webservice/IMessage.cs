@@ -8,15 +8,11 @@ namespace BradaRel.webservice
     public interface IMessage<Format>
     {
         Format GetContent();
-        void SetContent(Format content);
 
-        bool HasStatusCode();
         int GetStatusCode();
         void SetStatusCode(int code, bool isValid = true);
         bool IsValidStatus();
 
-        void AddHeaderValue(string name, string value);
-        string GetHeaderValue(string name);
         Dictionary<string, string> GetHeaderValues();
 
         string GetRequestId();

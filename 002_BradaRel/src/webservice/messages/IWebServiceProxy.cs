@@ -24,8 +24,6 @@ namespace BradaRel.webservice.messages
 
         Task<bool> AzureSignOut();
 
-        Task<string> GetAzureTokenAsync();
-
         bool HasAzureToken();
 
         Task<bool> HasAzureAccountConnected(bool trySilentOnly = false);
