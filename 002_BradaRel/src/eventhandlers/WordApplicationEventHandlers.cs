@@ -21,15 +21,7 @@ namespace BradaRel.eventhandlers
         {
             try
             {
-                if (sel == null || doc == null || panel == null)
-                {
-                    return;
-                }
                 Word.Range range = sel.Range;
-                if (range == null)
-                {
-                    return;
-                }
                 (doc as KTWordDocument)?.RememberClickedAnnotations(range);
                 Annotation annotation = doc.GetTopMarkedAnnotationAt(range.Start);
                 log.DebugFormat("application_WindowSelectionChange - position: {0}, annotation: '{1}', meetlat: {2}", range.Start, annotation?.OriginalText, isMeetlat);

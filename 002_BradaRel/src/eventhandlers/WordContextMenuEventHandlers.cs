@@ -47,11 +47,6 @@ namespace BradaRel.eventhandlers
             {
                 // The category is the last part; the selected words may hold the separator too.
                 int separator = tag.LastIndexOf(CustomUIContextMenuController.WordTagSeparator);
-                if (separator < 0)
-                {
-                    log.ErrorFormat("submitUnmarkedWord_Click - tag without category: '{0}'", tag);
-                    return;
-                }
                 string words = tag.Substring(0, separator);
                 string category = tag.Substring(separator + CustomUIContextMenuController.WordTagSeparator.Length);
                 await KTEventHandlers.SubmitUnmarkedWordAsync(words, category, KTAddInController.Instance.GetApplicationId());
@@ -72,11 +67,6 @@ namespace BradaRel.eventhandlers
             try
             {
                 string[] parts = tag.Split(new string[] { CustomUIContextMenuController.WordTagSeparator }, StringSplitOptions.None);
-                if (parts.Length != 4)
-                {
-                    log.ErrorFormat("submitMarkedWord_Click - tag does not have 4 parts: '{0}'", tag);
-                    return;
-                }
                 await KTEventHandlers.SubmitMarkedWordAsync(parts[0], parts[1], parts[2], parts[3], KTAddInController.Instance.GetApplicationId());
             }
             catch (Exception ex)

@@ -17,8 +17,6 @@ namespace BradaRel.eventhandlers
 
         // How often the end of a save is checked, in milliseconds.
         private const int CheckInterval = 100;
-        // A Save As dialog still open after this long counts as cancelled.
-        private static readonly TimeSpan SaveAsDialogTimeout = TimeSpan.FromMinutes(5);
 
         public delegate void AfterSaveEventHandler(Word.Document doc, bool isClosed, string originalDocId);
 
@@ -58,7 +56,6 @@ namespace BradaRel.eventhandlers
             string originalDocId = Doc.FullName;
             bool saveAsUI = SaveAsUI;
             bool wasSaved = Doc.Saved;
-            DateTime started = DateTime.Now;
             log.InfoFormat("track_DocumentBeforeSave - document: '{0}', save as dialog: {1}", originalDocId, saveAsUI);
 
             Timer timer = new Timer();
@@ -72,8 +69,7 @@ namespace BradaRel.eventhandlers
                     // loop running, so then the name or the saved state must change first.
                     bool finished = isClosed || !saveAsUI
                         || !originalDocId.Equals(Doc.FullName)
-                        || (!wasSaved && Doc.Saved)
-                        || DateTime.Now - started > SaveAsDialogTimeout;
+                        || (!wasSaved && Doc.Saved);
                     if (!finished)
                     {
                         return;
