@@ -28,10 +28,6 @@ namespace Microsoft.Office.Interop.Outlook {
 
 	public delegate void ItemEvents_10_AfterWriteEventHandler( );
 
-	public delegate void ItemEvents_10_SendEventHandler( ref bool Cancel );
-
-	public delegate void ItemEvents_10_CloseEventHandler( ref bool Cancel );
-
 	public enum OlDefaultFolders {
 		olFolderDrafts = 16
 	}
@@ -41,7 +37,6 @@ namespace Microsoft.Office.Interop.Outlook {
 	}
 
 	public enum OlWindowState {
-		olMaximized = 0,
 		olMinimized = 1,
 		olNormalWindow = 2
 	}
@@ -115,10 +110,6 @@ namespace Microsoft.Office.Interop.Outlook {
 
 		public event InspectorsEvents_NewInspectorEventHandler NewInspector;
 
-		public int Count {
-			get { return inspectors.Count; }
-		}
-
 		public IEnumerator GetEnumerator( ) {
 			return inspectors.ToList( ).GetEnumerator( );
 		}
@@ -148,11 +139,6 @@ namespace Microsoft.Office.Interop.Outlook {
 		public OlWindowState WindowState { get; set; }
 	}
 
-	public interface InspectorEvents_Event {
-
-		event InspectorEvents_ActivateEventHandler Activate;
-	}
-
 	public interface InspectorEvents_10_Event {
 
 		event InspectorEvents_10_ActivateEventHandler Activate;
@@ -162,16 +148,13 @@ namespace Microsoft.Office.Interop.Outlook {
 		event InspectorEvents_10_CloseEventHandler Close;
 	}
 
-	// A compose window. Its events are reached by casting to InspectorEvents_10_Event (or
-	// InspectorEvents_Event for Activate).
-	public class Inspector : PaneHost, InspectorEvents_Event, InspectorEvents_10_Event {
+	// A compose window. Its events are reached by casting to InspectorEvents_10_Event.
+	public class Inspector : PaneHost, InspectorEvents_10_Event {
 
 		private readonly Application application;
 
 		private bool closed;
 
-
-		private InspectorEvents_ActivateEventHandler activate;
 
 		private InspectorEvents_10_ActivateEventHandler activate10;
 
@@ -184,11 +167,6 @@ namespace Microsoft.Office.Interop.Outlook {
 			CurrentItem = item;
 			WordEditor = document;
 			WindowState = OlWindowState.olNormalWindow;
-		}
-
-		event InspectorEvents_ActivateEventHandler InspectorEvents_Event.Activate {
-			add { activate += value; }
-			remove { activate -= value; }
 		}
 
 		event InspectorEvents_10_ActivateEventHandler InspectorEvents_10_Event.Activate {
@@ -239,23 +217,16 @@ namespace Microsoft.Office.Interop.Outlook {
 			}
 			application.Active = this;
 			( (Word.Document)WordEditor ).ActiveWindow.Activate( );
-			if ( activate != null ) {
-				activate( );
-			}
 			if ( activate10 != null ) {
 				activate10( );
 			}
 		}
 
-		// Stand-in: closes the inspector: the item's Close (which may cancel), then the inspector's
-		// Close; it leaves Inspectors and Word's documents. The host closes its Form. False when
-		// cancelled.
-		public bool Close( ) {
+		// Stand-in: closes the inspector: its Close event, then it leaves Inspectors and Word's
+		// documents. The host closes its Form.
+		public void Close( ) {
 			if ( closed ) {
-				return true;
-			}
-			if ( ( (MailItem)CurrentItem ).RaiseClose( ) ) {
-				return false;
+				return;
 			}
 			closed = true;
 			if ( application.Active == this ) {
@@ -268,7 +239,6 @@ namespace Microsoft.Office.Interop.Outlook {
 			application.Inspectors.Remove( this );
 			var document = (Word.Document)WordEditor;
 			document.Application.Closed( document );
-			return true;
 		}
 
 		private void RaiseDeactivate( ) {
@@ -285,10 +255,6 @@ namespace Microsoft.Office.Interop.Outlook {
 		event ItemEvents_10_WriteEventHandler Write;
 
 		event ItemEvents_10_AfterWriteEventHandler AfterWrite;
-
-		event ItemEvents_10_SendEventHandler Send;
-
-		event ItemEvents_10_CloseEventHandler Close;
 	}
 
 	// A new mail. Its events are reached by casting to ItemEvents_10_Event.
@@ -301,10 +267,6 @@ namespace Microsoft.Office.Interop.Outlook {
 		private ItemEvents_10_WriteEventHandler write;
 
 		private ItemEvents_10_AfterWriteEventHandler afterWrite;
-
-		private ItemEvents_10_SendEventHandler send;
-
-		private ItemEvents_10_CloseEventHandler close;
 
 		internal MailItem( Application application ) {
 			this.application = application;
@@ -325,16 +287,6 @@ namespace Microsoft.Office.Interop.Outlook {
 			remove { afterWrite -= value; }
 		}
 
-		event ItemEvents_10_SendEventHandler ItemEvents_10_Event.Send {
-			add { send += value; }
-			remove { send -= value; }
-		}
-
-		event ItemEvents_10_CloseEventHandler ItemEvents_10_Event.Close {
-			add { close += value; }
-			remove { close -= value; }
-		}
-
 		internal Inspector Inspector { get; set; }
 
 		public Inspector GetInspector {
@@ -349,14 +301,6 @@ namespace Microsoft.Office.Interop.Outlook {
 		// Null: a new mail was not received.
 		public string ReceivedByEntryID {
 			get { return null; }
-		}
-
-		// The text of the editor, with Windows line ends.
-		public string Body {
-			get {
-				string text = ( (Word.Document)Inspector.WordEditor ).Content.Text ?? string.Empty;
-				return text.TrimEnd( '\r' ).Replace( "\r", "\r\n" );
-			}
 		}
 
 		// Stand-in: the user saves: Write, then AfterWrite unless a handler cancelled. False when cancelled.
@@ -383,26 +327,14 @@ namespace Microsoft.Office.Interop.Outlook {
 			return !cancel && Save( );
 		}
 
-		// Stand-in: the user sends: the item's Send, the application's ItemSend, then the inspector
-		// closes unless a handler cancelled. False when cancelled (the host then keeps its Form).
+		// Stand-in: the user sends: the application's ItemSend, then the inspector closes unless a
+		// handler cancelled. False when cancelled (the host then keeps its Form).
 		public bool Send( ) {
-			bool cancel = false;
-			if ( send != null ) {
-				send( ref cancel );
-			}
-			if ( cancel || application.RaiseItemSend( this ) ) {
+			if ( application.RaiseItemSend( this ) ) {
 				return false;
 			}
 			Inspector.Close( );
 			return true;
-		}
-
-		internal bool RaiseClose( ) {
-			bool cancel = false;
-			if ( close != null ) {
-				close( ref cancel );
-			}
-			return cancel;
 		}
 	}
 

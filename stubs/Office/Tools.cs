@@ -1,7 +1,7 @@
 // Stand-in of the VSTO runtime (Microsoft.Office.Tools, .Tools.Outlook, .Tools.Ribbon): task panes, the add-in base class and generated-code bases.
 using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -195,65 +195,9 @@ namespace Microsoft.Office.Tools.Outlook {
 	public interface IFormRegion {
 	}
 
-	public abstract class FormRegionCollectionBase : IList<IFormRegion> {
+	public abstract class FormRegionCollectionBase : Collection<IFormRegion> {
 
-		private readonly IList<IFormRegion> list;
-
-		protected FormRegionCollectionBase( IList<IFormRegion> list ) {
-			this.list = list;
-		}
-
-		public IFormRegion this[int index] {
-			get { return list[index]; }
-			set { list[index] = value; }
-		}
-
-		public int Count {
-			get { return list.Count; }
-		}
-
-		public bool IsReadOnly {
-			get { return list.IsReadOnly; }
-		}
-
-		public void Add( IFormRegion item ) {
-			list.Add( item );
-		}
-
-		public void Clear( ) {
-			list.Clear( );
-		}
-
-		public bool Contains( IFormRegion item ) {
-			return list.Contains( item );
-		}
-
-		public void CopyTo( IFormRegion[] array, int arrayIndex ) {
-			list.CopyTo( array, arrayIndex );
-		}
-
-		public IEnumerator<IFormRegion> GetEnumerator( ) {
-			return list.GetEnumerator( );
-		}
-
-		public int IndexOf( IFormRegion item ) {
-			return list.IndexOf( item );
-		}
-
-		public void Insert( int index, IFormRegion item ) {
-			list.Insert( index, item );
-		}
-
-		public bool Remove( IFormRegion item ) {
-			return list.Remove( item );
-		}
-
-		public void RemoveAt( int index ) {
-			list.RemoveAt( index );
-		}
-
-		IEnumerator IEnumerable.GetEnumerator( ) {
-			return GetEnumerator( );
+		protected FormRegionCollectionBase( IList<IFormRegion> list ) : base( list ) {
 		}
 	}
 

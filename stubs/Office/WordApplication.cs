@@ -12,13 +12,7 @@ namespace Microsoft.Office.Interop.Word {
 
 	public delegate void ApplicationEvents4_DocumentBeforeSaveEventHandler( Document Doc, ref bool SaveAsUI, ref bool Cancel );
 
-	public delegate void ApplicationEvents4_DocumentBeforeCloseEventHandler( Document Doc, ref bool Cancel );
-
 	public delegate void ApplicationEvents4_DocumentChangeEventHandler( );
-
-	public delegate void ApplicationEvents4_DocumentOpenEventHandler( Document Doc );
-
-	public delegate void ApplicationEvents4_NewDocumentEventHandler( Document Doc );
 
 	public delegate void ApplicationEvents4_WindowActivateEventHandler( Document Doc, Window Wn );
 
@@ -40,13 +34,7 @@ namespace Microsoft.Office.Interop.Word {
 
 		public event ApplicationEvents4_DocumentBeforeSaveEventHandler DocumentBeforeSave;
 
-		public event ApplicationEvents4_DocumentBeforeCloseEventHandler DocumentBeforeClose;
-
 		public event ApplicationEvents4_DocumentChangeEventHandler DocumentChange;
-
-		public event ApplicationEvents4_DocumentOpenEventHandler DocumentOpen;
-
-		public event ApplicationEvents4_NewDocumentEventHandler NewDocument;
 
 		public event ApplicationEvents4_WindowActivateEventHandler WindowActivate;
 
@@ -147,34 +135,11 @@ namespace Microsoft.Office.Interop.Word {
 			return !cancel;
 		}
 
-		// False when a handler cancelled.
-		internal bool RaiseDocumentBeforeClose( Document document ) {
-			bool cancel = false;
-			var handler = DocumentBeforeClose;
-			if ( handler != null ) {
-				handler( document, ref cancel );
-			}
-			return !cancel;
-		}
-
-		// A document of Documents.Add or Open: its window is shown, then DocumentOpen or
-		// NewDocument, then it is activated.
-		internal void Opened( Document document, bool isNew ) {
+		// A document of Documents.Add or Open: its window is shown, then it is activated.
+		internal void Opened( Document document ) {
 			var created = WindowCreated;
 			if ( created != null ) {
 				created( document.ActiveWindow );
-			}
-			if ( isNew ) {
-				var handler = NewDocument;
-				if ( handler != null ) {
-					handler( document );
-				}
-			}
-			else {
-				var handler = DocumentOpen;
-				if ( handler != null ) {
-					handler( document );
-				}
 			}
 			document.ActiveWindow.Activate( );
 		}
@@ -224,7 +189,7 @@ namespace Microsoft.Office.Interop.Word {
 		public Document Add( object Template = null, object NewTemplate = null, object DocumentType = null, object Visible = null ) {
 			application.NewDocumentCount++;
 			var document = new Document( application, "Document" + application.NewDocumentCount, string.Empty );
-			application.Opened( document, true );
+			application.Opened( document );
 			return document;
 		}
 
@@ -232,7 +197,7 @@ namespace Microsoft.Office.Interop.Word {
 		public Document Open( object FileName ) {
 			string path = global::System.IO.Path.GetFullPath( (string)FileName );
 			var document = new Document( application, path, global::System.IO.File.ReadAllText( path ) );
-			application.Opened( document, false );
+			application.Opened( document );
 			return document;
 		}
 

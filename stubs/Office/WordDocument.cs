@@ -8,20 +8,17 @@ namespace Microsoft.Office.Interop.Word {
 	// The formatting of one character (stand-in only, for a host that draws the text).
 	public struct CharacterFormat {
 
-		public static readonly CharacterFormat Plain = new CharacterFormat( WdUnderline.wdUnderlineNone, WdColor.wdColorAutomatic, WdColor.wdColorAutomatic, WdColorIndex.wdAuto );
+		public static readonly CharacterFormat Plain = new CharacterFormat( WdUnderline.wdUnderlineNone, WdColor.wdColorAutomatic, WdColorIndex.wdAuto );
 
-		public CharacterFormat( WdUnderline underline, WdColor underlineColor, WdColor color, WdColorIndex highlight ) {
+		public CharacterFormat( WdUnderline underline, WdColor underlineColor, WdColorIndex highlight ) {
 			Underline = underline;
 			UnderlineColor = underlineColor;
-			Color = color;
 			Highlight = highlight;
 		}
 
 		public WdUnderline Underline { get; internal set; }
 
 		public WdColor UnderlineColor { get; internal set; }
-
-		public WdColor Color { get; internal set; }
 
 		public WdColorIndex Highlight { get; internal set; }
 	}
@@ -159,13 +156,9 @@ namespace Microsoft.Office.Interop.Word {
 			}
 		}
 
-		// DocumentBeforeClose (which may cancel), then the document and its window are gone and
-		// the next window, if any, is active; DocumentChange follows, as in Word. Unsaved changes
-		// are dropped.
+		// The document and its window are gone and the next window, if any, is active;
+		// DocumentChange follows, as in Word. Unsaved changes are dropped.
 		public void Close( object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null ) {
-			if ( !Application.RaiseDocumentBeforeClose( this ) ) {
-				return;
-			}
 			bool wasActive = Application.ActiveWindowOrNull == ActiveWindow;
 			Application.Closed( this );
 			if ( wasActive ) {
@@ -223,12 +216,6 @@ namespace Microsoft.Office.Interop.Word {
 		internal string GetText( int start, int end ) {
 			lock ( Sync ) {
 				return text.ToString( start, end - start );
-			}
-		}
-
-		internal char CharAt( int position ) {
-			lock ( Sync ) {
-				return text[position];
 			}
 		}
 

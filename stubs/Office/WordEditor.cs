@@ -195,8 +195,7 @@ namespace Microsoft.Office.Interop.Word {
 				Select( i, j - i );
 				bool underline = format.Underline != WdUnderline.wdUnderlineNone;
 				SelectionFont = underline ? underlined : Font;
-				WdColor color = underline && format.UnderlineColor != WdColor.wdColorAutomatic ? format.UnderlineColor : format.Color;
-				SelectionColor = color == WdColor.wdColorAutomatic ? ForeColor : ToColor( color );
+				SelectionColor = underline && format.UnderlineColor != WdColor.wdColorAutomatic ? ToColor( format.UnderlineColor ) : ForeColor;
 				SetSelectionBackColor( format.Highlight == WdColorIndex.wdAuto ? Color.Empty : HighlightColor( format.Highlight ) );
 				for ( int k = i; k < j; k++ ) {
 

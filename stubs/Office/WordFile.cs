@@ -7,7 +7,7 @@ namespace Microsoft.Office.Interop.Word {
 	internal static class WordFile {
 
 		// Plain text loses the formatting, as Word's text format does; RTF keeps underline (kind and
-		// colour), font colour and highlight.
+		// colour) and highlight.
 		internal static void Write( Document document, string fileName ) {
 			string text;
 			lock ( document.Sync ) {
@@ -69,9 +69,6 @@ namespace Microsoft.Office.Interop.Word {
 			}
 			if ( format.Underline != WdUnderline.wdUnderlineNone && format.UnderlineColor != WdColor.wdColorAutomatic ) {
 				codes.Append( @"\ulc" ).Append( ColorNumber( format.UnderlineColor, colors ) );
-			}
-			if ( format.Color != WdColor.wdColorAutomatic ) {
-				codes.Append( @"\cf" ).Append( ColorNumber( format.Color, colors ) );
 			}
 			WdColor highlight;
 			if ( format.Highlight != WdColorIndex.wdAuto && global::System.Enum.TryParse( "wdColor" + format.Highlight, out highlight ) ) {

@@ -242,11 +242,6 @@ namespace Microsoft.Office.Interop.Word {
 			get { return (WdColor)range.Document.ReadFormat( range.start, range.end, f => (int)f.UnderlineColor ); }
 			set { range.Document.WriteFormat( range.start, range.end, f => { f.UnderlineColor = value; return f; } ); }
 		}
-
-		public WdColor Color {
-			get { return (WdColor)range.Document.ReadFormat( range.start, range.end, f => (int)f.Color ); }
-			set { range.Document.WriteFormat( range.start, range.end, f => { f.Color = value; return f; } ); }
-		}
 	}
 
 	// Searches the text or the formatting of its range; a hit moves the range onto it, and the next

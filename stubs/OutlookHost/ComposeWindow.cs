@@ -5,13 +5,14 @@ using System.Windows.Forms;
 using System.Xml;
 
 using Microsoft.Office.Core;
+using Microsoft.Office.Tools;
 
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace OutlookHost {
 
-	public class ComposeWindow {
+	public class ComposeWindow : EditorWindow {
 
 		private readonly Dictionary<string, RibbonButton> buttons = new Dictionary<string, RibbonButton>( );
 
@@ -20,30 +21,22 @@ namespace OutlookHost {
 
 		private readonly XmlNamespaceManager names;
 
-		private readonly List<ToolStripItem> contextMenuItems = new List<ToolStripItem>( );
-
-		internal ComposeWindow( Host host, Outlook.Inspector inspector ) {
+		internal ComposeWindow( Host host, Outlook.Inspector inspector ) : base( (Word.Document)inspector.WordEditor ) {
 
 			Host = host;
 			Inspector = inspector;
 			MailItem = (Outlook.MailItem)inspector.CurrentItem;
-			Document = (Word.Document)inspector.WordEditor;
 			names = new XmlNamespaceManager( host.CustomUI.NameTable );
 			names.AddNamespace( "c", Host.CustomUINamespace );
 
-			Form = new Form( );
 			Form.Text = "Untitled - Message";
-			Form.Size = new Size( 1200, 800 );
-			Editor = new Word.WordEditor( Document );
-			Editor.Dock = DockStyle.Fill;
-			Editor.MouseDown += Editor_MouseDown;
 			// Docked from the last: the mail bar on top, the tab below it, the panes at the right
 			// of the editor.
 			Form.Controls.Add( Editor );
 			Form.Controls.Add( BuildTab( ) );
 			Form.Controls.Add( BuildMailBar( ) );
 			Form.Activated += ( sender, e ) => Inspector.Activate( );
-			Form.FormClosing += ( sender, e ) => e.Cancel = !Inspector.Close( );
+			Form.FormClosing += ( sender, e ) => Inspector.Close( );
 			RefreshRibbon( );
 			Inspector.Form = Form;
 		}
@@ -54,19 +47,10 @@ namespace OutlookHost {
 
 		public Outlook.MailItem MailItem { get; private set; }
 
-		public Word.Document Document { get; private set; }
-
-		public Form Form { get; private set; }
-
-		public Word.WordEditor Editor { get; private set; }
-
 		// The tab's buttons by id.
 		public IDictionary<string, RibbonButton> Buttons {
 			get { return buttons; }
 		}
-
-		// The right-click menu of the last RightClick (null before).
-		public ContextMenuStrip ContextMenu { get; private set; }
 
 		// Send: ItemSend, then the window closes; false when cancelled.
 		public bool Send( ) {
@@ -89,34 +73,11 @@ namespace OutlookHost {
 			return MailItem.AutoSave( );
 		}
 
-		// Close: the inspector's Close, then the window closes; false when cancelled.
-		public bool Close( ) {
+		// Close: the inspector's Close, then the window closes.
+		public void Close( ) {
 
-			if ( Inspector.Close( ) ) {
-
-				Form.Close( );
-				return true;
-			}
-			return false;
-		}
-
-		// A right-click on the character at this position: the caret moves there unless it is inside
-		// the selection, as in Word; then the menu is built (not shown).
-		public ContextMenuStrip RightClick( int position ) {
-
-			if ( position < Editor.SelectionStart || position >= Editor.SelectionStart + Editor.SelectionLength ) {
-
-				Editor.Select( position, 0 );
-				Editor.PushSelection( );
-			}
-			ContextMenu = BuildContextMenu( );
-			return ContextMenu;
-		}
-
-		// The entries of the add-in's menus in the last right-click menu (empty when hidden).
-		public List<ToolStripItem> ContextMenuItems( ) {
-
-			return new List<ToolStripItem>( contextMenuItems );
+			Inspector.Close( );
+			Form.Close( );
 		}
 
 		internal IRibbonControl Control( XmlElement element ) {
@@ -146,7 +107,7 @@ namespace OutlookHost {
 		}
 
 		// Asks all callbacks of the tab again.
-		internal void RefreshRibbon( ) {
+		public override void RefreshRibbon( ) {
 
 			foreach ( var pair in labelled ) {
 
@@ -165,11 +126,6 @@ namespace OutlookHost {
 					pair.Value.Width = System.Math.Max( buttonsWidth, TextRenderer.MeasureText( pair.Value.Text, pair.Value.Font ).Width ) + 16;
 				}
 			}
-		}
-
-		internal void RefreshIfDirty( ) {
-
-			Editor.RefreshIfDirty( );
 		}
 
 		// The tab from the customUI: a group box with a tool strip per group.
@@ -222,20 +178,9 @@ namespace OutlookHost {
 			return bar;
 		}
 
-		private void Editor_MouseDown( object sender, MouseEventArgs e ) {
+		// The add-in's dynamic menus (getVisible, getLabel, getContent); their entries are the add-in's.
+		protected override void AddAddInEntries( ToolStripItemCollection items, List<ToolStripItem> entries ) {
 
-			if ( e.Button == MouseButtons.Right ) {
-
-				RightClick( Editor.GetCharIndexFromPosition( e.Location ) ).Show( Editor, e.Location );
-			}
-		}
-
-		// Word's text menu: the add-in's dynamic menus (getVisible, getLabel, getContent) before Cut,
-		// Copy and Paste.
-		private ContextMenuStrip BuildContextMenu( ) {
-
-			var menu = new ContextMenuStrip( );
-			contextMenuItems.Clear( );
 			foreach ( XmlElement dynamicMenu in Host.CustomUI.SelectNodes( "//c:contextMenu[@idMso='ContextMenuText']/c:dynamicMenu", names ) ) {
 
 				if ( !AskBool( dynamicMenu, "getVisible", "visible" ) ) {
@@ -255,14 +200,10 @@ namespace OutlookHost {
 				}
 				foreach ( ToolStripItem entry in item.DropDownItems ) {
 
-					contextMenuItems.Add( entry );
+					entries.Add( entry );
 				}
-				menu.Items.Add( item );
+				items.Add( item );
 			}
-			menu.Items.Add( "Cut", null, ( sender, e ) => Editor.Cut( ) );
-			menu.Items.Add( "Copy", null, ( sender, e ) => Editor.Copy( ) );
-			menu.Items.Add( "Paste", null, ( sender, e ) => Editor.Paste( ) );
-			return menu;
 		}
 	}
 }

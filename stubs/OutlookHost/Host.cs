@@ -1,6 +1,5 @@
 // The example that plays Outlook for the add-in: loads it as Office and VSTO do, asks its ribbon callbacks, runs the message loop.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,19 +16,11 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace OutlookHost {
 
 	// Outlook with the add-in loaded. All calls on the thread that called Start.
-	public class Host : IRibbonUI {
+	public class Host : HostLoop<ComposeWindow>, IRibbonUI {
 
 		public const string ComposeRibbonId = "Microsoft.Outlook.Mail.Compose";
 
 		public const string CustomUINamespace = "http://schemas.microsoft.com/office/2009/07/customui";
-
-		private readonly List<ComposeWindow> windows = new List<ComposeWindow>( );
-
-		private System.Windows.Forms.Timer timer;
-
-		private bool ticking;
-
-		private volatile bool invalidated;
 
 		public Outlook.Application Outlook { get; private set; }
 
@@ -39,10 +30,6 @@ namespace OutlookHost {
 
 		// The customUI the ribbon gave for the compose window.
 		public XmlDocument CustomUI { get; private set; }
-
-		public IList<ComposeWindow> Windows {
-			get { return windows.AsReadOnly( ); }
-		}
 
 		// Loads the add-in: ThisAddIn with the stand-in Application, its ribbon, Ribbon_Load, then
 		// Startup, pumping until Startup has hooked the new mail windows (at most 30 s). The
@@ -73,10 +60,7 @@ namespace OutlookHost {
 
 			AddIn.HostStartup( );
 
-			timer = new System.Windows.Forms.Timer( );
-			timer.Interval = 50;
-			timer.Tick += ( sender, e ) => Tick( );
-			timer.Start( );
+			StartTimer( );
 
 			if ( !Pump( StartupDone, 30000 ) ) {
 
@@ -89,38 +73,8 @@ namespace OutlookHost {
 
 			Outlook.Inspector inspector = Outlook.NewMailInspector( body );
 			var window = new ComposeWindow( this, inspector );
-			windows.Add( window );
-			window.Form.FormClosed += ( sender, e ) => windows.Remove( window );
-			window.Form.Show( );
+			Show( window );
 			return window;
-		}
-
-		// Runs the message loop and the Dispatcher's queued work until the condition holds or the
-		// time is up; true when it holds.
-		public bool Pump( Func<bool> until, int timeoutMs ) {
-
-			return MessageLoop.Pump( until, timeoutMs, Tick );
-		}
-
-		// Closes the compose windows, then the add-in's Shutdown.
-		public void Shutdown( ) {
-
-			foreach ( ComposeWindow window in windows.ToArray( ) ) {
-
-				window.Form.Close( );
-			}
-			if ( timer != null ) {
-
-				timer.Dispose( );
-				timer = null;
-			}
-			AddIn.HostShutdown( );
-		}
-
-		// IRibbonUI: all callbacks are asked again at the next turn of the loop (or after a click).
-		public void Invalidate( ) {
-
-			invalidated = true;
 		}
 
 		// Calls a ribbon callback by name, as Office does; a callback that throws is reported and
@@ -144,40 +98,9 @@ namespace OutlookHost {
 			}
 		}
 
-		internal void RefreshIfInvalidated( ) {
+		protected override void ShutdownAddIn( ) {
 
-			if ( invalidated ) {
-
-				invalidated = false;
-				foreach ( ComposeWindow window in windows.ToArray( ) ) {
-
-					window.RefreshRibbon( );
-				}
-			}
-		}
-
-		// One turn of Office's loop: the WPF Dispatcher's queued work (Mono's does not run it under
-		// Application.Run), then ribbon and editor redraws.
-		private void Tick( ) {
-
-			if ( ticking ) {
-
-				return;
-			}
-			ticking = true;
-			try {
-
-				MessageLoop.RunDispatcherQueue( );
-				RefreshIfInvalidated( );
-				foreach ( ComposeWindow window in windows.ToArray( ) ) {
-
-					window.RefreshIfDirty( );
-				}
-			}
-			finally {
-
-				ticking = false;
-			}
+			AddIn.HostShutdown( );
 		}
 
 		// Startup is done when it has hooked NewInspector.

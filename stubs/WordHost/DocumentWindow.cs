@@ -1,19 +1,19 @@
 // The example that plays Word for the library: a document window with the add-in's buttons, Word's own (save, AutoRecover, close), the document view, its right-click menu and the task panes.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 
 using BradaRel.forms;
 
 using Microsoft.Office.Core;
+using Microsoft.Office.Tools;
 
 using Word = Microsoft.Office.Interop.Word;
 
 namespace WordHost {
 
-	public class DocumentWindow {
+	public class DocumentWindow : EditorWindow {
 
 
 		private readonly Host host;
@@ -23,21 +23,13 @@ namespace WordHost {
 		// The add-in's buttons that ask whether they are enabled.
 		private readonly Dictionary<ToolStripButton, Func<bool>> enabledWhen = new Dictionary<ToolStripButton, Func<bool>>( );
 
-		private readonly List<ToolStripItem> contextMenuItems = new List<ToolStripItem>( );
-
 		private bool closed;
 
-		internal DocumentWindow( Host host, Word.Window window ) {
+		internal DocumentWindow( Host host, Word.Window window ) : base( window.Document ) {
 
 			this.host = host;
 			Window = window;
-			Document = window.Document;
 
-			Form = new Form( );
-			Form.Size = new Size( 1200, 800 );
-			Editor = new Word.WordEditor( Document );
-			Editor.Dock = DockStyle.Fill;
-			Editor.MouseDown += Editor_MouseDown;
 			// Docked from the last: Word's bar on top, the add-in's below it, the panes at the right
 			// of the document.
 			Form.Controls.Add( Editor );
@@ -53,12 +45,6 @@ namespace WordHost {
 
 		public Word.Window Window { get; private set; }
 
-		public Word.Document Document { get; private set; }
-
-		public Form Form { get; private set; }
-
-		public Word.WordEditor Editor { get; private set; }
-
 		// The buttons by id: the add-in's (btnCheck, btnClear, btnSaveWithMarkings, btnPanel,
 		// btnStartMeetlat, btnStopMeetlat, btnMeetlatResults, btnWordList, btnAbout, btnDiagnostics, btnConnection)
 		// and Word's (Save, SaveAs, AutoRecover, Close).
@@ -69,30 +55,8 @@ namespace WordHost {
 		// Word's AutoRecover interval in minutes (Options.SaveInterval).
 		public NumericTextBox AutoRecoverMinutes { get; private set; }
 
-		// The right-click menu of the last RightClick (null before).
-		public ContextMenuStrip ContextMenu { get; private set; }
-
-		// A right-click on the character at this position: the caret moves there unless it is inside
-		// the selection, as in Word; then the menu is built (not shown).
-		public ContextMenuStrip RightClick( int position ) {
-
-			if ( position < Editor.SelectionStart || position >= Editor.SelectionStart + Editor.SelectionLength ) {
-
-				Editor.Select( position, 0 );
-				Editor.PushSelection( );
-			}
-			ContextMenu = BuildContextMenu( );
-			return ContextMenu;
-		}
-
-		// The add-in's entries in the last right-click menu (empty without a check).
-		public List<ToolStripItem> ContextMenuItems( ) {
-
-			return new List<ToolStripItem>( contextMenuItems );
-		}
-
 		// Asks the add-in's buttons their state again.
-		internal void RefreshRibbon( ) {
+		public override void RefreshRibbon( ) {
 
 			foreach ( var pair in enabledWhen ) {
 
@@ -102,9 +66,9 @@ namespace WordHost {
 		}
 
 		// Redraws the document and the title (the name changes with Save As).
-		internal void RefreshIfDirty( ) {
+		public override void RefreshIfDirty( ) {
 
-			Editor.RefreshIfDirty( );
+			base.RefreshIfDirty( );
 			if ( !closed && Form.Text != Document.Name + " - Word" ) {
 
 				Form.Text = Document.Name + " - Word";
@@ -203,19 +167,9 @@ namespace WordHost {
 			}
 		}
 
-		private void Editor_MouseDown( object sender, MouseEventArgs e ) {
+		// The add-in's entries (customUI menu XML, none without a check), then a separator.
+		protected override void AddAddInEntries( ToolStripItemCollection items, List<ToolStripItem> entries ) {
 
-			if ( e.Button == MouseButtons.Right ) {
-
-				RightClick( Editor.GetCharIndexFromPosition( e.Location ) ).Show( Editor, e.Location );
-			}
-		}
-
-		// Word's text menu: the add-in's entries (customUI menu XML) before Cut, Copy and Paste.
-		private ContextMenuStrip BuildContextMenu( ) {
-
-			var menu = new ContextMenuStrip( );
-			contextMenuItems.Clear( );
 			string content = null;
 			try {
 
@@ -229,20 +183,16 @@ namespace WordHost {
 
 				var xml = new XmlDocument( );
 				xml.LoadXml( content );
-				CustomUIMenu.AddItems( menu.Items, xml.DocumentElement, element => {
+				CustomUIMenu.AddItems( items, xml.DocumentElement, element => {
 					host.AddIn.ContextMenuAction( element.GetAttribute( "onAction" ), element.GetAttribute( "tag" ) );
 					host.RefreshIfInvalidated( );
 				} );
-				foreach ( ToolStripItem item in menu.Items ) {
+				foreach ( ToolStripItem item in items ) {
 
-					contextMenuItems.Add( item );
+					entries.Add( item );
 				}
-				menu.Items.Add( new ToolStripSeparator( ) );
+				items.Add( new ToolStripSeparator( ) );
 			}
-			menu.Items.Add( "Cut", null, ( sender, e ) => Editor.Cut( ) );
-			menu.Items.Add( "Copy", null, ( sender, e ) => Editor.Copy( ) );
-			menu.Items.Add( "Paste", null, ( sender, e ) => Editor.Paste( ) );
-			return menu;
 		}
 	}
 }

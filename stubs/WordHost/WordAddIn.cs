@@ -55,14 +55,14 @@ namespace WordHost {
 			LogManager.InitializeLogger( LogManager.FallbackRegPathStaveringWord );
 
 			KTAddInController.GetAddInAssembly = ( ) => Assembly.GetExecutingAssembly( );
-			KTAddInController.InvalidateRibbons = host.InvalidateRibbon;
+			KTAddInController.InvalidateRibbons = host.Invalidate;
 			// The panel button's pressed state is read from ShowPanelButtonChecked.
-			KTAddInController.TogglePanelVisibleButton = pressed => host.InvalidateRibbon( );
+			KTAddInController.TogglePanelVisibleButton = pressed => host.Invalidate( );
 			KTAddInController.ToggleRibbonCheckButtonEnabled = enabled => {
 				CheckButtonEnabled = enabled;
-				host.InvalidateRibbon( );
+				host.Invalidate( );
 			};
-			KTAddInController.EnteredFailedState = ( ) => host.InvalidateRibbon( );
+			KTAddInController.EnteredFailedState = ( ) => host.Invalidate( );
 
 			Word.Application word = host.Word;
 			KTMeetlatWordAddInController.Initialize( word,

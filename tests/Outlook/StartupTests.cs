@@ -155,7 +155,7 @@ namespace Tests {
 				IPanel panel = fixture.Panel( window );
 				Control paneArea = panel.TaskPane.Control.Parent;
 
-				Assert.True( window.Close( ) );
+				window.Close( );
 
 				Assert.Null( KTOutlookAddInController.Instance.GetDocument( window.Inspector ) );
 				Assert.Null( paneArea.Parent );
