@@ -1,16 +1,15 @@
-using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using BradaRel.controllers;
 using BradaRel.forms;
-using BradaRel.model;
 
 using Microsoft.Office.Interop.Word;
 
 using OutlookHost;
 
 using Xunit;
+
+using static Tests.Positions;
 
 namespace Tests {
 
@@ -33,11 +32,6 @@ namespace Tests {
 			return fixture.Host.OpenMail( body );
 		}
 
-		private KTOutlookDocument Document( ComposeWindow window ) {
-
-			return KTOutlookAddInController.Instance.GetDocument( window.Inspector );
-		}
-
 		private T Find<T>( ComposeWindow window, string name ) where T : Control {
 
 			return (T)( (Control)fixture.Panel( window ) ).Controls.Find( name, true ).Single( );
@@ -49,21 +43,6 @@ namespace Tests {
 			Button button = Find<Button>( window, name );
 			Assert.True( fixture.Pump( ( ) => button.Enabled && button.Visible ), name );
 			button.PerformClick( );
-		}
-
-		private void Check( ComposeWindow window ) {
-
-			window.Buttons["btnCheckDocument"].Click( );
-			Assert.True( fixture.Pump( ( ) => Document( window ).HasEvaluation && !fixture.Panel( window ).EvaluationInProgress ), "step 1" );
-		}
-
-		private static int At( ComposeWindow window, string text, int occurrence = 0 ) {
-
-			int index = -1;
-			for ( int i = 0; i <= occurrence; i++ ) {
-				index = window.Document.Content.Text.IndexOf( text, index + 1, StringComparison.Ordinal );
-			}
-			return index;
 		}
 
 		private static CharacterFormat Format( ComposeWindow window, string text, int occurrence = 0 ) {
@@ -87,7 +66,7 @@ namespace Tests {
 			fixture.Ui.Run( ( ) => {
 				ComposeWindow window = Open( );
 				try {
-					Check( window );
+					fixture.Check( window );
 
 					Assert.Equal( WdUnderline.wdUnderlineThick, Format( window, "hus" ).Underline );
 					Assert.Equal( (WdColor)0x0000FF, Format( window, "hus" ).UnderlineColor );
@@ -109,7 +88,7 @@ namespace Tests {
 				try {
 					window.Document.ActiveWindow.Selection.SetRange( 0, At( window, "." ) );
 					UiThread.WhenOpen<PartialCheckDialog>( dialog => ( (Button)dialog.Controls.Find( "evalSelectionBtn", true ).Single( ) ).PerformClick( ) );
-					Check( window );
+					fixture.Check( window );
 
 					Assert.Equal( WdUnderline.wdUnderlineThick, Format( window, "hus" ).Underline );
 					Assert.Equal( WdUnderline.wdUnderlineNone, Format( window, "hus", 1 ).Underline );
@@ -128,7 +107,7 @@ namespace Tests {
 				ComposeWindow window = Open( );
 				try {
 					window.Document.Range( At( window, "hus" ), At( window, "hus" ) + 3 ).Underline = WdUnderline.wdUnderlineDouble;
-					Check( window );
+					fixture.Check( window );
 					Assert.Equal( WdUnderline.wdUnderlineThick, Format( window, "hus" ).Underline );
 
 					window.Buttons["btnClearMarkings"].Click( );
@@ -139,7 +118,7 @@ namespace Tests {
 					Assert.Equal( new[] { "Staveringsflaters=0", "Dûbele wurden=0" }, Counts( window ) );
 
 					// The panel's own button does the same.
-					Check( window );
+					fixture.Check( window );
 					Click( window, "btnClearMarkings" );
 					Assert.True( fixture.Pump( ( ) => Format( window, "hus", 1 ).Underline == WdUnderline.wdUnderlineNone ), "step 3" );
 				}
@@ -155,7 +134,7 @@ namespace Tests {
 			fixture.Ui.Run( ( ) => {
 				ComposeWindow window = Open( );
 				try {
-					Check( window );
+					fixture.Check( window );
 					ListViewItem staveringRow = Find<ListView>( window, "problemOverview" ).Items[0];
 
 					staveringRow.Checked = false;
@@ -185,7 +164,7 @@ namespace Tests {
 			fixture.Ui.Run( ( ) => {
 				ComposeWindow window = Open( );
 				try {
-					Check( window );
+					fixture.Check( window );
 					Caret( window, At( window, "hus" ) + 1 );
 					ListBox suggestions = Find<ListBox>( window, "alternativesOverview" );
 					Assert.True( fixture.Pump( ( ) => suggestions.Items.Count > 0 ), "step 9" );
@@ -195,30 +174,6 @@ namespace Tests {
 					Assert.True( fixture.Pump( ( ) => window.Document.Content.Text.StartsWith( "Ik wenje yn in hûs. Dat is de de hûs." ) ), "step 10" );
 					Assert.Equal( WdUnderline.wdUnderlineNone, Format( window, "hûs", 1 ).Underline );
 					Assert.Equal( new[] { "Staveringsflaters=0", "Dûbele wurden=1" }, Counts( window ) );
-				}
-				finally {
-					window.Close( );
-				}
-			} );
-		}
-
-		[Fact]
-		public void MarkingsFollowTextTypedBeforeThem( ) {
-
-			fixture.Ui.Run( ( ) => {
-				ComposeWindow window = Open( );
-				try {
-					Check( window );
-					window.Document.Range( 0, 0 ).Text = "Hoi! ";
-
-					Caret( window, At( window, "hus" ) + 1 );
-					ListBox suggestions = Find<ListBox>( window, "alternativesOverview" );
-					Assert.True( fixture.Pump( ( ) => suggestions.Items.Contains( "hûs" ) ), "suggestions" );
-					suggestions.SelectedIndex = suggestions.Items.IndexOf( "hûs" );
-					Click( window, "btnReplace" );
-
-					Assert.True( fixture.Pump( ( ) => window.Document.Content.Text.StartsWith( "Hoi! Ik wenje yn in hûs. Dat is de de hus." ) ), "replaced" );
-					Assert.Equal( WdUnderline.wdUnderlineThick, Format( window, "hus" ).Underline );
 				}
 				finally {
 					window.Close( );

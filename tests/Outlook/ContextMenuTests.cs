@@ -14,6 +14,8 @@ using OutlookHost;
 
 using Xunit;
 
+using static Tests.Positions;
+
 using Resources = BradaRel.Properties.Resources;
 
 namespace Tests {
@@ -29,24 +31,9 @@ namespace Tests {
 			this.fixture = fixture;
 		}
 
-		private int At( ComposeWindow window, string text, int occurrence = 0 ) {
-
-			int index = -1;
-			for ( int i = 0; i <= occurrence; i++ ) {
-				index = window.Document.Content.Text.IndexOf( text, index + 1, StringComparison.Ordinal );
-			}
-			return index;
-		}
-
 		private bool Marked( ComposeWindow window, string text, int occurrence = 0 ) {
 
 			return window.Document.GetCharacterFormat( At( window, text, occurrence ) ).Underline != WdUnderline.wdUnderlineNone;
-		}
-
-		private void Check( ComposeWindow window ) {
-
-			window.Buttons["btnCheckDocument"].Click( );
-			Assert.True( fixture.Pump( ( ) => KTOutlookAddInController.Instance.GetDocument( window.Inspector ).HasEvaluation && !fixture.Panel( window ).EvaluationInProgress ) );
 		}
 
 		// Right-clicks at the position and gives the add-in's menu entries, submenus flattened.
@@ -87,7 +74,7 @@ namespace Tests {
 			fixture.Ui.Run( ( ) => {
 				ComposeWindow window = fixture.Host.OpenMail( "Ik wenje yn in hus. Dat hus is myn hus en kaat, ek dat kaat is tún." );
 				try {
-					Check( window );
+					fixture.Check( window );
 					List<string> labels = Menu( window, At( window, "hus" ) + 1 ).Select( i => i.Text ).ToList( );
 					Assert.Contains( "hûs", labels );
 					Assert.Contains( Resources.ReplaceAllLabel, labels );
@@ -121,13 +108,13 @@ namespace Tests {
 				var sessionId = KTConfigController.GetConfiguration( ).ElementInformation.Properties["sessionId"];
 				sessionId.Value = "sesje-2";
 				try {
-					Check( window );
+					fixture.Check( window );
 					ToolStripItem report = Menu( window, At( window, "tún" ) + 1 ).Single( i => i.Text.StartsWith( Resources.WordRemoveLabel.Split( '{' )[0] ) );
 					report.PerformClick( );
 
 					Assert.True( fixture.Pump( ( ) => !Marked( window, "tún" ) ) );
 					Assert.Contains( "<name>tún</name>", ServerWords( ) );
-					Check( window );
+					fixture.Check( window );
 					Assert.False( Marked( window, "tún" ) );
 				}
 				finally {
@@ -146,7 +133,7 @@ namespace Tests {
 					// Only the first sentence is checked, so "stamppot" stays unmarked.
 					window.Document.ActiveWindow.Selection.SetRange( 0, At( window, "." ) );
 					UiThread.WhenOpen<PartialCheckDialog>( dialog => ( (Button)dialog.Controls.Find( "evalSelectionBtn", true ).Single( ) ).PerformClick( ) );
-					Check( window );
+					fixture.Check( window );
 
 					window.Document.ActiveWindow.Selection.SetRange( At( window, "stamppot" ), At( window, "stamppot" ) + 8 );
 					window.RightClick( At( window, "stamppot" ) + 1 );
@@ -157,7 +144,7 @@ namespace Tests {
 
 					Assert.True( fixture.Pump( ( ) => ServerWords( ).Contains( "<name>stamppot</name>" ) ) );
 					window.Document.ActiveWindow.Selection.SetRange( 0, 0 );
-					Check( window );
+					fixture.Check( window );
 					Assert.False( Marked( window, "stamppot" ) );
 				}
 				finally {

@@ -12,6 +12,8 @@ using OutlookHost;
 
 using Xunit;
 
+using static Tests.Positions;
+
 using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace Tests {
@@ -29,24 +31,9 @@ namespace Tests {
 			this.fixture = fixture;
 		}
 
-		private static int At( ComposeWindow window, string text, int occurrence = 0 ) {
-
-			int index = -1;
-			for ( int i = 0; i <= occurrence; i++ ) {
-				index = window.Document.Content.Text.IndexOf( text, index + 1, StringComparison.Ordinal );
-			}
-			return index;
-		}
-
 		private static WdUnderline Underline( ComposeWindow window, int occurrence = 0 ) {
 
 			return window.Document.GetCharacterFormat( At( window, "hus", occurrence ) ).Underline;
-		}
-
-		private void Check( ComposeWindow window ) {
-
-			window.Buttons["btnCheckDocument"].Click( );
-			Assert.True( fixture.Pump( ( ) => KTOutlookAddInController.Instance.GetDocument( window.Inspector ).HasEvaluation && !fixture.Panel( window ).EvaluationInProgress ) );
 		}
 
 		[Fact]
@@ -54,7 +41,7 @@ namespace Tests {
 
 			ComposeWindow window = fixture.Ui.Run( ( ) => {
 				ComposeWindow opened = fixture.Host.OpenMail( Body );
-				Check( opened );
+				fixture.Check( opened );
 				opened.Form.Activate( );
 				opened.Editor.Focus( );
 				// The caret right after the word, as after a click there.
@@ -87,12 +74,12 @@ namespace Tests {
 				try {
 					// The writer's own formatting comes back when the markings go.
 					window.Document.Range( At( window, "hus" ), At( window, "hus" ) + 3 ).Underline = WdUnderline.wdUnderlineDouble;
-					Check( window );
+					fixture.Check( window );
 					Assert.True( window.Save( ) );
 					Assert.Equal( WdUnderline.wdUnderlineDouble, saved );
 
 					// An autosave (once the pause after a check is over) puts the markings back after.
-					Check( window );
+					fixture.Check( window );
 					KTOutlookAddInController.Instance.ToggleAutoRecover( true );
 					saved = WdUnderline.wdUnderlineThick;
 					Assert.True( window.AutoSave( ) );

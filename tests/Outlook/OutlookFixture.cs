@@ -54,6 +54,13 @@ namespace Tests {
 			return Host.Pump( until, 15000 );
 		}
 
+		// The tab's check, until its results are in the panel.
+		public void Check( ComposeWindow window ) {
+
+			window.Buttons["btnCheckDocument"].Click( );
+			Assert.True( Pump( ( ) => KTOutlookAddInController.Instance.GetDocument( window.Inspector ).HasEvaluation && !Panel( window ).EvaluationInProgress ) );
+		}
+
 		public void Dispose( ) {
 
 			try {
