@@ -21,15 +21,7 @@ namespace BradaRel.eventhandlers
         {
             try
             {
-                if (sel == null || doc == null || panel == null)
-                {
-                    return;
-                }
                 Word.Range range = sel.Range;
-                if (range == null)
-                {
-                    return;
-                }
                 // A caret is probed with the character after it, as Word's Selection.Text gives
                 // it, so a caret inside a marked word finds that word.
                 if (range.Start == range.End)
