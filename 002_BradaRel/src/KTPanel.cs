@@ -479,9 +479,9 @@ namespace BradaRel
             tb_awarenessNotice.AccessibleDescription = Properties.Resources.AwarenessWarning;
             tb_awarenessNotice.AutoSize = true;
             // The 10 px reduction plus the 5 px left offset leaves a 5 px margin on each side.
-            // Doubling the height gives room for a second line of wrapped text.
+            // The height is that of the text wrapped at this width.
             tb_awarenessNotice.Width = ProblemOverviewsPanel.Width - 10;
-            tb_awarenessNotice.Height *= 2;
+            tb_awarenessNotice.Height = config.DPI.GetTextBoxHeight(tb_awarenessNotice.Text, tb_awarenessNotice);
             tb_awarenessNotice.Top += 5;
             tb_awarenessNotice.Left += 5;
             tb_awarenessNotice.Cursor = Cursors.Arrow;

@@ -130,7 +130,8 @@ namespace Microsoft.Office.Interop.Word {
 			catch ( COMException ) {
 
 				// Protected: the next redraw puts the document's text back.
-				shown = null;
+				shown = before;
+				applied = new List<CharacterFormat?>( new CharacterFormat?[before.Length] );
 				dirty = true;
 			}
 			PushSelection( );
@@ -237,11 +238,11 @@ namespace Microsoft.Office.Interop.Word {
 			return Color.FromArgb( value & 0xFF, ( value >> 8 ) & 0xFF, ( value >> 16 ) & 0xFF );
 		}
 
-		// "wdColor" + the index's name is its colour.
+		// "wdColor" + the index's name without its "wd" is its colour.
 		private static Color HighlightColor( WdColorIndex index ) {
 
 			WdColor color;
-			if ( Enum.TryParse( "wdColor" + index, out color ) ) {
+			if ( Enum.TryParse( "wdColor" + index.ToString( ).Substring( 2 ), out color ) ) {
 
 				return ToColor( color );
 			}

@@ -22,7 +22,7 @@ namespace Microsoft.Office.Interop.Word {
 		wdGray25
 	}
 
-	// Colours packed as R + G*256 + B*65536; "wdColor" + a WdColorIndex name gives its colour.
+	// Colours packed as R + G*256 + B*65536; "wdColor" + a WdColorIndex name without its "wd" gives its colour.
 	public enum WdColor {
 		wdColorAutomatic = -16777216,
 		wdColorBlack = 0x000000,

@@ -74,7 +74,7 @@ namespace Microsoft.Office.Interop.Word {
 				codes.Append( @"\cf" ).Append( ColorNumber( format.Color, colors ) );
 			}
 			WdColor highlight;
-			if ( format.Highlight != WdColorIndex.wdAuto && global::System.Enum.TryParse( "wdColor" + format.Highlight, out highlight ) ) {
+			if ( format.Highlight != WdColorIndex.wdAuto && global::System.Enum.TryParse( "wdColor" + format.Highlight.ToString( ).Substring( 2 ), out highlight ) ) {
 				codes.Append( @"\highlight" ).Append( ColorNumber( highlight, colors ) );
 			}
 			return codes.ToString( );

@@ -96,12 +96,14 @@ namespace Tests {
 				using ( ZipArchive archive = ZipFile.OpenRead( zip ) ) {
 					// The add-in's configuration is the app domain's (here the tests').
 					string config = Path.GetFileName( AppDomain.CurrentDomain.SetupInformation.ConfigurationFile );
-					Assert.Equal( new[] { config, "user.config", "word.log" }.OrderBy( n => n ), archive.Entries.Select( e => Path.GetFileName( e.FullName ) ).OrderBy( n => n ) );
+					Assert.Equal( new[] { config, "user.config", "word.log" }.OrderBy( n => n ), archive.Entries.Select( e => e.FullName ).OrderBy( n => n ) );
 					string logged = new StreamReader( archive.Entries.Single( e => e.FullName.EndsWith( "word.log" ) ).Open( ) ).ReadToEnd( );
 					Assert.Contains( "Start Info dump", logged );
 					Assert.Contains( "KT Word version 1.0.0.0 in Microsoft Word 16.0.0.0", logged );
 					Assert.Contains( "!End Info dump", logged );
 				}
+				// Then the desktop's opener shows the zip's folder.
+				Assert.True( fixture.Pump( ( ) => File.ReadAllLines( fixture.BrowserLog ).Last( ) == new Uri( fixture.Folder ).AbsoluteUri ) );
 				about.Close( );
 
 				window.Form.Close( );

@@ -81,6 +81,13 @@ namespace Tests {
 				Assert.DoesNotContain( Answers( panel ), r => r.Checked );
 				AssertMarkingsFollowTheQuestion( window, panel );
 				Assert.True( Locked( window ) );
+				// What is typed into the locked document is refused: here two deletions at its end.
+				window.Editor.Select( window.Editor.TextLength - 1, 1 );
+				window.Editor.SelectedText = string.Empty;
+				window.Editor.Select( window.Editor.TextLength - 1, 1 );
+				window.Editor.SelectedText = string.Empty;
+				fixture.Settle( );
+				Assert.Equal( PanelTests.Body, window.Editor.Text );
 
 				Answer( panel, "Ja" );
 				Click( panel, "btnNext" );

@@ -74,11 +74,14 @@ namespace Tests {
 				WordFixture.Raise( toggle, "OnClick", EventArgs.Empty );
 				fixture.Settle( );
 
-				// Next in the category goes to the first marking, then to the second.
+				// Next in the category, inside its row where the mouse reaches it, goes to the first
+				// marking, then to the second.
+				Button next = WordFixture.Find<Button>( panel, "btnNext" );
+				Assert.True( next.Right <= next.Parent.Width );
 				window.Document.ActiveWindow.Selection.SetRange( 0, 0 );
-				WordFixture.Find<Button>( panel, "btnNext" ).PerformClick( );
+				next.PerformClick( );
 				Assert.Equal( hus, window.Document.ActiveWindow.Selection.Start );
-				WordFixture.Find<Button>( panel, "btnNext" ).PerformClick( );
+				next.PerformClick( );
 				Assert.Equal( de, window.Document.ActiveWindow.Selection.Start );
 				WordFixture.Find<Button>( panel, "btnPrev" ).PerformClick( );
 				Assert.Equal( hus, window.Document.ActiveWindow.Selection.Start );

@@ -47,6 +47,7 @@ namespace Tests {
 				Assert.Equal( "bewarje-TorbeRel", offered );
 				string copy = Path.Combine( fixture.Folder, "bewarje-TorbeRel.rtf" );
 				Assert.Contains( @"{\ulth\ulc1 hus}", File.ReadAllText( copy ) );
+				Assert.Contains( @"{\highlight2 de de}", File.ReadAllText( copy ) );
 				Assert.Equal( copy, document.FullName );
 
 				// A plain save: the file has no markings; they come back with the categories ticked again.

@@ -172,9 +172,9 @@ namespace BradaRel.diagnostics
                         {
                             try 
                             {
-                                // The entry name is the part after the last backslash, so two
-                                // files with the same name give duplicate entries.
-                                archive.CreateEntryFromFile(s, s.Substring(s.LastIndexOf("\\") + 1));
+                                // The entry name is the file name, so two files with the same
+                                // name give duplicate entries.
+                                archive.CreateEntryFromFile(s, System.IO.Path.GetFileName(s));
                             }
                             catch(Exception ex)
                             {

@@ -983,8 +983,16 @@ namespace BradaRel.eventhandlers
                 if (!string.IsNullOrEmpty(zipFilePath) && !string.IsNullOrEmpty(fullPath))
                 {
                     // "/select," opens Explorer with the archive highlighted. The path is quoted
-                    // so spaces in it survive.
-                    Process.Start("explorer.exe", $"/select,\"{fullPath}\"");
+                    // so spaces in it survive. Unix has no Explorer: the desktop's opener shows
+                    // the archive's folder.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    {
+                        KTAddInController.Instance.OpenURLInBrowser(new Uri(System.IO.Path.GetDirectoryName(fullPath)));
+                    }
+                    else
+                    {
+                        Process.Start("explorer.exe", $"/select,\"{fullPath}\"");
+                    }
                 }
             } catch (Exception ex)
             {

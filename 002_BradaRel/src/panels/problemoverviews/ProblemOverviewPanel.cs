@@ -140,6 +140,19 @@ namespace BradaRel.panels.problemoverviews
             }
         }
 
+        /// <summary>
+        /// .NET scales MaximumSize with the bounds; Mono does not, so the row would stay narrower
+        /// than its scaled controls and cut off btnNext.
+        /// </summary>
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                MaximumSize = problemsGrid.MaximumSize = Size.Round(new SizeF(MaximumSize.Width * factor.Width, MaximumSize.Height * factor.Height));
+            }
+            base.ScaleControl(factor, specified);
+        }
+
         public int GetRowHeight()
         {
             return ProblemsGrid.GetRowHeight();
