@@ -237,11 +237,10 @@ namespace Microsoft.Office.Interop.Word {
 			return Color.FromArgb( value & 0xFF, ( value >> 8 ) & 0xFF, ( value >> 16 ) & 0xFF );
 		}
 
-		// "wdColor" + the index's name without its "wd" is its colour.
 		private static Color HighlightColor( WdColorIndex index ) {
 
 			WdColor color;
-			if ( Enum.TryParse( "wdColor" + index.ToString( ).Substring( 2 ), out color ) ) {
+			if ( WordFile.TryGetColor( index, out color ) ) {
 
 				return ToColor( color );
 			}

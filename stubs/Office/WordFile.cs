@@ -71,10 +71,15 @@ namespace Microsoft.Office.Interop.Word {
 				codes.Append( @"\ulc" ).Append( ColorNumber( format.UnderlineColor, colors ) );
 			}
 			WdColor highlight;
-			if ( format.Highlight != WdColorIndex.wdAuto && global::System.Enum.TryParse( "wdColor" + format.Highlight.ToString( ).Substring( 2 ), out highlight ) ) {
+			if ( format.Highlight != WdColorIndex.wdAuto && TryGetColor( format.Highlight, out highlight ) ) {
 				codes.Append( @"\highlight" ).Append( ColorNumber( highlight, colors ) );
 			}
 			return codes.ToString( );
+		}
+
+		// "wdColor" + the index's name without its "wd" is its colour.
+		internal static bool TryGetColor( WdColorIndex index, out WdColor color ) {
+			return global::System.Enum.TryParse( "wdColor" + index.ToString( ).Substring( 2 ), out color );
 		}
 
 		// The colour's entry in the colour table (1-based: entry 0 is "automatic").

@@ -49,7 +49,7 @@ namespace SpellServer {
 		// suggestion; one without is marked under its annotation type, with its alternatives as the suggestions.
 		public msdocumentresponse Check( msdocumentrequest request, IDictionary<string, UserWord> userWords, Configuration configuration ) {
 
-			ICollection<string> accepted = userWords.Where( w => w.Value.isAllowed ).Select( w => w.Key ).ToList( );
+			var accepted = new HashSet<string>( userWords.Where( w => w.Value.isAllowed ).Select( w => w.Key ) );
 			var annotations = new List<annotation>( );
 			int wordCount = 0;
 			int sentences = 0;
