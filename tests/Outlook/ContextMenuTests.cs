@@ -153,5 +153,80 @@ namespace Tests {
 				}
 			} );
 		}
+
+		// The add-word entry of the menu on the selected word.
+		private ToolStripItem AddEntry( ComposeWindow window, string word ) {
+
+			window.Document.ActiveWindow.Selection.SetRange( At( window, word ), At( window, word ) + word.Length );
+			window.RightClick( At( window, word ) + 1 );
+			return window.ContextMenuItems( ).SelectMany( i => new[] { i }.Concat( ( i as ToolStripMenuItem )?.DropDownItems.Cast<ToolStripItem>( ) ?? Enumerable.Empty<ToolStripItem>( ) ) )
+				.Single( i => i.Text.StartsWith( Resources.WordAddLabel.Split( '{' )[0] ) );
+		}
+
+		[Fact]
+		public void ASuggestionWithACurlyBraceIsOfferedAndInReplaceAll( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = fixture.Host.OpenMail( "Ik lês in boek." );
+				try {
+					fixture.Check( window );
+					ToolStripItem add = AddEntry( window, "boek" );
+					UiThread.WhenOpen<AddWordForm>( form => {
+						form.Controls.Find( "altTextBox", true ).First( ).Text = "boek{je}";
+						( (Button)form.Controls.Find( "btnSendWord", true ).Single( ) ).PerformClick( );
+					} );
+					add.PerformClick( );
+
+					Assert.True( fixture.Pump( ( ) => ServerWords( ).Contains( "<name>boek</name>" ) ) );
+					fixture.Check( window );
+					// Once as a suggestion, once in the replace-all submenu.
+					Assert.Equal( 2, Menu( window, At( window, "boek" ) + 1 ).Count( i => i.Text == "boek{je}" ) );
+				}
+				finally {
+					window.Close( );
+				}
+			} );
+		}
+
+		[Fact]
+		public void TheAddWordFormKeepsItsHeightForEachTypeWhateverTheTypesBefore( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = fixture.Host.OpenMail( "Ik doch myn wurk." );
+				var dubbel = KTConfigController.GetConfiguration( ).AnnotationTypeElements["DUBBEL"];
+				dubbel.AddableWordCategory = true;
+				try {
+					fixture.Check( window );
+					foreach ( bool description in new[] { true, false } ) {
+						dubbel.HasDescription = description;
+						var heights = new List<int>( );
+						UiThread.WhenOpen<AddWordForm>( form => {
+							heights.Add( form.Height );
+							foreach ( string type in new[] { "DUBBEL", "STAVERING", "DUBBEL" } ) {
+								( (RadioButton)form.Controls.Find( type, true ).Single( ) ).Checked = true;
+								heights.Add( form.Height );
+							}
+							( (Button)form.Controls.Find( "btnCancel", true ).Single( ) ).PerformClick( );
+						} );
+						AddEntry( window, "myn" ).PerformClick( );
+
+						Assert.True( fixture.Pump( ( ) => heights.Count == 4 ) );
+						Assert.Equal( heights[0], heights[2] );
+						Assert.Equal( heights[1], heights[3] );
+						if ( description ) {
+							Assert.True( heights[1] > heights[0] );
+						}
+						else {
+							Assert.Equal( heights[0], heights[1] );
+						}
+					}
+				}
+				finally {
+					dubbel.AddableWordCategory = false;
+					dubbel.HasDescription = false;
+					window.Close( );
+				}
+			} );
+		}
 	}
 }

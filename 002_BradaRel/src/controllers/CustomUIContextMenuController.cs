@@ -133,7 +133,7 @@ namespace BradaRel.controllers
                     // Only the first suggestion starts a new group, so a separator precedes the
                     // whole list. The suggestion text doubles as the button tag, which tells the
                     // handler what to insert.
-                    contextXml.AppendFormat(GetContextMenuButtonXML(first, alternative.Value, "SmartArtRightToLeft", "AlternativeClick", alternative.Value));
+                    contextXml.Append(GetContextMenuButtonXML(first, alternative.Value, "SmartArtRightToLeft", "AlternativeClick", alternative.Value));
                     first = false;
                 }
             }
@@ -299,7 +299,7 @@ namespace BradaRel.controllers
             {
                 foreach (Alternative alternative in alternatives)
                 {
-                    contextXml.AppendFormat(GetContextMenuButtonXML(false, alternative.Value, "SmartArtRightToLeft", "ReplaceAll", alternative.Value));
+                    contextXml.Append(GetContextMenuButtonXML(false, alternative.Value, "SmartArtRightToLeft", "ReplaceAll", alternative.Value));
                 }
             }
             return contextXml.ToString();

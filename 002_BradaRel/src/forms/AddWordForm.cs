@@ -114,16 +114,19 @@ namespace BradaRel.forms
            
             altsLabel.Visible = show;
             alternativesPanel.Visible = show;
-            // Hiding shrinks the minimum height by the panel height; showing keeps the current
-            // height.
-            this.MinimumSize = new Size(this.Width, show ? this.Height : this.Height - alternativesPanel.Height);
+            // Hiding shrinks the minimum height by the panel height and showing grows it back; a
+            // repeated hide or show keeps the current height.
+            this.MinimumSize = new Size(this.Width, show == alternativesShown ? this.Height : show ? this.Height + alternativesPanel.Height : this.Height - alternativesPanel.Height);
+            alternativesShown = show;
             this.Height = this.MinimumSize.Height;
         }
 
         private void ShowComments(bool show)
         {
-            // The minimum height is taken from the current height before the controls are hidden.
-            this.MinimumSize = new Size(this.Width, show ? this.Height : this.Height-panel4.Height);
+            // The minimum height is taken from the current height before the controls are hidden,
+            // shrunk or grown by the panel height only when its visibility changes.
+            this.MinimumSize = new Size(this.Width, show == commentsShown ? this.Height : show ? this.Height+panel4.Height : this.Height-panel4.Height);
+            commentsShown = show;
             lblComments.Visible = show;
             tbComments.Visible = show;
             panel4.Visible = show;
@@ -131,6 +134,13 @@ namespace BradaRel.forms
         }
 
         private Dictionary<string, RadioButton> AnnotationTypes { get; set; }
+
+        /// <summary>
+        /// Whether the alternatives and the comments take their room in the form's height; the
+        /// designer shows both.
+        /// </summary>
+        private bool alternativesShown = true;
+        private bool commentsShown = true;
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
