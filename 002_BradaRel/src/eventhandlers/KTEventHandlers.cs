@@ -128,7 +128,7 @@ namespace BradaRel.eventhandlers
                         }
 
                         // Left open until HandleEvaluateResponse ends it after the markings are
-                        // applied.
+                        // applied, or a failed evaluation ends it.
                         KTAddInController.Instance.StartUndoRecord(Properties.Resources.ActionMark);
                         // Must run before the request is built, because the request text depends
                         // on whether the whole document or only the selection is sent.
@@ -182,10 +182,13 @@ namespace BradaRel.eventhandlers
                 }
                 else
                 {
-                    // Without a proxy, nothing is sent and UnbusyUI is not called.
+                    // Without a proxy, nothing is sent: the UI is released and the undo record
+                    // opened in CheckDocumentAsync is ended.
                     const string error = "EvaluateDocument: proxy is null";
                     log.Fatal(error);
                     KTAddInController.AddFatalError(error, null);
+                    KTAddInController.Instance.EndUndoRecord();
+                    UnbusyUI(dpController);
                 }
             }
             catch (Exception ex)
@@ -254,6 +257,7 @@ namespace BradaRel.eventhandlers
                     {
                         UserFeedBack.ShowMessageBox(UserFeedBack.WebServiceError);
                     }
+                    KTAddInController.Instance.EndUndoRecord();
                     UnbusyUI(dpController);
                 }
                 else
@@ -318,6 +322,8 @@ namespace BradaRel.eventhandlers
             catch (Exception ex)
             {
                 log.Error("Exception in HandleEvaluateResponse", ex);
+                KTAddInController.Instance.SkipRemarking = false;
+                KTAddInController.Instance.EndUndoRecord();
                 UnbusyUI(dpController);
             }
         }
@@ -810,8 +816,8 @@ namespace BradaRel.eventhandlers
                 // Runs once for all replacements, because the single replacements were called with
                 // updateOverview false.
                 document.ReMarkAnnotations(toRemark, dpController?.Panel);
-                KTAddInController.Instance.EndUndoRecord();
             }
+            KTAddInController.Instance.EndUndoRecord();
         }
 
         /// <summary>
