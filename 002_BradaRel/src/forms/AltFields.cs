@@ -34,6 +34,9 @@ namespace BradaRel.forms
 
         public void Clear()
         {
+            // The removed rows are disposed, as a single removed row is.
+            foreach (var f in AltFieldsList)
+                f.Dispose();
             this.Controls.Clear();
             this.AltFieldsList.Clear();
             altField_HandleAddField(null);

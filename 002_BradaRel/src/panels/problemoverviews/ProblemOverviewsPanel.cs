@@ -33,6 +33,11 @@ namespace BradaRel.panels.problemoverviews
         public void InitializeProblemOverviews(Dictionary<string, List<AnnotationDisplayInfo>> displayInfo, Dictionary<string, string> categoryDisplayNames, bool showInteractiveElements = true)
         {
             AutoScroll = false;
+            // The old groups and fillers are disposed, so their grids and window handles go too.
+            foreach (Control control in Controls.Cast<Control>().ToList())
+            {
+                control.Dispose();
+            }
             Controls.Clear();
             ProblemOverviews = new Dictionary<string, ProblemOverviewPanel>();
 

@@ -122,6 +122,11 @@ namespace BradaRel.panels.problemoverviews
                 this.previousState = this.CheckState;
                 callToggleChange();
             }
+            else
+            {
+                // A click while disabled changes no rows, but the next click is compared against it.
+                this.previousState = this.CheckState;
+            }
         }
 
         #endregion
