@@ -2,9 +2,11 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using BradaRel.controllers;
+using BradaRel.webservice.messages;
 
 using Microsoft.Office.Interop.Word;
 
@@ -95,6 +97,25 @@ namespace Tests {
 					if ( !window.Form.IsDisposed ) {
 						window.Close( );
 					}
+				}
+			} );
+		}
+
+		[Fact]
+		public void AnEmojiInTheMailIsSentToTheServerWithTheText( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = fixture.Host.OpenMail( "Ik wenje yn in hus \U0001F600. Dat is myn hus." );
+				try {
+					// The request as the tab's check builds it.
+					Task<KTEvaluateRequest> request = KTEvaluateRequest.BuildKTEvaluateRequest( KTOutlookAddInController.Instance.GetDocument( window.Inspector ),
+						new KTEvaluateRequestOptions( "", "", "rest-client", "", "B1", "alles" ) );
+					Assert.True( fixture.Pump( ( ) => request.IsCompleted ) );
+
+					Assert.Contains( "hus \U0001F600.", request.Result.GetContent( ).content );
+				}
+				finally {
+					window.Close( );
 				}
 			} );
 		}

@@ -24,7 +24,7 @@ namespace BradaRel.webservice.messages
         public static readonly string HeaderWwwAuthenticate = "Www-Authenticate";
         
 
-        private static Regex illegalChars = new Regex("[^\\x09\\x0A\\x0D\\x20-\\uD7FF\\uE000-\\uFFFD\\u10000-\\u10FFFF]", RegexOptions.Compiled);
+        private static Regex illegalChars = new Regex("[^\\x09\\x0A\\x0D\\x20-\\uD7FF\\uE000-\\uFFFD\\uD800-\\uDFFF]|[\\uD800-\\uDBFF](?![\\uDC00-\\uDFFF])|(?<![\\uD800-\\uDBFF])[\\uDC00-\\uDFFF]", RegexOptions.Compiled);
 
         private Format _Content;
         /// <summary>
