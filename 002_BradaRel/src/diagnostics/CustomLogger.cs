@@ -31,15 +31,14 @@ namespace BradaRel.diagnostics
         public CustomLogger()
         {
             LogFilePath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), LogFilePathPart);
-            // Creates the file only when absent; a missing folder makes creation fail silently.
+            // Creates the file, and its folder, only when absent.
             if (!File.Exists(LogFilePath))
             {
                 FileStream fs = null;
                 try
                 {
-                    // If the lock times out, ReleaseWriterLock in finally throws because the lock
-                    // was never held.
                     locker.AcquireWriterLock(5000);
+                    Directory.CreateDirectory(Path.GetDirectoryName(LogFilePath));
                     fs = File.Create(LogFilePath);
                 }
                 catch (Exception)
@@ -52,7 +51,10 @@ namespace BradaRel.diagnostics
                     {
                         fs.Close();
                     }
-                    locker.ReleaseWriterLock();
+                    if (locker.IsWriterLockHeld)
+                    {
+                        locker.ReleaseWriterLock();
+                    }
                 }
             }
         }
@@ -154,7 +156,10 @@ namespace BradaRel.diagnostics
             }
             finally
             {
-                locker.ReleaseWriterLock();
+                if (locker.IsWriterLockHeld)
+                {
+                    locker.ReleaseWriterLock();
+                }
             }
         }
 
