@@ -188,7 +188,7 @@ namespace BradaRel.webservice
                     }
                 }
 
-                return null;
+                return new Tuple<IMessage<ResponseFormat>, Exception>(null, exception);
             }
             catch (InvalidOperationException ex)
             {
