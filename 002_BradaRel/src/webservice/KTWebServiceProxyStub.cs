@@ -83,11 +83,10 @@ namespace BradaRel.webservice
 
         private OfficeCheckDocumentResponse.label[] createRandomScores()
         {
-            var rand = new Random();
             // Each configured annotation type gets a score in the range [0.0, 2.0).
             return KTConfigController.GetConfiguration()
                 .GetAnnotationTypeStrings()
-                .Select(t => this.createLabel(t, rand.NextDouble() * 2.0))
+                .Select(t => this.createLabel(t, rnd.NextDouble() * 2.0))
                 .ToArray();
         }
 

@@ -84,7 +84,7 @@ namespace BradaRel.webservice.messages
             // get the assignmenttype.. It is called 'problem-sizes.
             assignment score = GetContent().assignments?.SingleOrDefault(t => t.assignmentType != null && t.assignmentType.Equals(ProblemSizesAssignment));
 
-            if (score != null)
+            if (score != null && score.labels != null)
             {
                 // fill the mapping
                 score.labels.ToList().ForEach(l => result.Add(l.name, l.score));
