@@ -61,19 +61,19 @@ namespace BradaRel.webservice.meetlat
             if (messageTextTypes != null)
             {
                 var responseTextTypes = messageTextTypes.GetContent();
-                if (!IsFault<textTypesResponseFault>(responseTextTypes))
+                if (!IsFault<textTypesResponseFault>(responseTextTypes?.Item))
                 {
                     if (responseTextTypes.Item is textTypesResponseTextTypes responseTextTypeSuccess)
                     {
                         // OrderedDictionary.Add throws on a duplicate id, so the server must send
-                        // unique ids; a null textType array also throws here.
-                        responseTextTypeSuccess.textType.ToList().ForEach(e => textTypes.Add(e.id, e.Value));
+                        // unique ids; a null textType array adds nothing.
+                        responseTextTypeSuccess.textType?.ToList().ForEach(e => textTypes.Add(e.id, e.Value));
                     }
                 }
                 else
                 {
                     log.Info("GetKindsOfText request returned a fault");
-                    if (responseTextTypes.Item is textTypesResponseFault responseTextTypesFault)
+                    if (responseTextTypes?.Item is textTypesResponseFault responseTextTypesFault)
                     {
                         log.Info(responseTextTypesFault.message);
                     }
@@ -97,17 +97,17 @@ namespace BradaRel.webservice.meetlat
             if (messageLabels != null)
             {
                 var labelResponses = messageLabels.GetContent();
-                if (!IsFault<labelsResponseFault>(labelResponses))
+                if (!IsFault<labelsResponseFault>(labelResponses?.Item))
                 {
                     if (labelResponses.Item is labelsResponseLabels labelsResponseLabels)
                     {
-                        labelsResponseLabels.label.ToList().ForEach(e => labels.Add(e.id, e.Value));
+                        labelsResponseLabels.label?.ToList().ForEach(e => labels.Add(e.id, e.Value));
                     }
                 }
                 else
                 {
                     log.Info("GetLabels request returned a fault");
-                    if (labelResponses.Item is labelsResponseFault labelsResponseFault)
+                    if (labelResponses?.Item is labelsResponseFault labelsResponseFault)
                     {
                         log.Info(labelsResponseFault.message);
                     }
@@ -126,7 +126,7 @@ namespace BradaRel.webservice.meetlat
             if (messageLabels != null)
             {
                 var questionResponses = messageLabels.GetContent();
-                if (!IsFault<questionsResponseFault>(questionResponses))
+                if (!IsFault<questionsResponseFault>(questionResponses?.Item))
                 {
                     if (questionResponses.Item is questionsResponseQuestions questionResponseQuestions)
                     {
@@ -143,7 +143,7 @@ namespace BradaRel.webservice.meetlat
                 else
                 {
                     log.Info("GetQuestions request returned a fault");
-                    if (questionResponses.Item is questionsResponseFault questionResponsesFault)
+                    if (questionResponses?.Item is questionsResponseFault questionResponsesFault)
                     {
                         log.Info(questionResponsesFault.message);
                     }
@@ -169,7 +169,7 @@ namespace BradaRel.webservice.meetlat
             if (message != null)
             {
                 var response = message.GetContent();
-                if (!IsFault<documentDataGetResponseFault>(response))
+                if (!IsFault<documentDataGetResponseFault>(response?.Item))
                 {
                     if (response.Item is documentDataGetResponseDocumentData responseData)
                     {
@@ -179,7 +179,7 @@ namespace BradaRel.webservice.meetlat
                 else
                 {
                     log.Info("SendDocumentData request returned a fault");
-                    if (response.Item is documentDataGetResponseFault responseFault)
+                    if (response?.Item is documentDataGetResponseFault responseFault)
                     {
                         log.Info(responseFault.message);
                     }
@@ -201,7 +201,7 @@ namespace BradaRel.webservice.meetlat
             if (messageDocumentData != null)
             {
                 var response = messageDocumentData.GetContent();
-                if (!IsFault<documentDataGetResponseFault>(response))
+                if (!IsFault<documentDataGetResponseFault>(response?.Item))
                 {
                     if (response.Item is documentDataGetResponseDocumentData responseData)
                     {
@@ -211,7 +211,7 @@ namespace BradaRel.webservice.meetlat
                 else
                 {
                     log.Info("GetDocumentData request returned a fault");
-                    if (response.Item is documentDataGetResponseFault responseFault)
+                    if (response?.Item is documentDataGetResponseFault responseFault)
                     {
                         log.Info(responseFault.message);
                     }
@@ -222,7 +222,7 @@ namespace BradaRel.webservice.meetlat
         }
 
         /// <summary>
-        /// A null content counts as a fault, so callers never dereference it; only an exact type
+        /// Takes the content's item; a null item (or content) counts as a fault. Only an exact type
         /// match counts, not subclasses.
         /// </summary>
         private Boolean IsFault<FaultType>(Object messageContent)
