@@ -2290,7 +2290,8 @@ namespace BradaRel.webservice.meetlat
                     // calulate the score
                     documentData.Score = CalculateScore(questionsWithAnswers);
                     // create result text
-                    documentData.ResultText = string.Format("Je hebt de tekst beoordeeld. Het resultaat is {0} punten. De minimale score die wij als organisatie willen halen is {1}. De resultaten komen beschikbaar voor de schrijver van de tekst. Daarmee kan hij of zij de tekst verder verbeteren.", documentData.Score * 240, 240);
+                    // With every answer "Nvt" nothing counts and the score is NaN: the text shows "-".
+                    documentData.ResultText = string.Format("Je hebt de tekst beoordeeld. Het resultaat is {0} punten. De minimale score die wij als organisatie willen halen is {1}. De resultaten komen beschikbaar voor de schrijver van de tekst. Daarmee kan hij of zij de tekst verder verbeteren.", double.IsNaN(documentData.Score) ? "-" : (object)(documentData.Score * 240), 240);
                     // create results per category and measuring point
                     documentData.MeasuringPointsResults = createMeasuringPointResults(questionsWithAnswers);
 
@@ -2333,12 +2334,16 @@ namespace BradaRel.webservice.meetlat
                     else if(q.Answer.Value.Equals("Ja")) value = q.Weight;
                     else if(q.Answer.Value.Equals("Soms")) value = (q.Weight / 2d);
                 }
+                else if (q.UseKTOnly)
+                {
+                    // Without an answer, a question judged only by text analysis shows the same
+                    // fixed 8 points that CalculateScore gives it.
+                    value = 8;
+                }
                 else
                 {
-                    // A null or empty answer shows 8 points, the same fixed value CalculateScore
-                    // gives to questions judged only by text analysis. CalculateScore skips only
-                    // null, so there an empty string still counts toward the weight.
-                    value = 8;
+                    // CalculateScore leaves another unanswered question out, as it does "Nvt".
+                    nonApplicable = true;
                 }
 
                 if (nonApplicable)
