@@ -166,26 +166,32 @@ namespace BradaRel.diagnostics
                     // Must precede opening the archive; locked log files could not be read.
                     ReleaseLogFileLocks();
 
-                    using (ZipArchive archive = ZipFile.Open(zipFilePath, ZipArchiveMode.Create))
+                    try
                     {
-                        foreach (String s in DiagnosticFiles)
+                        using (ZipArchive archive = ZipFile.Open(zipFilePath, ZipArchiveMode.Create))
                         {
-                            try 
+                            foreach (String s in DiagnosticFiles)
                             {
-                                // The entry name is the file name, so two files with the same
-                                // name give duplicate entries.
-                                archive.CreateEntryFromFile(s, System.IO.Path.GetFileName(s));
-                            }
-                            catch(Exception ex)
-                            {
-                                // A failing file is logged and skipped so the other files still
-                                // get zipped.
-                                log.Error("Exception adding to zipfile " + s, ex);
+                                try 
+                                {
+                                    // The entry name is the file name, so two files with the same
+                                    // name give duplicate entries.
+                                    archive.CreateEntryFromFile(s, System.IO.Path.GetFileName(s));
+                                }
+                                catch(Exception ex)
+                                {
+                                    // A failing file is logged and skipped so the other files still
+                                    // get zipped.
+                                    log.Error("Exception adding to zipfile " + s, ex);
+                                }
                             }
                         }
                     }
-                    // Skipped if the archive throws, which leaves the log files closed.
-                    AcquireLogFileLocks();
+                    finally
+                    {
+                        // Also when the archive throws, so logging goes on.
+                        AcquireLogFileLocks();
+                    }
                 }
             }
             catch (Exception ex)
