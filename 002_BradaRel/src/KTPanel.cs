@@ -238,6 +238,8 @@ namespace BradaRel
                     hideMeetlatButton();
                 });
             }
+            // The notice sits below the Meetlat button, so it follows the button's coming or going.
+            InvokeMethod(() => setAwarenessNoticePanelBounds(_AwarenessNoticePanel));
             ScrollToTop();
         }
 
@@ -337,11 +339,13 @@ namespace BradaRel
                     hideELearningButton();
                 });
             }
-            // This runs after the show/hide step so the notice is positioned against the current
-            // button. It runs on every call, including when eLearning is null.
+            // This runs after the show/hide step so the Meetlat button and the notice are
+            // positioned against the current button. It runs on every call, including when
+            // eLearning is null.
             InvokeMethod(() =>
             {
                 setELearningPanel(eLearning);
+                setMeetlatButtonBounds(_MeetlatStartButton);
                 setAwarenessNoticePanelBounds(_AwarenessNoticePanel);
             });
             ScrollToTop();

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using BradaRel;
+using BradaRel.config;
 using BradaRel.controllers;
 using BradaRel.controllers.meetlat;
 using BradaRel.model;
@@ -235,6 +236,30 @@ namespace Tests {
 				Assert.True( StartOffered( window ) );
 
 				window.Form.Close( );
+			} ) );
+		}
+
+		[Fact]
+		public void TheAwarenessNoticeLiesBelowTheStartButton( ) {
+
+			WithQuestionnaire( ( ) => fixture.Ui.Run( ( ) => {
+				// Settings with the awareness notice (the server's and the user's).
+				KTConfiguration config = KTConfigController.GetConfiguration( );
+				config.ShowAwarenessNotification = true;
+				config.ShowAwarenessNotificationUser = true;
+				try {
+					DocumentWindow window = fixture.Open( "meetlat-bewust.txt", PanelTests.Body );
+					fixture.Check( window );
+
+					Control panel = (Control)fixture.Panel( window );
+					Button start = WordFixture.Find<Button>( panel, "btnMeetlat" );
+					Assert.Equal( start.Bottom + 20, WordFixture.Find<Panel>( panel, "pnlAwarenessNotice" ).Top );
+
+					window.Form.Close( );
+				}
+				finally {
+					config.ShowAwarenessNotification = false;
+				}
 			} ) );
 		}
 
