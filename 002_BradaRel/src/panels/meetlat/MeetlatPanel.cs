@@ -4,6 +4,7 @@ using BradaRel.controllers.meetlat;
 using BradaRel.diagnostics;
 using BradaRel.eventhandlers;
 using BradaRel.eventhandlers.meetlat;
+using BradaRel.forms;
 using BradaRel.model;
 using BradaRel.model.meetlat;
 using BradaRel.panels;
@@ -55,13 +56,13 @@ namespace BradaRel.panels.meetlat
         private bool _EvaluationInProgress = false;
 
         /// <summary>
-        /// GoInitialScreen runs before the initial question UI height is captured. ShowKindOfText
-        /// therefore reads initialQuestionUIHeight while it still holds its default value.
+        /// The initial question UI height is captured before GoInitialScreen, because
+        /// ShowKindOfText sets the question UI to that height.
         /// </summary>
         public MeetlatPanel()
         {
-            GoInitialScreen();
             this.initialQuestionUIHeight = this.questionUI.Height;
+            GoInitialScreen();
         }
 
         /// <summary>
@@ -776,8 +777,8 @@ namespace BradaRel.panels.meetlat
 
         /// <summary>
         /// Step one picks the text type. If that type has labels, step two picks a label; otherwise
-        /// questions are fetched with an empty label. Exceptions are only logged, so a failure
-        /// leaves the current screen in place.
+        /// questions are fetched with an empty label. Exceptions are logged and reported to the
+        /// user, and a failure leaves the current screen in place.
         /// </summary>
         private async void btnSelectKindOfText_Click(object sender, EventArgs e)
         {
@@ -825,7 +826,8 @@ namespace BradaRel.panels.meetlat
             }
             catch(Exception ex)
             {
-                log.Info("Exception in btnSelectKindOfText_Click", ex);
+                log.Error("Exception in btnSelectKindOfText_Click", ex);
+                UserFeedBack.ShowMessageBox(UserFeedBack.WebServiceError);
             }
         }
 
