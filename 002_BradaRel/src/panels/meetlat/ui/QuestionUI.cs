@@ -61,7 +61,7 @@ namespace BradaRel.panels.meetlat.ui
         public void RestoreOriginalTbHeight()
         {
             tbQuestion.Size = new Size(tbQuestion.Size.Width, originalHeight);
-            pnlAnswers.Location = new Point(pnlAnswers.Location.X, 143);
+            pnlAnswers.Location = new Point(pnlAnswers.Location.X, originalPnlAnswersLocationY);
         }
 
         public int GetQuestionHeightDelta(string text)
@@ -158,6 +158,8 @@ namespace BradaRel.panels.meetlat.ui
 
         void addMeetlatAnswers(SortedList<int, PossibleMeetlatAnswer> answers)
         {
+            // The old buttons go with their fonts, so their window handles and GDI objects are freed.
+            pnlAnswers.Controls.OfType<RadioButton>().ToList().ForEach(r => { r.Dispose(); r.Font.Dispose(); });
             pnlAnswers.Controls.Clear();
             int count = 1;
             // Buttons follow the SortedList key order, and count is numbered from 1 so that the
@@ -176,8 +178,8 @@ namespace BradaRel.panels.meetlat.ui
             rb.Name = value;
             rb.Size = new Size(35, 17);
             rb.UseVisualStyleBackColor = true;
-            // CheckedChanged fires on both check and uncheck, so one click can raise
-            // AnsweredQuestion twice, and SetAnswer raises it too.
+            // CheckedChanged fires on both check and uncheck; only the check raises
+            // AnsweredQuestion, and SetAnswer raises it too.
             rb.CheckedChanged += new EventHandler(rb_CheckedChanged);
             rb.Text = text;
 
@@ -190,7 +192,10 @@ namespace BradaRel.panels.meetlat.ui
 
         void rb_CheckedChanged(object sender, EventArgs e)
         {
-            callAnsweredQuestion();
+            if (((RadioButton)sender).Checked)
+            {
+                callAnsweredQuestion();
+            }
         }
 
 
