@@ -22,13 +22,16 @@ namespace BradaRel.panels.ktcontrols
 
         /// <summary>
         /// Only the first occurrence is bolded. When the text is absent, IndexOf yields -1 and
-        /// setting SelectionStart throws ArgumentOutOfRangeException.
+        /// nothing is bolded.
         /// </summary>
         public void BoldSubstring(string text)
         {
             int start = this.Text.IndexOf(text);
             int length = text.Length;
-            BoldSubString(start, length);
+            if (start >= 0)
+            {
+                BoldSubString(start, length);
+            }
         }
     }
 }
