@@ -212,15 +212,16 @@ namespace BradaRel.controllers.meetlat
                     // Blocking on Result is done on a Task.Run task, so the web call's
                     // continuation does not need the calling UI thread and cannot deadlock against
                     // it. A failed fetch leaves the cache null, so the next call tries the server
-                    // again.
+                    // again, and gives the panel no kinds of text.
                     kindsOfText = getKindsOfText.Result;
                 }
-                catch (AggregateException)
+                catch (AggregateException ex)
                 {
+                    log.Error("GetKindsOfText failed", ex);
                     kindsOfText = null;
                 }
             }            
-            return kindsOfText;
+            return kindsOfText ?? new OrderedDictionary();
         }
 
         public async Task<OrderedDictionary> GetLabels(string kindOfTextId)
@@ -426,7 +427,7 @@ namespace BradaRel.controllers.meetlat
                     bool readOnly = wordDocument.IsReadOnly();
                     if (readOnly)
                     {
-                        SetCurrentDocumentReadOnly(false);
+                        SetDocumentReadOnly(docId, false);
                     }
                     document.ClearAllAnnotations();
                     document.MarkSelectedAnnotationTypes(null);
