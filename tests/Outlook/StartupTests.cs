@@ -1,11 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using BradaRel.controllers;
 using BradaRel.forms;
 using BradaRel.panels;
+using BradaRel.webservice.messages;
 
 using Microsoft.Office.Tools;
 
@@ -15,7 +17,8 @@ using Xunit;
 
 namespace Tests {
 
-	// The add-in as the example loads it: its tab, its panel and the ribbon buttons of the start-up.
+	// The add-in as the example loads it: its tab, its panel, the ribbon buttons of the start-up, the
+	// server's configuration and the mail that is current among several.
 	[Collection( "Outlook" )]
 	public class StartupTests {
 
@@ -163,6 +166,80 @@ namespace Tests {
 				Assert.Null( KTOutlookAddInController.Instance.GetDocument( window.Inspector ) );
 				Assert.Null( paneArea.Parent );
 				Assert.True( ( (Control)panel ).IsDisposed );
+			} );
+		}
+
+		[Fact]
+		public void TheRibbonOfAMailBehindAnotherChecksItsOwnMail( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow first = fixture.Host.OpenMail( "Ik wenje yn in hus." );
+				ComposeWindow second = fixture.Host.OpenMail( "Goeie dei" );
+				try {
+					fixture.Check( first );
+					Assert.False( KTOutlookAddInController.Instance.GetDocument( second.Inspector ).HasEvaluation );
+				}
+				finally {
+					second.Close( );
+					first.Close( );
+				}
+			} );
+		}
+
+		[Fact]
+		public void TheCurrentMailIsTheActiveOneAndNoneAfterItCloses( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow first = fixture.Host.OpenMail( "" );
+				ComposeWindow second = fixture.Host.OpenMail( "" );
+				try {
+					first.Inspector.Activate( );
+					// Without an inspector, the switch goes to Outlook's active one.
+					KTOutlookAddInController.Instance.SwitchToCurrentDocument( );
+					Assert.Same( KTOutlookAddInController.Instance.GetDocument( first.Inspector ), KTOutlookAddInController.Instance.GetCurrentKTOutlookDocument( ) );
+
+					first.Close( );
+					Assert.Null( KTOutlookAddInController.Instance.GetCurrentControl( ) );
+				}
+				finally {
+					second.Close( );
+					first.Close( );
+				}
+			} );
+		}
+
+		[Fact]
+		public void AServerConfigurationWithoutAnnotationTypesIsStillLoaded( ) {
+
+			KTConfigResponse response = Task.Run( ( ) => KTAddInController.Instance.WebServiceProxy.GetConfigurationAsync( ) ).Result;
+			fixture.Ui.Run( ( ) => {
+				try {
+					response.GetContent( ).annotationTypes = null;
+					response.GetContent( ).keepPanelOpen = true;
+					KTConfigController.loadConfigResponse( response );
+					Assert.True( KTConfigController.GetConfiguration( ).KeepPanelOpen );
+				}
+				finally {
+					KTConfigController.loadConfigResponse( Task.Run( ( ) => KTAddInController.Instance.WebServiceProxy.GetConfigurationAsync( ) ).Result );
+				}
+			} );
+		}
+
+		[Fact]
+		public void APanelDisabledWithEvaluationAllowedKeepsItsCheckButton( ) {
+
+			fixture.Ui.Run( ( ) => {
+				ComposeWindow window = fixture.Host.OpenMail( "" );
+				try {
+					// As the check of a mail that cannot be marked leaves the panel.
+					fixture.Panel( window ).DisableUI( true, true );
+					Control panel = (Control)fixture.Panel( window );
+					Assert.True( panel.Controls.Find( "btnCheckDocument", true ).Single( ).Enabled );
+					Assert.False( panel.Controls.Find( "btnClearMarkings", true ).Single( ).Enabled );
+				}
+				finally {
+					window.Close( );
+				}
 			} );
 		}
 	}

@@ -635,11 +635,15 @@ namespace BradaRel.controllers
 
         private static void loadAnnotationTypes(AnnotationTypesElementCollection annotationTypeElements, OfficeConfigurationResponse.annotationType[] types)
         {
-            // As with categories, the server's list fully replaces the stored types.
+            // As with categories, the server's list fully replaces the stored types. Null types
+            // leave the list empty.
             annotationTypeElements.Clear();
-            foreach (OfficeConfigurationResponse.annotationType annotationType in types)
+            if (types != null)
             {
-                annotationTypeElements.Add(ConvertToConfigurationElement(annotationType));
+                foreach (OfficeConfigurationResponse.annotationType annotationType in types)
+                {
+                    annotationTypeElements.Add(ConvertToConfigurationElement(annotationType));
+                }
             }
         }        
 

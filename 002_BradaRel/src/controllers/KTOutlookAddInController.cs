@@ -120,9 +120,8 @@ namespace BradaRel.controllers
 
             lock(syncLock)
             {
-                // The lookup uses the inspector argument, so with no argument it finds no
-                // controller and the current document is cleared.
-                IDocumentPanelController c = GetControllerForInspector(inspector);
+                // With no argument, the lookup uses the active inspector fetched above.
+                IDocumentPanelController c = GetControllerForInspector(tmpInspector);
                 CurrentControl = c;
                 if (CurrentControl != null)
                 {
@@ -166,12 +165,13 @@ namespace BradaRel.controllers
                 if (c != null && CurrentControl == c)
                 {
                     // The hook may already point at another document; it is cleared only when it
-                    // still holds this one. CurrentControl itself is left as is.
+                    // still holds this one. CurrentControl itself is always cleared.
                     if (KeyDownHook.CurrentDocument == CurrentControl.Document)
                     {
                         log.Info("ReleaseCurrentDocument: setting CurrentDocument and CurrentControl to null");
                         KeyDownHook.CurrentDocument = null;
                     }
+                    CurrentControl = null;
                 }
             }
 
@@ -396,7 +396,7 @@ namespace BradaRel.controllers
                 if (typeof(IRibbonControl).IsInstanceOfType(control))
                 {
                     IRibbonControl irc = control as IRibbonControl;
-                    Inspector currentInspector = irc.Context.CurrentItem;
+                    Inspector currentInspector = irc.Context as Inspector;
                     IDocumentPanelController c = GetControllerForInspector(currentInspector);
                     if (c != null)
                         result = c;

@@ -281,7 +281,7 @@ namespace BradaRel.panels
                 btnPrevAnnotation.Enabled = !disable;
                 btnNextAnnotation.Enabled = !disable;
                 btnClearMarkings.Enabled = !disable;
-                btnCheckDocument.Enabled = !disable;
+                btnCheckDocument.Enabled = !disable || allowEvaluation;
                 alternativesOverview.Enabled = !disable;
                 btnReplace.Enabled = !disable;
                 btnReplaceAll.Enabled = !disable;
