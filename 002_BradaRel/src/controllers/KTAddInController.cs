@@ -228,10 +228,11 @@ namespace BradaRel.controllers
             if (document != null)
             {
                 log.InfoFormat($"RemoveDocumentAnalysis - document: {document.DocId}");
-                if (clearMarkings || panel.ChangedSelectedLanguageLevel)
+                if (clearMarkings || (panel != null && panel.ChangedSelectedLanguageLevel))
                 {
                     document.RemoveEvaluation();
-                    panel.ChangedSelectedLanguageLevel = false;
+                    if (panel != null)
+                        panel.ChangedSelectedLanguageLevel = false;
                     if (restoreAutoSave)
                     {
                         RestoreAutoSave(document);
@@ -447,8 +448,11 @@ namespace BradaRel.controllers
                 log.InfoFormat($"UpdateConfigSettings - Re-initializing problem overviews for {Items.Count} existing panels");
                 foreach (var controller in Items.Values)
                 {
+                    if (controller.Panel == null)
+                        continue;
                     controller.Panel.InitializeProblemOverviews(null);
-                    controller.Panel.DesiredLanguageLevel = config.DefaultLangLevel;
+                    if (config != null)
+                        controller.Panel.DesiredLanguageLevel = config.DefaultLangLevel;
                     controller.Panel.SetAwarenessNotice();
                 }
             }
