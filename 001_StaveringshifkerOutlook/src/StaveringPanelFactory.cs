@@ -94,6 +94,9 @@ namespace StaveringshifkerOutlook {
 				taskPane.VisibleChanged += new EventHandler( KTEventHandlers.PanelTaskPane_VisibleChanged );
 			}
 			catch ( COMException ) {
+
+				// The pane is kept even when setting it up failed, so destroying the panel removes it.
+				panel.TaskPane = taskPane;
 			}
 
 			return panel;

@@ -34,11 +34,11 @@ namespace BradaRel.model
         }
         /// <summary>
         /// Re-keys the entry and updates the document's own DocId to match; returns null if oldId
-        /// is unknown.
+        /// is unknown or newId is already in use, leaving the entry as it was.
         /// </summary>
         public DocumentPanelController UpdateItemId(string oldId, string newId) {
             DocumentPanelController cItem = GetItem(oldId);
-            if (cItem != null) {
+            if (cItem != null && !ContainsKey(newId)) {
                 RemoveItem(oldId);
                 cItem.Document.DocId = newId;
                 Add(newId, cItem);
