@@ -38,9 +38,9 @@ namespace BradaRel.model
         }
         public DocumentPanelController UpdateItemId(string oldId, string newId) {
             // The lock only orders callers of UpdateItemId among themselves. If newId is already
-            // taken, the item stays removed, keeps the new DocId and null is returned.
+            // taken, the item stays as it was and null is returned.
             lock (syncLock) {
-                if (TryRemove(oldId, out DocumentPanelController cItem)) {
+                if (!ContainsKey(newId) && TryRemove(oldId, out DocumentPanelController cItem)) {
                     cItem.Document.DocId = newId;
                     return TryAdd(newId, cItem) ? cItem : null;
                 }
