@@ -149,6 +149,45 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void YesNoAndNumberPropertiesBlockThePanelByTheirRule( ) {
+
+			fixture.Ui.Run( ( ) => {
+				KTConfiguration config = KTConfigController.GetConfiguration( );
+				string name = config.KTAllowedPropertyName, value = config.KTAllowedProperyValue;
+				try {
+					// A yes/no property with a not-equal rule: Klear is false, so "!=true" holds.
+					config.KTAllowedPropertyName = "Klear";
+					config.KTAllowedProperyValue = "!=true";
+					DocumentWindow draft = fixture.Open( "klear.txt", Body );
+					draft.Document.CustomDocumentProperties.Add( "Klear", false, MsoDocProperties.msoPropertyTypeBoolean, false );
+					DocumentWindow other = fixture.Open( "oar.txt", Body );
+					draft.Window.Activate( );
+					fixture.Settle( );
+					Assert.False( WordFixture.Find<Button>( (Control)fixture.Panel( draft ), "btnCheckDocument" ).Enabled );
+
+					// A number with a fraction, as Word gives it (a double): 3 is at least 2.5.
+					config.KTAllowedPropertyName = "Ferzje";
+					config.KTAllowedProperyValue = ">=2.5";
+					DocumentWindow version = fixture.Open( "ferzje.txt", Body );
+					version.Document.CustomDocumentProperties.Add( "Ferzje", false, MsoDocProperties.msoPropertyTypeFloat, 3.0 );
+					other.Window.Activate( );
+					fixture.Settle( );
+					version.Window.Activate( );
+					fixture.Settle( );
+					Assert.False( WordFixture.Find<Button>( (Control)fixture.Panel( version ), "btnCheckDocument" ).Enabled );
+
+					version.Form.Close( );
+					other.Form.Close( );
+					draft.Form.Close( );
+				}
+				finally {
+					config.KTAllowedPropertyName = name;
+					config.KTAllowedProperyValue = value;
+				}
+			} );
+		}
+
+		[Fact]
 		public void ELearningButtonOpensTheServersRedirect( ) {
 
 			fixture.Ui.Run( ( ) => {

@@ -158,7 +158,7 @@ namespace BradaRel.model
                         return applyOperation(desiredValue, dateValue.Value.Date);
                     else return false;
                 case MsoDocProperties.msoPropertyTypeFloat:
-                    float? floatValue = propertyValue as float?;
+                    float? floatValue = (float?)(propertyValue as double?);
                     if (floatValue != null && floatValue.HasValue)
                         return applyOperation(desiredValue, floatValue.Value);
                     else return false;
@@ -370,16 +370,16 @@ namespace BradaRel.model
         private bool applyOperation(string targetValueWithOperation, bool compareValue)
         {
             var t = targetValueWithOperation;
-            // For true/false the operator is removed but ignored, so "!=true" is handled as
-            // equality with true.
-            if (tryExtractOperation(targetValueWithOperation, out Operation _, out string ct))
+            // For true/false only "!=" and "<>" give inequality; any other operator is handled
+            // as equality.
+            if (tryExtractOperation(targetValueWithOperation, out Operation op, out string ct))
             {
                 t = ct;
             }
 
             if (bool.TryParse(t, out bool targetValue))
             {
-                return compareValue == targetValue;
+                return op == Operation.NotEqualTo ? compareValue != targetValue : compareValue == targetValue;
             }
 
             return false;
