@@ -86,7 +86,9 @@ namespace BradaRel.model
             if (Annotations.ContainsKey(annotationType)) {
                 lock (syncDocChanges) {
                     foreach (var annotType in Annotations[annotationType]) {
-                        ClearAnnotation(annotType);
+                        if (ClearAnnotation(annotType)) {
+                            _MarkedAnnotations.Remove(annotType);
+                        }
                     }
                 }
             }
@@ -110,8 +112,8 @@ namespace BradaRel.model
             MarkAnnotations(Annotations, annotationTypes);
         }
         /// <summary>
-        /// Screen updating is switched off while marking and back on afterwards; an exception in
-        /// between leaves it off, because there is no finally block.
+        /// Screen updating is switched off while marking and back on afterwards, also when an
+        /// exception ends the marking.
         /// </summary>
         public void MarkAnnotations(Dictionary<string, List<Annotation>> annotations, HashSet<string> annotationTypes) {
             log.InfoFormat("MarkAnnotations - annotationTypes: [{0}]", string.Join(", ", annotationTypes));
@@ -119,23 +121,26 @@ namespace BradaRel.model
                     KTAddInController.Instance.SetApplicationScreenUpdate(false);
 
 
-                    lock (syncDocChanges) {
-                        // Types are marked in the configured marking order, not in set order, so
-                        // that overlapping highlights stack the same way each time.
-                        foreach (string annotationType in KTConfigController.GetConfiguration().OrderAnnotationTypesForMarking(annotationTypes.ToList())) {
-                            if (annotations.ContainsKey(annotationType)) {
-                                foreach (Annotation a in annotations[annotationType]) {
-                                    // Annotations whose marking failed stay out of
-                                    // _MarkedAnnotations, so they are never cleared or navigated
-                                    // to later.
-                                    if (MarkAnnotation(a)) {
-                                        _MarkedAnnotations.Add(a);
+                    try {
+                        lock (syncDocChanges) {
+                            // Types are marked in the configured marking order, not in set order, so
+                            // that overlapping highlights stack the same way each time.
+                            foreach (string annotationType in KTConfigController.GetConfiguration().OrderAnnotationTypesForMarking(annotationTypes.ToList())) {
+                                if (annotations.ContainsKey(annotationType)) {
+                                    foreach (Annotation a in annotations[annotationType]) {
+                                        // Annotations whose marking failed stay out of
+                                        // _MarkedAnnotations, so they are never cleared or navigated
+                                        // to later.
+                                        if (MarkAnnotation(a)) {
+                                            _MarkedAnnotations.Add(a);
+                                        }
                                     }
                                 }
                             }
                         }
+                    } finally {
+                        KTAddInController.Instance.SetApplicationScreenUpdate(true);
                     }
-                    KTAddInController.Instance.SetApplicationScreenUpdate(true);
             }
         }
 
@@ -159,6 +164,7 @@ namespace BradaRel.model
                     object end = a.Range.End;
                     testRanges.Add(a.Range.Document.Range(ref start, ref end));
                 }
+                testRanges.ForEach(r => ComObjectController.Cleanup(r));
                 
                 //This code is also used to remark annotations that were changed by their annotation type process. It ensures that the correct annotation and the correct annotations that are not overlapped anymore are remarked when needed - but not more than needed.
                 var annotationsToRemark = GetAnnotationsToReMark(changedAnnotations);
