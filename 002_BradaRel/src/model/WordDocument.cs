@@ -542,9 +542,8 @@ namespace BradaRel.model
                 }
 
                 bool success = findHighlightedRanges(ref _HighlightedRanges);
-                // If the highlight scan succeeds, any earlier underline failure is cleared from
-                // the flag, so the flag stays true only when both scans fail.
-                FailedToFindOriginalMarkings = FailedToFindOriginalMarkings && !success;
+                // The flag is true when either scan failed.
+                FailedToFindOriginalMarkings = FailedToFindOriginalMarkings || !success;
                 log.InfoFormat("StoreOriginalTextFormatting - clearing {0} stored underlines and {1} stored highlights", _UnderlinedRanges.Count, _HighlightedRanges.Count);
             }
             KTAddInController.Instance.SetApplicationScreenUpdate(true);
