@@ -185,6 +185,7 @@ namespace BradaRel.controllers
                 Microsoft.Office.Interop.Word.Range range = selection.Range;
                 int start = range.Start;
                 ComObjectController.Cleanup(range);
+                ComObjectController.Cleanup(selection);
                 return start;
             }
             ComObjectController.Cleanup(selection);
@@ -318,9 +319,9 @@ namespace BradaRel.controllers
             // A Dialog exposes its dialog-specific settings such as Name only through late
             // binding, so reflection is used to read and write them.
             string text = (string)dialog.GetType().InvokeMember("Name", BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty, null, dialog, null);
-            // The extension is dropped and the suffix is added once. For example, "Report.docx"
-            // becomes "Report-TorbeRel", and "Report-TorbeRel.docx" stays "Report-TorbeRel".
-            string text2 = text.Substring(0, text.LastIndexOf("."));
+            // The extension, if any, is dropped and the suffix is added once. For example,
+            // "Report.docx" becomes "Report-TorbeRel", and "Report-TorbeRel.docx" stays "Report-TorbeRel".
+            string text2 = text.LastIndexOf(".") < 0 ? text : text.Substring(0, text.LastIndexOf("."));
             if (!text2.EndsWith("-TorbeRel"))
             {
                 text2 += "-TorbeRel";
