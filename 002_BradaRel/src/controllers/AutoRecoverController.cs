@@ -33,13 +33,14 @@ namespace BradaRel.controllers
                 CancelCurrentTask();
 
                 source = new CancellationTokenSource();
+                CancellationToken token = source.Token;
 
                 controller.ToggleAutoRecover(false);
                 Task.Run(async () =>
                 {
                     // On cancellation the delay throws, so the re-enable below is skipped. Whoever
                     // cancelled is responsible for the auto-recover state.
-                    await Task.Delay(interval, source.Token);
+                    await Task.Delay(interval, token);
                     controller.ToggleAutoRecover(true);
                 });
             }
