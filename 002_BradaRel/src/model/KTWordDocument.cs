@@ -291,6 +291,7 @@ namespace BradaRel.model
                                             {
                                                 if (range.InRange(hyperlink.Range))
                                                 {
+                                                    ComObjectController.Cleanup(otherAnnotation.Range);
                                                     otherAnnotation.Range = Document.Range(range.Start, range.End);
 
                                                     // Active ones are set inactive so they are marked
@@ -302,15 +303,20 @@ namespace BradaRel.model
                                                     }
                                                 }
                                             } 
+                                            ComObjectController.Cleanup(range);
                                         }
                                     }
                                 }
                             }
-                            catch (Exception) { }
+                            catch (Exception e)
+                            {
+                                log.Warn("replaceTextInHyperlink - failed to relocate annotation '" + otherAnnotation.OriginalText + "'", e);
+                            }
                         }
 
                         // The new Range assumes the replacement begins at the original start and
                         // spans exactly newText.Length characters.
+                        ComObjectController.Cleanup(annotation.Range);
                         annotation.Range = Document.Range(annotation.OriginalStart, annotation.OriginalStart + newText.Length);
                         MarkAnnotationsInDisplayOrder(_MarkedAnnotationsToReMark, null);
 
@@ -320,7 +326,10 @@ namespace BradaRel.model
                     }
                     ComObjectController.Cleanup(hyperlink);
                 }
-                catch (Exception) { }
+                catch (Exception e)
+                {
+                    log.Warn("replaceTextInHyperlink - failed to replace '" + annotation.OriginalText + "' in hyperlink", e);
+                }
             }
         }
 
